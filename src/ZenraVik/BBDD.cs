@@ -1300,7 +1300,7 @@ namespace ZenraVik
         /// <param name="columna">nombre de la columna</param>
         /// <param name="defValor">valor en caso de NULL, nothing, etc..</param>
         /// <returns>T</returns>
-        public static T Extraer<T>(this DataRow rw, string columna, T defValor)
+        public static T Extraer<T>(this DataRow rw, string columna, T defValor = default(T))
         {
             // DBNull gives the default value. Any other value must unbox straight to T, so an
             // Int16 column read as int throws, and that is reported with the column name.

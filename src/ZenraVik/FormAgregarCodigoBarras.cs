@@ -1,6 +1,5 @@
 namespace ZenraVik
 {
-  using RENBEREX.Framework.Data;
   using RENBEREX.Dallara.Combinacion;
   using System;
   using System.Text;

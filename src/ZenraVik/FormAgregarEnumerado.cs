@@ -559,7 +559,7 @@ namespace ZenraVik
       IdiomaItem Idioma = this.cbxList.SelectedItem as IdiomaItem;
       if (Idioma != null)
       {
-        DataRow row = RENBEREX.Dallara.BBDD.DRObtenEnumItem(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value, Idioma.ID);
+        DataRow row = BBDD.DRObtenEnumItem(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value, Idioma.ID);
         this.txtCodigo.Text = row["ItemVal"] as string;
         this.txtDescripcion.Text = row["TextoLargo"] as string;
         this.txtTitulo.Text = row["Titulo"] as string;
@@ -622,7 +622,7 @@ namespace ZenraVik
         {
           IdiomaItem Idioma = this.cbxList.CheckedItems[i] as IdiomaItem;
           // obtiene los datos en cada idioma
-          DataRow row = RENBEREX.Dallara.BBDD.DRObtenEnumItem(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value, Idioma.ID);
+          DataRow row = BBDD.DRObtenEnumItem(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value, Idioma.ID);
           string sItemVal = this.cbxMostrarCodigo.Checked ? ItemVal : null;
           string sTextLargo = this.cbxMostrarDescripcion.Checked ? row["TextoLargo"] as string : null;
           string sTitulo = this.cbxMostrarTitulo.Checked ? row["Titulo"] as string : null;
@@ -973,7 +973,7 @@ namespace ZenraVik
         // an entry raises cbxList_SelectedIndexChanged, which reads it.
         this.IDItemSeleccion = new short?((short)boundItem.Row["IDItem"]);
         string s = boundItem.Row["ItemVal"] as string;
-        DataTable dataTable = RENBEREX.Dallara.BBDD.DTListaEnumItemsIdiomas(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value);
+        DataTable dataTable = BBDD.DTListaEnumItemsIdiomas(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value);
         this.cbxList.DisplayMember = "Nombre";
         this.cbxList.ValueMember = "ID";
         List<int> list = null;
@@ -1044,7 +1044,7 @@ namespace ZenraVik
       if (this.ddlEnumerados.SelectedItem != null)
       {
         this.IDEnumSeleccion = new int?((int)(this.ddlEnumerados.SelectedItem as DataRowView).Row["IDEnum"]);
-        DataTable dt = RENBEREX.Dallara.BBDD.DTListaEnumItems(this.IDEnumSeleccion.Value, -1);
+        DataTable dt = BBDD.DTListaEnumItems(this.IDEnumSeleccion.Value, -1);
         // The grid shows only these three columns. IDItem stays as the key read on selection.
         dt = BBDD.HelperFiltrarColumna(dt, new string[] { "IDItem", "ItemVal", "Titulo" });
         this.dgwEnumItems.DataSource = dt;

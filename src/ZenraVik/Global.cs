@@ -12,9 +12,6 @@ using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Core;
 using ZenraVik.Clases;
 using AddinExpress.MSO;
-using ADXOfficeCustomUI;
-using RENBEREX.MuGEx.Setipf;
-using ZenraVik.PanelesFlotantes;
 using System.Globalization;
 
 namespace ZenraVik

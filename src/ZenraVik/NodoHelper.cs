@@ -23,7 +23,7 @@ namespace ZenraVik
 
 
         /// <summary>Calcula la posición del nodo, en términos del ragno de hijos a tomar para llegar a el</summary>
-        public static TreeNodePosicion GetTreeNodePosicion(TreeNode nodo)
+        public static TreeNodePosicion GetTreeNodePosicion(this TreeNode nodo)
         {
             var retorno = new TreeNodePosicion();
 
@@ -41,7 +41,7 @@ namespace ZenraVik
         /// Obtiene un TreeNode de un <see cref="TreeView"/> a partir de su ruta (<see cref="TreeNodePosicion"/>).
         /// En caso de no existir, retorna el último que hubiera en caso de no existir por completo
         /// </summary>
-        public static TreeNode GetTreeNode(TreeView arbol, TreeNodePosicion posicion)
+        public static TreeNode GetTreeNode(this TreeView arbol, TreeNodePosicion posicion)
         {
             TreeNode nodo = null;
             var hijos = arbol.Nodes;

@@ -38,6 +38,7 @@ namespace ZenraVik
         Variable,
         TableStart,
         TableEnd,
+        Standard = Variable,
     }
 
     public enum PosicionTituloMergeField
