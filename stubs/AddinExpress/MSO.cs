@@ -61,6 +61,7 @@ namespace AddinExpress.MSO
 
         public static ADXAddinModule CurrentInstance => current;
         public ADXOfficeHostApp SupportedApps { get; set; }
+        public string AddinName { get; set; }
         public object HostApplication { get; private set; }
         public int HostMajorVersion { get; private set; }
 
@@ -163,7 +164,7 @@ namespace AddinExpress.MSO
                 var e = new ADXErrorEventArgs(ex);
                 OnError?.Invoke(e);
                 if (!e.Handled)
-                    MessageBox.Show(ex.ToString(), "Add-in Express", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    MessageBox.Show(ex.ToString(), AddinName ?? "Add-in Express", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }
@@ -229,12 +230,15 @@ namespace AddinExpress.MSO
                 Module.Guard(() => h(this, this, false));
         }
 
+        internal static readonly ToolTip Tips = new ToolTip();
+        internal static readonly Font RibbonFont = new Font(SystemFonts.DefaultFont.FontFamily, 7.5f);
+
         internal static Button LargeButton(ADXRibbonComponent c, EventHandler click)
         {
             var b = new Button { FlatStyle = FlatStyle.Flat, TextImageRelation = TextImageRelation.ImageAboveText, ImageAlign = ContentAlignment.TopCenter, TextAlign = ContentAlignment.BottomCenter, Margin = new Padding(1) };
             b.FlatAppearance.BorderSize = 0;
-            int w = TextRenderer.MeasureText(c.Caption.Split(' ').OrderByDescending(s => s.Length).FirstOrDefault() ?? "", b.Font).Width + 14;
-            b.Size = c.Size == ADXRibbonXControlSize.RibbonControlSizeLarge ? new System.Drawing.Size(Math.Max(58, w), 76) : new System.Drawing.Size(Math.Max(58, w) + 40, 24);
+            int w = TextRenderer.MeasureText(c.Caption.Split(' ').OrderByDescending(s => s.Length).FirstOrDefault() ?? "", RibbonFont, System.Drawing.Size.Empty, TextFormatFlags.NoPadding).Width + 12;
+            b.Size = c.Size == ADXRibbonXControlSize.RibbonControlSizeLarge ? new System.Drawing.Size(Math.Max(46, w), 76) : new System.Drawing.Size(Math.Max(46, w) + 40, 24);
             if (c.Size != ADXRibbonXControlSize.RibbonControlSizeLarge) { b.TextImageRelation = TextImageRelation.ImageBeforeText; b.TextAlign = b.ImageAlign = ContentAlignment.MiddleLeft; }
             b.Click += click;
             return b;
@@ -247,7 +251,7 @@ namespace AddinExpress.MSO
 
         protected override Control Build()
         {
-            var page = new TabPage { BackColor = SystemColors.Control };
+            var page = new TabPage { BackColor = SystemColors.Control, Font = RibbonFont };
             var row = new FlowLayoutPanel { Dock = DockStyle.Fill, WrapContents = false, AutoScroll = true };
             foreach (var c in Controls)
                 row.Controls.Add(c.Render(Module));
@@ -266,7 +270,7 @@ namespace AddinExpress.MSO
         /// <summary>Large controls and separators take a full column; edit boxes and regular buttons stack three to a column.</summary>
         protected override Control Build()
         {
-            var p = new Panel { Height = 98, Margin = new Padding(0, 0, 4, 0) };
+            var p = new Panel { Height = 98, Margin = new Padding(0, 0, 2, 0) };
             int x = 3, y = 0, colW = 0;
             foreach (var c in Controls.Where(c => !(c is ADXRibbonDialogBoxLauncher)))
             {
@@ -307,6 +311,7 @@ namespace AddinExpress.MSO
         {
             base.Apply();
             View.Text = ShowCaption ? Caption : "";
+            Tips.SetToolTip(View, Caption);
             ((Button)View).Image = Picture;
         }
     }
@@ -317,8 +322,8 @@ namespace AddinExpress.MSO
 
         protected override Control Build()
         {
-            var p = new Panel { Size = new System.Drawing.Size(7, 76) };
-            p.Paint += (s, e) => e.Graphics.DrawLine(SystemPens.ControlDark, 3, 4, 3, 72);
+            var p = new Panel { Size = new System.Drawing.Size(5, 76) };
+            p.Paint += (s, e) => e.Graphics.DrawLine(SystemPens.ControlDark, 2, 4, 2, 72);
             return p;
         }
     }
@@ -346,9 +351,9 @@ namespace AddinExpress.MSO
 
         protected override Control Build()
         {
-            var p = new Panel { Size = new System.Drawing.Size(190, 24) };
+            var p = new Panel { Size = new System.Drawing.Size(146, 24) };
             label = new Label { Location = new Point(0, 4), AutoSize = true };
-            box = new TextBox { ReadOnly = true, Bounds = new Rectangle(62, 1, 126, 22) };
+            box = new TextBox { ReadOnly = true, Bounds = new Rectangle(48, 1, 96, 22) };
             p.Controls.Add(label);
             p.Controls.Add(box);
             return p;
@@ -380,7 +385,7 @@ namespace AddinExpress.MSO
             {
                 var menu = new ContextMenuStrip();
                 foreach (var m in Controls.OfType<ADXRibbonMenu>())
-                    m.Fill(menu.Items);
+                    m.Fill(menu.Items, Module);
                 menu.Show(bottom, new Point(0, bottom.Height));
             };
             p.Controls.Add(top);
@@ -403,11 +408,11 @@ namespace AddinExpress.MSO
 
         protected override Control Build() => new Label();
 
-        internal void Fill(ToolStripItemCollection items)
+        internal void Fill(ToolStripItemCollection items, ADXAddinModule module)
         {
             foreach (var b in Controls.OfType<ADXRibbonButton>())
             {
-                b.Module = Module;
+                b.Module = module;
                 var item = new ToolStripMenuItem(b.Caption, b.Picture, (s, e) => b.Click()) { Enabled = b.Enabled && Enabled, Tag = b };
                 items.Add(item);
             }

@@ -135,7 +135,7 @@ namespace AddinExpress.WD
                 ?? throw new TypeLoadException("Task pane class not found: " + TaskPaneClassName);
             var pane = (ADXWordTaskPane)Activator.CreateInstance(type);
             var frame = new Panel { Visible = false, BorderStyle = BorderStyle.FixedSingle };
-            if (Position == ADXWordTaskPanePosition.Bottom) { frame.Dock = DockStyle.Bottom; frame.Height = 240; }
+            if (Position == ADXWordTaskPanePosition.Bottom) { frame.Dock = DockStyle.Bottom; frame.Height = 300; }
             else { frame.Dock = DockStyle.Right; frame.Width = Math.Max(240, Math.Min(pane.Width, 360)); }
             var header = new Panel { Dock = DockStyle.Top, Height = 22, BackColor = SystemColors.ControlLight, Visible = AlwaysShowHeader || CloseButton };
             var title = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Text = pane.Text };

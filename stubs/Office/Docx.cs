@@ -18,7 +18,7 @@ namespace Microsoft.Office.Interop.Word
     {
         readonly DocumentImpl doc; readonly MainDocumentPart main;
         Story st; OpenXmlPart parte; CellInfo celda; int secciones;
-        readonly Stack<FieldImpl> campos = new Stack<FieldImpl>();
+        Stack<FieldImpl> campos = new Stack<FieldImpl>();
 
         Docx(DocumentImpl doc, MainDocumentPart main) { this.doc = doc; this.main = main; }
 
@@ -54,8 +54,9 @@ namespace Microsoft.Office.Interop.Word
 
         void Leer(Story story, OpenXmlPart part, IEnumerable<OpenXmlElement> bloques)
         {
-            st = story; parte = part; celda = null;
+            st = story; parte = part; celda = null; campos = new Stack<FieldImpl>();
             foreach (var e in bloques) Bloque(e);
+            while (campos.Count > 0) Poner(Story.FE, campos.Pop());
             if (st.Count == 0 || st.Chars[st.Count - 1].C != '\r') Poner('\r');
         }
 
@@ -199,10 +200,10 @@ namespace Microsoft.Office.Interop.Word
             var tp = sp.GetFirstChild<TitlePage>();
             si.DiffFirst = tp != null && (tp.Val == null || tp.Val.Value) ? -1 : 0;
             si.Columns = sp.GetFirstChild<W.Columns>()?.ColumnCount?.Value ?? 1;
-            var (guardaSt, guardaParte, guardaCelda) = (st, parte, celda);
+            var (guardaSt, guardaParte, guardaCelda, guardaCampos) = (st, parte, celda, campos);
             foreach (var r in sp.Elements<HeaderReference>()) Parte(si, 0, r.Type?.Value == HeaderFooterValues.First ? 1 : r.Type?.Value == HeaderFooterValues.Even ? 2 : 0, r.Id?.Value);
             foreach (var r in sp.Elements<FooterReference>()) Parte(si, 3, r.Type?.Value == HeaderFooterValues.First ? 1 : r.Type?.Value == HeaderFooterValues.Even ? 2 : 0, r.Id?.Value);
-            (st, parte, celda) = (guardaSt, guardaParte, guardaCelda);
+            (st, parte, celda, campos) = (guardaSt, guardaParte, guardaCelda, guardaCampos);
             return si;
         }
 

@@ -302,19 +302,19 @@ namespace Microsoft.Office.Interop.Word
 
     public enum WdCollapseDirection { wdCollapseEnd = 0, wdCollapseStart = 1 }
     public enum WdFieldType { wdFieldEmpty = -1, wdFieldHyperlink = 88, wdFieldMergeField = 59 }
-    public enum WdFieldKind { wdFieldKindNone = 0, wdFieldKindHot = 1, wdFieldKindWarm = 2, wdFieldKindCold = 3 }
+    public enum WdFieldKind { wdFieldKindNone = 0, wdFieldKindWarm = 2, wdFieldKindCold = 3 }
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 1, wdHeaderFooterFirstPage = 2, wdHeaderFooterEvenPages = 3 }
-    public enum WdColor { wdColorAutomatic = -16777216, wdColorBlack = 0, wdColorWhite = 16777215 }
+    public enum WdColor { wdColorAutomatic = -16777216 }
     public enum WdParagraphAlignment { wdAlignParagraphLeft = 0, wdAlignParagraphCenter = 1, wdAlignParagraphRight = 2, wdAlignParagraphJustify = 3 }
     public enum WdAutoFitBehavior { wdAutoFitFixed = 0, wdAutoFitContent = 1, wdAutoFitWindow = 2 }
-    public enum WdDefaultTableBehavior { wdWord8TableBehavior = 0, wdWord9TableBehavior = 1 }
-    public enum WdPreferredWidthType { wdPreferredWidthAuto = 1, wdPreferredWidthPercent = 2, wdPreferredWidthPoints = 3 }
+    public enum WdDefaultTableBehavior { wdWord9TableBehavior = 1 }
+    public enum WdPreferredWidthType { wdPreferredWidthAuto = 1, wdPreferredWidthPoints = 3 }
     public enum WdTextureIndex { wdTextureNone = 0 }
-    public enum WdBreakType { wdSectionBreakNextPage = 2, wdSectionBreakContinuous = 3, wdColumnBreak = 8 }
-    public enum WdRulerStyle { wdAdjustNone = 0, wdAdjustProportional = 1, wdAdjustFirstColumn = 2, wdAdjustSameWidth = 3 }
-    public enum WdCellVerticalAlignment { wdCellAlignVerticalTop = 0, wdCellAlignVerticalCenter = 1, wdCellAlignVerticalBottom = 3 }
-    public enum WdViewType { wdNormalView = 1, wdOutlineView = 2, wdPrintView = 3 }
-    public enum WdSeekView { wdSeekMainDocument = 0, wdSeekPrimaryHeader = 1, wdSeekPrimaryFooter = 4 }
+    public enum WdBreakType { wdSectionBreakContinuous = 3, wdLineBreak = 6, wdPageBreak = 7, wdColumnBreak = 8 }
+    public enum WdRulerStyle { wdAdjustNone = 0, wdAdjustFirstColumn = 2 }
+    public enum WdCellVerticalAlignment { wdCellAlignVerticalTop = 0, wdCellAlignVerticalCenter = 1 }
+    public enum WdViewType { wdNormalView = 1, wdPrintView = 3 }
+    public enum WdSeekView { wdSeekMainDocument = 0 }
     public enum WdSpecialPane { wdPaneNone = 0 }
 }
 

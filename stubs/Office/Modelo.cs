@@ -31,7 +31,7 @@ namespace Microsoft.Office.Interop.Word
         public TableInfo T; public int Span = 1, VMerge; // VMerge: 0 none, 1 first cell of a vertical merge, 2 covered
         public ShadingImpl Shading = new ShadingImpl(); public float Top, Bottom, Left = 5.4f, Right = 5.4f; public bool WordWrap = true, FitText;
         public WdCellVerticalAlignment VAlign;
-        public CellInfo Copia(TableInfo t) { var c = (CellInfo)MemberwiseClone(); c.T = t; return c; }
+        public CellInfo Copia(TableInfo t) { var c = (CellInfo)MemberwiseClone(); c.T = t; c.Shading = Shading.Copia(); return c; }
     }
     sealed class PictureInfo { public byte[] Bytes; public string Name; }
     sealed class HFInfo { public Story Story; public bool Link; }
@@ -66,7 +66,18 @@ namespace Microsoft.Office.Interop.Word
         List<RangeImpl> Vivos() { rangos.RemoveAll(w => !w.IsAlive); return rangos.Select(w => w.Target as RangeImpl).Where(r => r != null).ToList(); }
 
         public static TableInfo TableOf(Ch c) => c.Cell?.T ?? (c.C == Fila ? (TableInfo)c.Tag : null);
-        public int Find(object tag, char c) => Chars.FindIndex(x => x.C == c && x.Tag == tag);
+        int version, versionIndice = -1; Dictionary<(object, char), int> indice;
+        /// <summary>Position of the mark c of tag (a field's begin/separator/end...), or -1.</summary>
+        public int Find(object tag, char c)
+        {
+            if (versionIndice != version)
+            {
+                indice = new Dictionary<(object, char), int>();
+                for (int i = 0; i < Count; i++) if (Chars[i].Tag != null) indice[(Chars[i].Tag, Chars[i].C)] = i;
+                versionIndice = version;
+            }
+            return tag != null && indice.TryGetValue((tag, c), out int k) ? k : -1;
+        }
 
         /// <summary>Inserts at p. The selection, when at p, moves after the new text; other ranges at p stay in front.</summary>
         public int Insert(int p, IList<Ch> items, bool fueraDeTabla = false)
@@ -83,7 +94,7 @@ namespace Microsoft.Office.Interop.Word
                 if (c.F == null) c.F = c.FinParrafo && fin != null ? fmt.With(f => f.Align = fin.F.Align) : fmt;
             }
             Chars.InsertRange(p, items);
-            int n = items.Count;
+            int n = items.Count; version++;
             foreach (var r in Vivos())
             {
                 if (r.S > p || r.S == p && r.Sel) r.S += n;
@@ -97,7 +108,7 @@ namespace Microsoft.Office.Interop.Word
 
         void RemoveAt(int i)
         {
-            Chars.RemoveAt(i);
+            Chars.RemoveAt(i); version++;
             foreach (var r in Vivos()) { if (r.S > i) r.S--; if (r.E > i) r.E--; }
         }
 
@@ -115,6 +126,7 @@ namespace Microsoft.Office.Interop.Word
                     var c = Chars[i];
                     if (c.C != FB && c.C != FS && c.C != FE) continue;
                     int fb = Find(c.Tag, FB), fe = Find(c.Tag, FE);
+                    if (fb < 0 || fe < 0) continue;
                     if (fb < a) { a = fb; crece = true; }
                     if (fe + 1 > b) { b = fe + 1; crece = true; }
                 }
@@ -138,7 +150,7 @@ namespace Microsoft.Office.Interop.Word
                 var c = Chars[i];
                 switch (c.C)
                 {
-                    case FB: int s = Find(c.Tag, FS); i = s >= 0 ? s : Find(c.Tag, FE); break;
+                    case FB: int s = Find(c.Tag, FS); i = Math.Max(i, s >= 0 ? s : Find(c.Tag, FE)); break;
                     case FS: case FE: break;
                     case Celda: if (c.Cell.VMerge != 2) sb.Append("\r\a"); break;
                     case Fila: sb.Append("\r\a"); break;
@@ -312,7 +324,7 @@ namespace Microsoft.Office.Interop.Word
             var s = new Story(Doc) { Owner = owner, Slot = slot };
             var mapa = new Dictionary<object, object>();
             Func<object, object> nuevo = o => o == null ? null : mapa.TryGetValue(o, out var n) ? n : mapa[o] =
-                o is FieldImpl ? new FieldImpl(s) : o is TableInfo t ? new TableInfo { Widths = t.Widths.ToList(), WidthType = t.WidthType, Fit = t.Fit } : o;
+                o is FieldImpl ? new FieldImpl(s) : o is TableInfo t ? new TableInfo { Widths = t.Widths.ToList(), WidthType = t.WidthType, Fit = t.Fit, Shading = t.Shading.Copia() } : o;
             foreach (var c in Chars)
                 s.Chars.Add(new Ch(c.C, nuevo(c.Tag), c.Cell == null ? null : (CellInfo)(mapa.TryGetValue(c.Cell, out var x) ? x : mapa[c.Cell] = c.Cell.Copia((TableInfo)nuevo(c.Cell.T))), c.F));
             return s;

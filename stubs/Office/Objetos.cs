@@ -98,8 +98,8 @@ namespace Microsoft.Office.Interop.Word
         public void Collapse(ref object Direction) => R.Collapse(ref Direction);
         public int Delete(ref object Unit, ref object Count)
         {
-            int s = R.S, e = R.E, n = R.St.Count;
-            if (s == e) e = s + (Util.Omitido(Count) ? 1 : Convert.ToInt32(Count));
+            int s = R.S, e = R.E, n = R.St.Count, k = Util.Omitido(Count) ? 1 : Convert.ToInt32(Count);
+            if (s == e) { if (k < 0) s += k; else e += k; } // collapsed: the characters after it (before it when Count < 0)
             R.St.Delete(s, e);
             return n - R.St.Count;
         }
@@ -111,12 +111,12 @@ namespace Microsoft.Office.Interop.Word
         public void TypeParagraph() => TypeText("\r");
         public void InsertBreak(ref object Type)
         {
-            int t = Util.Omitido(Type) ? 7 : Convert.ToInt32(Type);
+            int t = Util.Omitido(Type) ? (int)WdBreakType.wdPageBreak : Convert.ToInt32(Type);
             if (R.S < R.E) R.St.Delete(R.S, R.E);
             Ch c;
             if (t == (int)WdBreakType.wdColumnBreak) c = new Ch('\x0E');
-            else if (t == 6) c = new Ch('\v');
-            else if (t == 7) c = new Ch('\f');
+            else if (t == (int)WdBreakType.wdLineBreak) c = new Ch('\v');
+            else if (t == (int)WdBreakType.wdPageBreak) c = new Ch('\f');
             else if (t >= 2 && t <= 5)
             {
                 if (!R.St.EsPrincipal || R.S < R.St.Count && R.St.Chars[R.S].Cell != null) throw Util.Error("No se puede insertar un salto de sección aquí.");
@@ -315,6 +315,7 @@ namespace Microsoft.Office.Interop.Word
         public WdColor BackgroundPatternColor { get; set; } = WdColor.wdColorAutomatic;
         public WdColor ForegroundPatternColor { get; set; } = WdColor.wdColorAutomatic;
         public WdTextureIndex Texture { get; set; }
+        internal ShadingImpl Copia() => (ShadingImpl)MemberwiseClone();
     }
 
     sealed class FontImpl : _Font
@@ -340,7 +341,7 @@ namespace Microsoft.Office.Interop.Word
         }
         public WdParagraphAlignment Alignment
         {
-            get => Marcas().First().F.Align;
+            get => Marcas().FirstOrDefault()?.F.Align ?? WdParagraphAlignment.wdAlignParagraphLeft;
             set { foreach (var c in Marcas().ToList()) c.F = c.F.With(f => f.Align = value); r.St.Doc.Touch(); }
         }
     }

@@ -120,7 +120,8 @@ static class Word
     {
         if (string.IsNullOrEmpty(ruta) || !File.Exists(ruta)) return false;
         var nombre = Path.GetFileName(ruta);
-        var propietario = Path.Combine(Path.GetDirectoryName(ruta) ?? "", "~$" + (nombre.Length > 2 ? nombre[2..] : nombre));
+        int largo = Path.GetFileNameWithoutExtension(nombre).Length;
+        var propietario = Path.Combine(Path.GetDirectoryName(ruta) ?? "", "~$" + nombre[(largo <= 6 ? 0 : largo == 7 ? 1 : 2)..]);
         if (File.Exists(propietario)) return true;
         try { using var f = new FileStream(ruta, FileMode.Open, FileAccess.ReadWrite, FileShare.None); return false; }
         catch (IOException) { return true; }

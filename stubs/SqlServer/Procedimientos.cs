@@ -31,12 +31,7 @@ static class Procedimientos
         foreach (var p in ps.Where(p => !p.PorDefecto))
             args[p.Nombre.TrimStart('@').ToLowerInvariant()] = p.Valor ?? DBNull.Value;
         var (esquema, proc) = Partir(nombre);
-        if (Extensiones.TryGetValue(esquema + "." + proc, out var ext))
-        {
-            if (Buscar(pg, esquema, proc) == null && proc != "doctablalistado" && proc != "validarformulasplantilla")
-                throw NoExiste(nombre);
-            return ext(pg, args);
-        }
+        if (Extensiones.TryGetValue(esquema + "." + proc, out var ext)) return ext(pg, args);
         return Llamar(pg, esquema, proc, args, ps.Any(p => p.Salida), nombre);
     }
 
@@ -48,12 +43,12 @@ static class Procedimientos
         return partes.Length > 1 ? (partes[^2], partes[^1]) : ("dbo", partes[0]);
     }
 
-    record Funcion(int Oid, string Retorno, List<(string Nombre, string Tipo)> Entradas);
+    record Funcion(int Oid, string Retorno, List<(string Nombre, string Tipo)> Entradas, int ConDefecto);
 
     static Funcion Buscar(NpgsqlConnection pg, string esquema, string nombre)
     {
         using var cmd = new NpgsqlCommand(@"SELECT p.oid::int, p.prorettype::regtype::text, coalesce(p.proargnames, '{}'),
-            coalesce(p.proallargtypes, p.proargtypes::oid[])::regtype[]::text[], coalesce(p.proargmodes::text[], '{}')
+            coalesce(p.proallargtypes, p.proargtypes::oid[])::regtype[]::text[], coalesce(p.proargmodes::text[], '{}'), p.pronargdefaults::int
             FROM pg_proc p JOIN pg_namespace n ON n.oid = p.pronamespace WHERE n.nspname = $1 AND p.proname = $2", pg);
         cmd.Parameters.AddWithValue(esquema);
         cmd.Parameters.AddWithValue(nombre);
@@ -63,7 +58,7 @@ static class Procedimientos
         var entradas = new List<(string, string)>();
         for (int i = 0; i < tipos.Length; i++)
             if (modos.Length == 0 || modos[i] == "i" || modos[i] == "b") entradas.Add((i < nombres.Length ? nombres[i] : "", tipos[i]));
-        return new Funcion(r.GetInt32(0), r.GetString(1), entradas);
+        return new Funcion(r.GetInt32(0), r.GetString(1), entradas, r.GetInt32(5));
     }
 
     /// <summary>Llama a la función de PostgreSQL con los parámetros por nombre.</summary>
@@ -80,6 +75,9 @@ static class Procedimientos
             cmd.Parameters.Add(new NpgsqlParameter { Value = Convertir(valor, tipo) });
             lista.Add($"{clave} => ${cmd.Parameters.Count}::{tipo}");
         }
+        foreach (var (arg, _) in f.Entradas.Take(f.Entradas.Count - f.ConDefecto))
+            if (!args.ContainsKey(arg))
+                throw new ErrorSql(201, $"Procedure or function '{original ?? nombre}' expects parameter '@{arg}', which was not supplied.");
         var llamada = $"{esquema}.{nombre}({string.Join(", ", lista)})";
         var res = new Resultado();
         if (f.Retorno == "void")
@@ -116,6 +114,7 @@ static class Procedimientos
         return tipo switch
         {
             "smallint" => Convert.ToInt16(v, inv),
+            "smallint[]" => (short[])v,
             "integer" => Convert.ToInt32(v, inv),
             "bigint" => Convert.ToInt64(v, inv),
             "boolean" => Convert.ToBoolean(v, inv),
@@ -205,13 +204,8 @@ static class Procedimientos
             while (r.Read())
                 if (!FormulaCorrecta(r.IsDBNull(1) ? "" : r.GetString(1))) errores.Add(r.GetInt16(0));
         }
-        using (var cmd = new NpgsqlCommand("UPDATE dbo.plantillaformula SET tieneerror = idformula = ANY($2) WHERE idplantilla = $1", pg))
-        {
-            cmd.Parameters.AddWithValue(id);
-            cmd.Parameters.AddWithValue(errores.ToArray());
-            cmd.ExecuteNonQuery();
-        }
-        return new Resultado();
+        a["conerror"] = errores.ToArray();
+        return Llamar(pg, "dbo", "validarformulasplantilla", a, false);
     }
 
     public static bool FormulaCorrecta(string f)

@@ -23,6 +23,19 @@ static class Programa
         var escucha = new TcpListener(IPAddress.Loopback, puerto);
         escucha.Start();
         Console.WriteLine("Sustituto de SQL Server escuchando en 127.0.0.1," + puerto);
+        try
+        {
+            // También "localhost" cuando se resuelve a ::1.
+            var v6 = new TcpListener(IPAddress.IPv6Loopback, puerto);
+            v6.Start();
+            new Thread(() => Aceptar(v6)) { IsBackground = true }.Start();
+        }
+        catch (SocketException) { }
+        Aceptar(escucha);
+    }
+
+    static void Aceptar(TcpListener escucha)
+    {
         while (true)
         {
             var cliente = escucha.AcceptTcpClient();
@@ -102,7 +115,7 @@ class Sesion
                 }
             }
         }
-        catch (Exception e) when (e is IOException || e is SocketException || e is InvalidDataException) { }
+        catch (Exception e) { if (e is not IOException and not SocketException) Console.WriteLine("Conexión cerrada: " + e.Message); }
         finally { pg?.Dispose(); cliente.Dispose(); }
     }
 
@@ -224,14 +237,17 @@ class Sesion
         var w = new Escritor();
         while (l.Pos < d.Length)
         {
-            int largoNombre = l.U16();
-            string nombre = largoNombre == 0xFFFF ? (l.U16() == 10 ? "sp_executesql" : "sp_desconocido") : l.Ucs2(largoNombre);
-            l.U16();
-            var ps = new List<Parametro>();
-            while (l.Pos < d.Length && d[l.Pos] != 0xFF && d[l.Pos] != 0x80) ps.Add(l.Parametro());
-            if (l.Pos < d.Length) l.Pos++;
+            string nombre = "";
+            bool leido = false;
             try
             {
+                int largoNombre = l.U16();
+                nombre = largoNombre == 0xFFFF ? (l.U16() == 10 ? "sp_executesql" : "sp_desconocido") : l.Ucs2(largoNombre);
+                l.U16();
+                var ps = new List<Parametro>();
+                while (l.Pos < d.Length && d[l.Pos] != 0xFF && d[l.Pos] != 0x80) ps.Add(l.Parametro());
+                if (l.Pos < d.Length) l.Pos++;
+                leido = true;
                 var res = Procedimientos.Ejecutar(pg, nombre, ps);
                 if (res.Tabla != null) { w.Tabla(res.Tabla); w.Done(0xFF, 0x11, res.Tabla.Filas.Count); }
                 w.Byte(0x79); w.Bytes(BitConverter.GetBytes(0));
@@ -250,8 +266,10 @@ class Sesion
             catch (Exception e)
             {
                 var es = e as ErrorSql ?? new ErrorSql(50000, (e as PostgresException)?.MessageText ?? e.Message);
+                Console.WriteLine(nombre + ": " + es.Message);
                 w.Error(es.Numero, es.Message, es.Clase, nombre);
                 w.Done(0xFE, 0x02, 0);
+                if (!leido) break;
             }
         }
         return w.ToArray();

@@ -173,6 +173,9 @@ BEGIN
   PERFORM addin.asegurarcategoriageneral($1);
   UPDATE dbo.plantillavariable v SET idcatvar = 0 WHERE v.idplantilla = $1 AND v.idcatvar = $2;
   DELETE FROM dbo.plantillacategoria c WHERE c.idplantilla = $1 AND c.idcategoria = $2;
+  -- Los ID siguen siendo el orden, sin huecos.
+  UPDATE dbo.plantillacategoria c SET idcategoria = c.idcategoria - 1 WHERE c.idplantilla = $1 AND c.idcategoria > $2;
+  UPDATE dbo.plantillavariable v SET idcatvar = v.idcatvar - 1 WHERE v.idplantilla = $1 AND v.idcatvar > $2;
 END $$;
 
 -- Coloca la variable justo antes de la que tiene el orden @OrdenDst, o la última de su categoría.
@@ -287,6 +290,10 @@ BEGIN
     (SELECT x.idformula, row_number() OVER (ORDER BY x.idformula) AS nuevo FROM dbo.plantillaformula x WHERE x.idplantilla = $1) n
   WHERE f.idplantilla = $1 AND f.idformula = n.idformula;
 END $$;
+
+-- Marca las fórmulas con error; cuáles lo tienen lo calcula el servidor TDS.
+CREATE FUNCTION dbo.validarformulasplantilla(idplantilla int, conerror smallint[] DEFAULT '{}') RETURNS void LANGUAGE sql AS $$
+  UPDATE dbo.plantillaformula f SET tieneerror = f.idformula = ANY($2) WHERE f.idplantilla = $1 $$;
 
 -- Datos que usan las fórmulas de dbo.DocTablaListado (las evalúa el servidor TDS).
 CREATE FUNCTION dbo.logodal(idlogo smallint) RETURNS bytea LANGUAGE sql AS $$ SELECT imagen FROM dbo.logo WHERE logo.idlogo = $1 $$;

@@ -9,7 +9,7 @@ PUERTO_PG=54329
 PGBIN=$(ls -d /usr/lib/postgresql/*/bin 2>/dev/null | sort -V | tail -1)
 [ -x "$PGBIN/initdb" ] || { echo "Falta PostgreSQL: apt-get install postgresql" >&2; exit 1; }
 mkdir -p "$BASE"
-como_pg() { if [ "$(id -u)" = 0 ]; then runuser -u postgres -- "$@"; else "$@"; fi; }
+como_pg() { if [ "$(id -u)" = 0 ]; then (cd "$BASE" && runuser -u postgres -- "$@"); else "$@"; fi; }
 
 bash "$DIR/stop.sh" >/dev/null 2>&1 || true
 if [ ! -f "$BASE/pg/PG_VERSION" ]; then

@@ -26,17 +26,19 @@ namespace WordHost
         readonly Word.ApplicationClass word = new Word.ApplicationClass();
         readonly ZenraVik.AddinModule module;
         readonly string[] files;
-        readonly Panel ribbonArea = new Panel { Dock = DockStyle.Top, Height = 130 };
+        readonly Panel ribbonArea = new Panel { Dock = DockStyle.Top, Height = 148 };
         readonly Panel paneArea = new Panel { Dock = DockStyle.Fill };
         readonly TextBox view = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, HideSelection = false, BackColor = Color.White };
         readonly ToolStripMenuItem windowMenu = new ToolStripMenuItem("&Window");
         readonly List<int> map = new List<int>();
+        bool redrawPending;
 
         public HostForm(string[] files)
         {
             this.files = files;
             Text = "Word";
-            Size = new Size(1280, 860);
+            var screen = Screen.PrimaryScreen.WorkingArea;
+            Size = new Size(Math.Min(1280, screen.Width), Math.Min(860, screen.Height));
             var menu = new MenuStrip();
             var file = new ToolStripMenuItem("&File");
             file.DropDownItems.Add("&Open...", null, (s, e) => OpenDialog());
@@ -52,10 +54,15 @@ namespace WordHost
             MainMenuStrip = menu;
             view.MouseUp += (s, e) => SelectionMoved();
             view.KeyUp += (s, e) => SelectionMoved();
-            word.Changed += (s, e) => ShowDocument();
+            word.Changed += (s, e) =>
+            {
+                if (redrawPending || !IsHandleCreated) return;
+                redrawPending = true;
+                BeginInvoke((Action)(() => { redrawPending = false; ShowDocument(); }));
+            };
             Activated += (s, e) => ShowDocument();
             module = new ZenraVik.AddinModule();
-            module.ConnectToHost(word, 16, ribbonArea, paneArea);
+            module.ConnectToHost(word, int.Parse(word.Version.Split('.')[0]), ribbonArea, paneArea);
         }
 
         public Word.ApplicationClass Word => word;
@@ -155,6 +162,11 @@ namespace WordHost
             Text = (doc?.Name ?? "") + " - Word";
             if (view.Text != sb.ToString())
                 view.Text = sb.ToString();
+            if (doc == null) return;
+            var sel = word.Selection;
+            int a = map.FindIndex(p => p >= sel.Start), b = map.FindLastIndex(p => p >= 0 && p < sel.End);
+            if (a >= 0 && (view.SelectionStart != a || view.SelectionLength != Math.Max(0, b + 1 - a)))
+                view.Select(a, Math.Max(0, b + 1 - a));
         }
 
         void Stories(StringBuilder sb, Word.HeadersFooters hfs, string kind, int section)
@@ -173,7 +185,8 @@ namespace WordHost
         void Append(StringBuilder sb, Word.Range range, bool body)
         {
             string text = range.Text ?? "";
-            int start = range.Start, left = -1;
+            int[] at = body ? word.TextPositions(range) : null;
+            int left = -1;
             var rows = new Queue<int>();
             foreach (Word.Table t in range.Tables)
                 foreach (Word.Row r in t.Rows)
@@ -181,7 +194,7 @@ namespace WordHost
             for (int i = 0; i < text.Length; i++)
             {
                 char c = text[i];
-                int pos = body ? start + i : -1;
+                int pos = body ? at[i] : -1;
                 if (c == '\r' && i + 1 < text.Length && text[i + 1] == '\a')
                 {
                     if (left < 0) left = rows.Count > 0 ? rows.Dequeue() : int.MaxValue;
