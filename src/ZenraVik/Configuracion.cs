@@ -242,6 +242,12 @@ namespace ZenraVik
                     con.Save();
                 }
             }
+            catch (NotSupportedException)
+            {
+                // Sin DPAPI (fuera de Windows) la cadena de conexión se guarda sin cifrar.
+                con.GetSection(@"connectionStrings").SectionInformation.UnprotectSection();
+                con.Save(ConfigurationSaveMode.Full);
+            }
             catch (Exception) { }
         }
 

@@ -130,6 +130,7 @@ namespace AddinExpress.MSO
         /// <summary>Returns false when a handler cancels the close; otherwise the document's panes are dropped.</summary>
         public bool RaiseDocumentBeforeClose(object document)
         {
+            SyncPanes();
             var e = new ADXHostBeforeActionEventArgs();
             foreach (var ev in Parts<ADXWordAppEvents>())
                 Guard(() => ev.OnBeforeClose(e));

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using WordHost;
+using Xunit;
+
+namespace ZenraVik.Tests
+{
+    /// <summary>
+    /// Arranque, estado de cada documento, conexión SQL, parámetros, créditos y paneles recordados, con el
+    /// complemento cargado en el anfitrión de Word (stubs/Word) contra el sustituto de SQL Server.
+    /// </summary>
+    public class ArranqueTests : IDisposable
+    {
+        const string Conexion = "Data Source=127.0.0.1,14330;Initial Catalog=ZenraVik;User ID=zenravik;Password=zenravik";
+        static readonly string Muestras = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SqlServer/muestras");
+        static readonly string FicheroConfig = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CGS S.L", "ZenraVik", "User.config");
+        HostForm host;
+
+        public ArranqueTests()
+        {
+            File.Delete(FicheroConfig);
+            host = Arrancar();
+        }
+
+        public void Dispose()
+        {
+            host.Close();
+            File.Delete(FicheroConfig);
+            Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
+        }
+
+        static HostForm Arrancar(params string[] ficheros)
+        {
+            var h = new HostForm(ficheros);
+            h.Show();
+            Application.DoEvents();
+            return h;
+        }
+
+        static string Muestra(string nombre) => Path.GetFullPath(Path.Combine(Muestras, nombre));
+
+        static IEnumerable<Control> Controles(Control c) => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(Controles(h)));
+
+        Button Boton(string texto) => Controles(host).OfType<Button>().Single(b => b.Text.Replace("\n", " ") == texto);
+
+        IEnumerable<string> Cajas => Controles(host).OfType<TextBox>().Where(t => t.ReadOnly && !t.Multiline).Select(t => t.Text);
+
+        static T Hijo<T>(Control f, string nombre) where T : Control => (T)f.Controls.Find(nombre, true).Single();
+
+        /// <summary>Atiende el primer formulario modal que cumpla la condición en cuanto se muestra.</summary>
+        static void AlAbrirse(Func<Form, bool> cual, Action<Form> accion)
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && cual(x));
+                if (f == null) return;
+                t.Stop();
+                accion(f);
+            };
+            t.Start();
+        }
+
+        static void AlAbrirse<T>(Action<T> accion) where T : Form => AlAbrirse(f => f is T, f => accion((T)f));
+
+        /// <summary>Cierra el siguiente MessageBox y cuenta los mostrados.</summary>
+        static void AceptarMensaje(List<string> mensajes) =>
+            AlAbrirse(f => f.GetType().Name == "MessageBoxForm", f => { mensajes.Add(string.Join(" ", Controles(f).Select(c => c.Text)) + f.Text); f.Close(); });
+
+        [Fact]
+        public void ElEstadoSigueAlDocumentoActivo()
+        {
+            var vacio = host.Word.ActiveDocument;
+            Assert.Equal(TipoDocActivo.Documento, Global.TipoDocActivo);
+            Assert.False(Boton("Fórmulas").Enabled);
+            Assert.True(Boton("Imágenes").Enabled);
+
+            host.Open(Muestra("PLANTEJEMPLO_es.docx"));
+            Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
+            Assert.Equal("PLANTEJEMPLO", Global.PlantillaActiva.Codigo);
+            Assert.Subset(new HashSet<string>(Cajas), new HashSet<string> { "Tramitación", "PLANTEJEMPLO", "Castellano", "ZenraVik" });
+            Assert.True(Boton("Fórmulas").Enabled);
+
+            host.Activate(vacio);
+            Assert.Equal(TipoDocActivo.Documento, Global.TipoDocActivo);
+            Assert.DoesNotContain("PLANTEJEMPLO", Cajas);
+
+            host.CloseActive();
+            Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
+            host.CloseActive();
+            Assert.Equal(TipoDocActivo.Ninguno, Global.TipoDocActivo);
+            Assert.False(Boton("Imágenes").Enabled);
+            Assert.True(Boton("Parámetros").Enabled);
+            Assert.True(Boton("Conexión SQL").Enabled);
+        }
+
+        void CambiarBaseDatos(string baseDatos, bool aceptar)
+        {
+            AlAbrirse<FormSelectDatabase>(f =>
+            {
+                Hijo<TextBox>(f, "txtBaseDatos").Text = baseDatos;
+                Hijo<Button>(f, aceptar ? "buttonOK" : "buttonCancel").PerformClick();
+            });
+            Boton("Conexión SQL").PerformClick();
+        }
+
+        [Fact]
+        public void ConexionSQLCambiaLaBaseDeDatosYResincroniza()
+        {
+            host.Open(Muestra("PLANTEJEMPLO_es.docx"));
+            var mensajes = new List<string>();
+
+            AceptarMensaje(mensajes);
+            CambiarBaseDatos("NoExiste", true);
+            Assert.Single(mensajes);
+            Assert.Equal(TipoDocActivo.Ninguno, Global.TipoDocActivo);
+            Assert.Contains("NoExiste", Cajas);
+            Assert.DoesNotContain("PLANTEJEMPLO", Cajas);
+
+            CambiarBaseDatos("ZenraVik", false);
+            Assert.Contains("NoExiste", Global.ConexionSQL);
+
+            CambiarBaseDatos("ZenraVik", true);
+            Assert.Single(mensajes);
+            Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
+            Assert.Contains("PLANTEJEMPLO", Cajas);
+        }
+
+        [Fact]
+        public void ParametrosSeGuardanAlCerrarYSeLeenAlArrancar()
+        {
+            var mensajes = new List<string>();
+            AlAbrirse<FormConfiguracion>(f =>
+            {
+                Hijo<CheckBox>(f, "chPonerTitulo").Checked = true;
+                Hijo<RadioButton>(f, "rbDetras").Checked = true;
+                Hijo<CheckBox>(f, "chSaltoLinea").Checked = true;
+                Hijo<ComboBox>(f, "cboIdioma").SelectedIndex = 2;
+                Hijo<TextBox>(f, "tbTextoCajetin").Text = "Verifique este documento";
+                AceptarMensaje(mensajes);
+                Hijo<Button>(f, "buttonOK").PerformClick();
+            });
+            Boton("Parámetros").PerformClick();
+            Assert.Single(mensajes);
+            Assert.Equal(PosicionTituloMergeField.Final, Global.PonerTitulo);
+            Assert.True(Global.SaltoLinea);
+            Assert.Equal("eu-ES", Global.IdiomaUsuario.Name);
+            Assert.Equal("Verifique este documento", Global.TextosCajetin["es"]);
+
+            host.Close();
+            Global.PonerTitulo = PosicionTituloMergeField.Ninguno;
+            Global.SaltoLinea = false;
+            Global.IdiomaUsuario = null;
+            Global.ConexionSQL = null;
+
+            host = Arrancar();
+            Assert.Equal(PosicionTituloMergeField.Final, Global.PonerTitulo);
+            Assert.True(Global.SaltoLinea);
+            Assert.Equal("eu-ES", Thread.CurrentThread.CurrentUICulture.Name);
+            Assert.Equal("Verifique este documento", Global.TextosCajetin["es"]);
+            Assert.Equal(Conexion, Global.ConexionSQL);
+        }
+
+        [Fact]
+        public void CreditosMuestraNombreYVersion()
+        {
+            string texto = null;
+            AlAbrirse<FormAcercaDe>(f => { texto = string.Join(" ", Controles(f).Select(c => c.Text)); f.Close(); });
+            var creditos = typeof(AddinModule).GetField("btCreditos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Module);
+            creditos.GetType().GetMethod("Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(creditos, null);
+            Assert.Contains("ZenraVik", texto);
+            Assert.Contains(typeof(AddinModule).Assembly.GetName().Version.ToString(), texto);
+        }
+
+        [Fact]
+        public void LosPanelesAbiertosVuelvenConLaSiguientePlantilla()
+        {
+            host.Close();
+            host = Arrancar(Muestra("PLANTEJEMPLO_es.docx"));
+            Boton("Fórmulas").PerformClick();
+            host.CloseActive();
+            Assert.True(Global.PanelFormulasVisibleAlInicio);
+            Assert.False(Global.PanelPlantillaVisibleAlInicio);
+
+            host.Close();
+            Global.PanelFormulasVisibleAlInicio = false;
+            host = Arrancar();
+            host.Open(Muestra("PLANTEJEMPLO_es.docx"));
+            Assert.True(Global.EstaPanelCargado(TipoWordPanel.Formulas));
+            Assert.False(Global.EstaPanelCargado(TipoWordPanel.Plantilla));
+        }
+    }
+}
