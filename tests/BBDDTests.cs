@@ -254,10 +254,13 @@ namespace ZenraVik.Tests
             Assert.True(BBDD.TryListarNombreCamposEnPlantilla(2, out campos));
             Assert.Equal(new[] { "Saludo", "NombreInteresado", "DNIInteresado", "NumeroExpediente", "TipoSolicitudTexto", "TableStart:Lineas",
                 "Descripcion", "Importe", "TableEnd:Lineas", "FechaResolucion", "NumeroExpediente" }, campos);
-            // El servidor lee el documento en el mismo orden que el complemento en Word.
+            // El servidor lee el documento en el mismo orden que el complemento en Word (cerrado: abierto está en uso).
+            var enWord = Global.DocObtenColeccionMergeFieldRegion().ListaTodos.Select(c => c.NombreCompleto).ToList();
+            Assert.False(BBDD.TryListarNombreCamposEnPlantilla(1, out campos));
+            word.ActiveDocument.Close();
             Assert.True(BBDD.TryListarNombreCamposEnPlantilla(1, out campos));
-            Assert.Equal(Global.DocObtenColeccionMergeFieldRegion().ListaTodos.Select(c => c.NombreCompleto),
-                Global.GenerarColeccionMergeFieldRegion(campos).ListaTodos.Select(c => c.NombreCompleto));
+            Assert.Equal(enWord, Global.GenerarColeccionMergeFieldRegion(campos).ListaTodos.Select(c => c.NombreCompleto));
+            Abrir(Ruta(1));
 
             var ruta = Ruta(2);
             var propietario = Path.Combine(Path.GetDirectoryName(ruta), "~$" + Path.GetFileName(ruta).Substring(2));

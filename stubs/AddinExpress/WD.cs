@@ -135,7 +135,7 @@ namespace AddinExpress.WD
                 ?? throw new TypeLoadException("Task pane class not found: " + TaskPaneClassName);
             var pane = (ADXWordTaskPane)Activator.CreateInstance(type);
             var frame = new Panel { Visible = false, BorderStyle = BorderStyle.FixedSingle };
-            if (Position == ADXWordTaskPanePosition.Bottom) { frame.Dock = DockStyle.Bottom; frame.Height = 300; }
+            if (Position == ADXWordTaskPanePosition.Bottom) { frame.Dock = DockStyle.Bottom; frame.Height = Math.Max(300, Math.Min(pane.Height, 450)); }
             else { frame.Dock = DockStyle.Right; frame.Width = Math.Max(240, Math.Min(pane.Width, 360)); }
             var header = new Panel { Dock = DockStyle.Top, Height = 22, BackColor = SystemColors.ControlLight, Visible = AlwaysShowHeader || CloseButton };
             var title = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft, Text = pane.Text };
@@ -153,6 +153,11 @@ namespace AddinExpress.WD
             frame.Controls.Add(pane);
             frame.Controls.Add(header);
             owner.PaneArea?.Controls.Add(frame);
+            // Right panes take the whole height, bottom panes the width left of them, as in Word.
+            if (Position == ADXWordTaskPanePosition.Right) frame.SendToBack();
+            else if (owner.PaneArea != null)
+                foreach (Control c in owner.PaneArea.Controls.Cast<Control>().Where(c => c.Dock == DockStyle.Right).ToList())
+                    c.SendToBack();
             slots[Key] = new Slot { Pane = pane, Frame = frame };
             pane.VisibleSet = Sync;
             pane.Show();

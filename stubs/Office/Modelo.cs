@@ -431,6 +431,12 @@ namespace Microsoft.Office.Interop.Word
             r.St.Text(r.S, r.E, l);
             return l.ToArray();
         }
+        /// <summary>For the host: the bytes of each inline picture of range (each '/' of range.Text), in order.</summary>
+        public byte[][] Pictures(Range range)
+        {
+            var r = (RangeImpl)range;
+            return r.St.Chars.Skip(r.S).Take(r.E - r.S).Where(c => c.C == Story.Imagen).Select(c => ((PictureInfo)c.Tag).Bytes).ToArray();
+        }
         public Window ActiveWindow => Activo.Win;
         public Options Options => opciones;
 
@@ -438,6 +444,7 @@ namespace Microsoft.Office.Interop.Word
         internal void Cerrar(DocumentImpl d)
         {
             Docs.Remove(d);
+            BorrarPropietario(d);
             if (activo == d) activo = Docs.LastOrDefault();
             Touch();
         }
@@ -451,9 +458,28 @@ namespace Microsoft.Office.Interop.Word
                 if (!File.Exists(ruta)) throw new COMException("Lo sentimos, no encontramos el archivo " + ruta + ".", unchecked((int)0x800A1436));
                 d = Docx.Abrir(this, ruta);
                 Docs.Add(d);
+                // Like Word, an open file has its hidden owner file "~$name" beside it while it is open.
+                try { File.WriteAllText(Propietario(ruta), Environment.UserName); } catch (IOException) { } catch (UnauthorizedAccessException) { }
             }
             Activar(d);
             return d;
+        }
+
+        /// <summary>Word's owner file name: a name of 8 or more characters before the extension loses its first two, one of 7 its first.</summary>
+        static string Propietario(string ruta)
+        {
+            var n = Path.GetFileName(ruta); int l = Path.GetFileNameWithoutExtension(n).Length;
+            return Path.Combine(Path.GetDirectoryName(ruta), "~$" + n.Substring(l <= 6 ? 0 : l == 7 ? 1 : 2));
+        }
+        static void BorrarPropietario(DocumentImpl d)
+        {
+            if (Path.IsPathRooted(d.FullName)) try { File.Delete(Propietario(d.FullName)); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+        }
+
+        public ApplicationClass()
+        {
+            // Quitting Word removes the owner files of the documents still open.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Docs.ToList().ForEach(BorrarPropietario);
         }
 
         internal Document Nuevo()

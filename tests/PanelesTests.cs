@@ -1,0 +1,328 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace ZenraVik.Tests
+{
+    /// <summary>
+    /// Paneles Variables, Fórmulas y Plantilla, Refrescar y Verificar, con el complemento cargado como lo carga el
+    /// anfitrión de Word sobre la plantilla de muestra PLANTEJEMPLO en castellano.
+    /// </summary>
+    public class PanelesTests : IDisposable
+    {
+        const string Conexion = "Data Source=127.0.0.1,14330;Initial Catalog=ZenraVik;User ID=zenravik;Password=zenravik";
+        readonly Word.ApplicationClass word = new Word.ApplicationClass();
+        readonly AddinModule modulo = new AddinModule();
+        readonly Form ventana = new Form { Width = 1300, Height = 800 };
+        readonly Panel cinta = new Panel { Dock = DockStyle.Top, Height = 150 }, paneles = new Panel { Dock = DockStyle.Fill };
+        readonly Word.Document doc;
+
+        public PanelesTests()
+        {
+            Global.ConexionSQL = Conexion;
+            ventana.Controls.Add(paneles);
+            ventana.Controls.Add(cinta);
+            modulo.ConnectToHost(word, 16, cinta, paneles);
+            ventana.Show();
+            doc = word.Documents.Open(Ruta(1));
+            modulo.RaiseDocumentOpen(doc);
+            modulo.RaiseDocumentChange();
+            Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
+        }
+
+        public void Dispose()
+        {
+            ventana.Close();
+            doc.Close();
+        }
+
+        static string Ruta(short idioma)
+        {
+            Global.PlantillaActiva = Global.PlantillaActiva ?? BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1);
+            return BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == idioma).Ruta;
+        }
+
+        static IEnumerable<Control> Controles(Control c) => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(Controles(h)));
+        static IEnumerable<TreeNode> Nodos(TreeNodeCollection n) => n.Cast<TreeNode>().SelectMany(h => new[] { h }.Concat(Nodos(h.Nodes)));
+        Button Boton(string texto) => Controles(cinta).OfType<Button>().Single(b => b.Text == texto);
+        static object Invocar(object o, string metodo, params object[] args)
+        {
+            var t = o.GetType();
+            while (t.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
+            try { return t.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).Invoke(o, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
+        }
+        static TreeNode Nodo(WordPanel p, Func<object, bool> tag) => Nodos(p.vtDallara.Nodes).First(n => n.Tag != null && tag(n.Tag));
+        static void Menu(WordPanel p, TreeNode n, string opcion)
+        {
+            p.vtDallara.SelectedNode = n;
+            n.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(i => i.Name.EndsWith(opcion)).PerformClick();
+        }
+
+        [Fact]
+        public void VariablesAñadeUnaVariableDeLaBibliotecaALaPlantilla()
+        {
+            Boton("Plantilla").PerformClick();
+            Boton("Variables").PerformClick();
+            var panel = Assert.IsType<WordPanelVariables>(Global.GetPanel(TipoWordPanel.Variables));
+            var plantilla = Global.GetPanel(TipoWordPanel.Plantilla);
+            var libres = Global.ListaVariables.Where(v => !Global.ListaVariablesP.Any(p => p.Variable.IDVar == v.IDVar)).Take(2).ToList();
+            Assert.Equal(2, libres.Count);
+            foreach (var v in libres)
+            {
+                var n = Nodo(panel, t => t == v);
+                panel.vtDallara.SelectedNode = n;
+                Assert.True(NodoHelper.EjecutarAccion(n, "DobleClicIzq"));
+                Assert.Contains(Global.ListaVariablesP, p => p.Variable.IDVar == v.IDVar);
+                Assert.Contains(Nodos(plantilla.vtDallara.Nodes), t => (t.Tag as MngVariablePlantilla)?.Variable.IDVar == v.IDVar);
+                Assert.Contains("«" + v.Nombre + "»", doc.Content.Text);
+            }
+            foreach (var v in libres) BBDD.QuitarVariablesPlantilla(v.IDVar);
+        }
+    
+        WordPanelPlantilla Plantilla()
+        {
+            Boton("Plantilla").PerformClick();
+            return Assert.IsType<WordPanelPlantilla>(Global.GetPanel(TipoWordPanel.Plantilla));
+        }
+
+        [Fact]
+        public void FormulasAñadeUnaFormulaDeLaBibliotecaALaPlantilla()
+        {
+            var plantilla = Plantilla();
+            Boton("Fórmulas").PerformClick();
+            var panel = Assert.IsType<WordPanelFormulas>(Global.GetPanel(TipoWordPanel.Formulas));
+            foreach (var fb in Global.ListaFormulasB.Take(2))
+            {
+                Assert.Contains(Nodos(panel.vtDallara.Nodes), n => n.Tag == fb);
+                var frm = new FormAgregarFormulas(fb);
+                Invocar(frm, "buttonOK_Click", frm, EventArgs.Empty);
+                Global.DocAñadirMergeField(frm.FormulaActiva);
+                Assert.True(frm.FormulaActiva.IDFormula > 0);
+                Assert.Contains(Global.ColeccionFormulasP, f => f.IDFormula == frm.FormulaActiva.IDFormula && f.Formula == fb.Formula);
+                Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.IDFormula == frm.FormulaActiva.IDFormula);
+                Assert.Contains("«" + frm.FormulaActiva.NombreCompleto + "»", doc.Content.Text);
+                BBDD.EliminarFormula(frm.FormulaActiva.IDFormula);
+            }
+        }
+
+        [Fact]
+        public void PlantillaInsertaYQuitaVariables()
+        {
+            var plantilla = Plantilla();
+            var vars = Global.ListaVariablesP.Take(2).ToList();
+            foreach (var v in vars)
+            {
+                var n = Nodo(plantilla, t => t == v);
+                Menu(plantilla, n, "Insertar");
+                Assert.Contains("«" + v.Variable.Nombre + "»", doc.Content.Text);
+            }
+            var libre = Global.ListaVariables.First(v => !Global.ListaVariablesP.Any(p => p.Variable.IDVar == v.IDVar));
+            Global.PlantillaAñadirVariableDesdeBiblioteca(libre);
+            var q = Global.ListaVariablesP.Single(p => p.Variable.IDVar == libre.IDVar);
+            Menu(plantilla, Nodo(plantilla, t => t == q), "Insertar");
+            Assert.Contains("«" + q.Variable.Nombre + "»", doc.Content.Text);
+            plantilla.vtDallara.SelectedNode = Nodo(plantilla, t => t == q);
+            Invocar(plantilla, "Accion_QuitarVariablePlantilla", q);
+            Assert.DoesNotContain("«" + q.Variable.Nombre + "»", doc.Content.Text);
+            Assert.DoesNotContain(Nodos(plantilla.vtDallara.Nodes), t => t.Tag == q);
+            BBDD.CargarListaVariablesP();
+            Assert.DoesNotContain(Global.ListaVariablesP, p => p.Variable.IDVar == q.Variable.IDVar);
+        }
+
+        [Fact]
+        public void PlantillaCreaCategorias()
+        {
+            var plantilla = Plantilla();
+            foreach (var nombre in new[] { "Cat A", "Cat B" })
+            {
+                var f = new FormAgregarCategoria();
+                Controles(f).OfType<TextBox>().Single().Text = nombre;
+                Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
+                Assert.Equal(DialogResult.OK, f.DialogResult);
+                plantilla.Refrescar();
+                var cat = Assert.Single(Global.ListaCatsPlantillas, c => c.Nombre == nombre);
+                Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => n.Tag == cat);
+            }
+            foreach (var c in Global.ListaCatsPlantillas.Where(c => c.Nombre.StartsWith("Cat ")).OrderByDescending(c => c.IDCat).ToList()) BBDD.EliminarCatPlantilla(c.IDCat);
+        }
+
+        [Fact]
+        public void PlantillaCreaFormulaYFormulaDeRegion()
+        {
+            var plantilla = Plantilla();
+            var f = new FormAgregarFormulas();
+            Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Nueva";
+            Controles(f).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Mayusculas(Municipio)";
+            Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
+            Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.Nombre == "Nueva");
+            var lineas = Global.ColeccionFormulasP.Single(x => x.Nombre == "Lineas");
+            var r = new FormAgregarFormulas(lineas.HijosRegionID);
+            Controles(r).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Fecha";
+            Controles(r).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Lineas.Fecha";
+            Invocar(r, "buttonOK_Click", r, EventArgs.Empty);
+            Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.Nombre == "Lineas.Fecha");
+            BBDD.EliminarFormula(r.FormulaActiva.IDFormula);
+            BBDD.EliminarFormula(f.FormulaActiva.IDFormula);
+        }
+
+        [Fact]
+        public void FormulaConNombreRepetidoNoSeAcepta()
+        {
+            var f = new FormAgregarFormulas();
+            var nombre = Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre");
+            var e = new System.ComponentModel.CancelEventArgs();
+            nombre.Text = "saludo";
+            Invocar(f, "txControl_Validating", nombre, e);
+            Assert.True(e.Cancel);
+            e.Cancel = false;
+            nombre.Text = "Saludo2";
+            Invocar(f, "txControl_Validating", nombre, e);
+            Assert.False(e.Cancel);
+        }
+
+        [Fact]
+        public void VerificarSeDetieneSiElOtroDocumentoEstaAbierto()
+        {
+            var eu = new Word.ApplicationClass().Documents.Open(Ruta(2));
+            try
+            {
+                var e = Assert.Throws<Exception>(() => BBDD.PlantillaVerificar());
+                Assert.Contains(Ruta(2), e.Message);
+            }
+            finally { eu.Close(); }
+            BBDD.PlantillaVerificar();
+        }
+
+        [Fact]
+        public void PlantillaInsertaRegionEnLineasYEnTabla()
+        {
+            Plantilla();
+            var lineas = Global.ColeccionFormulasP.Single(x => x.Nombre == "Lineas");
+            word.Selection.SetRange(doc.Content.End - 1, doc.Content.End - 1);
+            Global.DocAñadirMergeFieldFormulaMarcadorRegion(lineas, true, false);
+            Global.DocAñadirMergeFieldFormulaMarcadorRegion(lineas, true, true);
+            var t = doc.Content.Text;
+            Assert.Equal(3, t.Split(new[] { "«TableStart:Lineas»" }, StringSplitOptions.None).Length - 1);
+        }
+
+        [Fact]
+        public void PlantillaCamposHuerfanos()
+        {
+            word.Selection.SetRange(0, 0);
+            Global.DocAñadirCampoMergeField("Huerfano1");
+            Global.DocAñadirCampoMergeField("Huerfano2");
+            var plantilla = Plantilla();
+            var raiz = Nodos(plantilla.vtDallara.Nodes).Single(n => n.Tag is ContenedorCamposHuerfanos);
+            Assert.Equal(2, raiz.Nodes.Count);
+            Global.DocAñadirCampoMergeField("Huerfano3");
+            Menu(plantilla, raiz, "Refrescar");
+            Assert.Equal(3, raiz.Nodes.Count);
+            Menu(plantilla, raiz.Nodes[0], "Eliminar");
+            Assert.DoesNotContain("«Huerfano1»", doc.Content.Text);
+            Assert.Equal(2, raiz.Nodes.Count);
+        }
+
+        [Fact]
+        public void PlantillaMueveVariableCategoriaYFormula()
+        {
+            var plantilla = Plantilla();
+            Func<short, TreeNode> cat = id => Nodo(plantilla, t => (t as MngCatPlantillas)?.IDCat == id);
+            Func<string, TreeNode> formula = n => Nodo(plantilla, t => (t as MngFormulaPlantilla)?.Nombre == n);
+            Action<TreeNode, TreeNode> mover = (o, d) => Invocar(plantilla, "MoverNodo", o, d);
+            var vars = Global.ListaVariablesP.Select(x => x.Variable.IDVar).ToList();
+            var v = Global.ListaVariablesP.First(x => x.Categoria.IDCat == 1).Variable.IDVar;
+            mover(Nodo(plantilla, t => (t as MngVariablePlantilla)?.Variable.IDVar == v), cat(2));
+            Assert.Equal(2, Global.ListaVariablesP.Single(x => x.Variable.IDVar == v).Categoria.IDCat);
+            Assert.Equal(v, (plantilla.vtDallara.SelectedNode.Tag as MngVariablePlantilla).Variable.IDVar);
+            mover(plantilla.vtDallara.SelectedNode, cat(1));
+            Assert.Equal(1, Global.ListaVariablesP.Single(x => x.Variable.IDVar == v).Categoria.IDCat);
+            Func<string, TreeNode> variable = id => Nodo(plantilla, t => (t as MngVariablePlantilla)?.Variable.IDVar == id);
+            mover(variable(v), variable(vars[vars.IndexOf(v) + 1]));
+            Assert.Equal(vars, Global.ListaVariablesP.Select(x => x.Variable.IDVar));
+
+            var cats = Global.ListaCatsPlantillas.Select(c => c.Nombre).ToList();
+            mover(cat(2), cat(1));
+            Assert.Equal(new[] { cats[0], cats[2], cats[1] }, Global.ListaCatsPlantillas.Take(3).Select(c => c.Nombre));
+            Assert.All(Global.ListaVariablesP, x => Assert.Contains(x.Categoria, Global.ListaCatsPlantillas));
+            mover(cat(2), cat(1));
+            Assert.Equal(cats, Global.ListaCatsPlantillas.Select(c => c.Nombre));
+
+            var orden = Global.ColeccionFormulasP.OrderBy(x => x.IDFormula).Select(x => x.Nombre).ToList();
+            mover(formula("TipoSolicitudTexto"), formula("Saludo"));
+            var movida = new[] { "TipoSolicitudTexto" }.Concat(orden.Where(n => n != "TipoSolicitudTexto"));
+            Func<IEnumerable<string>> actual = () => Global.ColeccionFormulasP.OrderBy(x => x.IDFormula).Select(x => x.Nombre).Where(n => orden.Contains(n));
+            Assert.Equal(movida, actual());
+            Assert.Equal(Enumerable.Range(1, Global.ColeccionFormulasP.Count()), Global.ColeccionFormulasP.OrderBy(x => x.IDFormula).Select(x => (int)x.IDFormula));
+            mover(formula("TipoSolicitudTexto"), formula("Lineas"));
+            Assert.Equal(orden, actual());
+        }
+
+        [Fact]
+        public void SeleccionEnUnCampoSeleccionaSuNodo()
+        {
+            var plantilla = Plantilla();
+            var t = doc.Content.Text;
+            var pos = word.TextPositions(doc.Content);
+            word.Selection.SetRange(pos[t.IndexOf("«DNIInteresado»") + 2], pos[t.IndexOf("«DNIInteresado»") + 2]);
+            modulo.RaiseWindowSelectionChange(word.Selection);
+            Assert.Equal("DNIInteresado", (plantilla.vtDallara.SelectedNode.Tag as MngVariablePlantilla)?.Variable.Nombre);
+        }
+
+        [Fact]
+        public void RefrescarRecargaLoCambiadoEnLaBaseDeDatos()
+        {
+            var plantilla = Plantilla();
+            Boton("Variables").PerformClick();
+            var id = BBDD.CrearCatVarPlantilla("Externa");
+            var libre = Global.ListaVariables.First(v => !Global.ListaVariablesP.Any(p => p.Variable.IDVar == v.IDVar));
+            BBDD.EnlazarVariablesPlantilla(libre.IDVar);
+            Assert.DoesNotContain(Nodos(plantilla.vtDallara.Nodes), n => n.Text == "Externa");
+            Boton("Refrescar").PerformClick();
+            Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => n.Text == "Externa");
+            Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngVariablePlantilla)?.Variable.IDVar == libre.IDVar);
+            Assert.True(Global.GetPanel(TipoWordPanel.Variables).TieneDatos);
+            BBDD.QuitarVariablesPlantilla(libre.IDVar);
+            BBDD.EliminarCatPlantilla(id);
+        }
+
+        [Fact]
+        public void VerificarMarcaNoUsadasYErroresYAnota()
+        {
+            var plantilla = Plantilla();
+            var libre = Global.ListaVariables.First(v => !Global.ListaVariablesP.Any(p => p.Variable.IDVar == v.IDVar));
+            Global.PlantillaAñadirVariableDesdeBiblioteca(libre);
+            var rota = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null) { NombreVariable = "Rota", Formula = "Mayusculas((Municipio)" };
+            BBDD.AgregarFormula(rota);
+            word.Selection.SetRange(0, 0);
+            Global.DocAñadirCampoMergeField("Suelto");
+            modulo.Refrescar();
+            BBDD.PlantillaVerificar();
+            modulo.Refrescar();
+            Assert.True(Global.ColeccionFormulasP.Single(x => x.Nombre == "Rota").TieneError);
+            Assert.True(Global.ColeccionFormulasP.Single(x => x.Nombre == "Rota").NoUsada);
+            Assert.False(Global.ColeccionFormulasP.Single(x => x.Nombre == "Saludo").TieneError);
+            Assert.True(Global.ListaVariablesP.Single(v => v.Variable.IDVar == libre.IDVar).NoUsada);
+            Assert.False(Global.ListaVariablesP.Single(v => v.Variable.Nombre == "DNIInteresado").NoUsada);
+            Assert.Contains("Suelto", Global.PlantillaActiva.Anotaciones);
+            Assert.Contains("Suelto", Controles(plantilla).OfType<TextBox>().Single(t => t.Name == "txtTextoDestacado" && t.Visible).Text);
+            BBDD.EliminarFormula(rota.IDFormula);
+            BBDD.QuitarVariablesPlantilla(libre.IDVar);
+        }
+
+        [Fact]
+        public void CerrarPanelLoOcultaYVolverLoMuestra()
+        {
+            var plantilla = Plantilla();
+            Invocar(plantilla, "WordPanel_ADXCloseButtonClick", plantilla, null);
+            Assert.False(Global.EstaPanelHabilitado(TipoWordPanel.Plantilla));
+            Boton("Plantilla").PerformClick();
+            Assert.True(Global.EstaPanelHabilitado(TipoWordPanel.Plantilla));
+            Assert.True(plantilla.Visible);
+        }
+}
+}
