@@ -82,6 +82,7 @@ namespace ZenraVik
                     count++;
                     arNombres = _datosFormulas.GenerarNombresFormula(prefijo + count);
                 }
+                txtFormulasPrefijo.Text = count > 0 ? prefijo + count : prefijo;
             }
             else
             {
@@ -172,6 +173,7 @@ namespace ZenraVik
         private void txtFormulas_Validating(object sender, System.ComponentModel.CancelEventArgs e)
         {
             TextBox tb = (TextBox)sender;
+            if (_datosFormulas == null) return;
 
             if (string.IsNullOrEmpty(tb.Text))
             {

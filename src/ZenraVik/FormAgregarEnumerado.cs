@@ -1173,6 +1173,7 @@ namespace ZenraVik
 
     private void txtPrefijoFormula_Validating(object sender, CancelEventArgs e)
     {
+      if (this.DialogResult != DialogResult.None) return;
       string CodEnum = Global.FiltrarCaracteresNoValidosFormula(this.txtPrefijoFormula.Text);
       string mensajeValidacion = null;
       if (this.txtPrefijoFormula.Text.Trim().Length == 0)

@@ -256,6 +256,7 @@ namespace ZenraVik
         /// </summary>
         private void txtFormula_Validating(object sender, CancelEventArgs e)
         {
+            if (!txtFormula.Enabled) return;
             var validstr = Global.FiltrarCaracteresNoValidosFormula(txtFormula.Text);
             if (txtFormula.Text.Trim().Length == 0)
             {

@@ -31,6 +31,8 @@ namespace WordHost
         readonly TextBox view = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, HideSelection = false, BackColor = Color.White };
         readonly ToolStripMenuItem windowMenu = new ToolStripMenuItem("&Window");
         readonly List<int> map = new List<int>();
+        readonly List<byte[]> pics = new List<byte[]>();
+        readonly FlowLayoutPanel pictures = new FlowLayoutPanel { Dock = DockStyle.Right, Width = 0, AutoScroll = true, FlowDirection = FlowDirection.TopDown, WrapContents = false, BackColor = Color.White };
         bool redrawPending;
 
         public HostForm(string[] files)
@@ -48,6 +50,7 @@ namespace WordHost
             menu.Items.Add(file);
             menu.Items.Add(windowMenu);
             paneArea.Controls.Add(view);
+            paneArea.Controls.Add(pictures);
             Controls.Add(paneArea);
             Controls.Add(ribbonArea);
             Controls.Add(menu);
@@ -152,6 +155,7 @@ namespace WordHost
             var doc = Active;
             var sb = new StringBuilder();
             map.Clear();
+            pics.Clear();
             if (doc != null)
                 foreach (Word.Section sec in doc.Sections)
                 {
@@ -162,6 +166,7 @@ namespace WordHost
             Text = (doc?.Name ?? "") + " - Word";
             if (view.Text != sb.ToString())
                 view.Text = sb.ToString();
+            ShowPictures();
             if (doc == null) return;
             var sel = word.Selection;
             int a = map.FindIndex(p => p >= sel.Start), b = map.FindLastIndex(p => p >= 0 && p < sel.End);
@@ -186,6 +191,7 @@ namespace WordHost
         {
             string text = range.Text ?? "";
             int[] at = body ? word.TextPositions(range) : null;
+            pics.AddRange(word.Pictures(range));
             int left = -1;
             var rows = new Queue<int>();
             foreach (Word.Table t in range.Tables)
@@ -207,6 +213,20 @@ namespace WordHost
             }
             if (sb.Length > 0 && sb[sb.Length - 1] != '\n')
                 Put(sb, "\n", -1);
+        }
+
+        /// <summary>The document's inline pictures (each '/' of the text), in order, at most 200 px wide.</summary>
+        void ShowPictures()
+        {
+            if (pictures.Controls.Cast<Control>().Select(c => c.Tag).SequenceEqual(pics)) return;
+            pictures.Controls.Clear();
+            foreach (var b in pics)
+            {
+                var img = Image.FromStream(new System.IO.MemoryStream(b));
+                int w = Math.Min(200, img.Width);
+                pictures.Controls.Add(new PictureBox { Image = img, Tag = b, SizeMode = PictureBoxSizeMode.Zoom, Width = w, Height = img.Height * w / img.Width, BorderStyle = BorderStyle.FixedSingle });
+            }
+            pictures.Width = pics.Count == 0 ? 0 : 230;
         }
 
         void Put(StringBuilder sb, string s, int pos)
