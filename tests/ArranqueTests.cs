@@ -17,7 +17,7 @@ namespace ZenraVik.Tests
     /// </summary>
     public class ArranqueTests : IDisposable
     {
-        const string Conexion = "Data Source=127.0.0.1,14330;Initial Catalog=ZenraVik;User ID=zenravik;Password=zenravik";
+        const string Conexion = Anfitrion.Conexion;
         static readonly string Muestras = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SqlServer/muestras");
         static readonly string FicheroConfig = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CGS S.L", "ZenraVik", "User.config");
         HostForm host;

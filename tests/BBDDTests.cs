@@ -18,7 +18,7 @@ namespace ZenraVik.Tests
     /// </summary>
     public class BBDDTests
     {
-        const string Conexion = "Data Source=127.0.0.1,14330;Initial Catalog=ZenraVik;User ID=zenravik;Password=zenravik";
+        const string Conexion = Anfitrion.Conexion;
         static Word.ApplicationClass word;
 
         public BBDDTests()

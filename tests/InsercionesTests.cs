@@ -17,21 +17,11 @@ namespace ZenraVik.Tests
     /// </summary>
     public class InsercionesTests : IDisposable
     {
-        const string Conexion = "Data Source=127.0.0.1,14330;Initial Catalog=ZenraVik;User ID=zenravik;Password=zenravik";
-        readonly Word.ApplicationClass word = new Word.ApplicationClass();
-        readonly AddinModule modulo = new AddinModule();
-        readonly Form ventana = new Form { Width = 1300, Height = 800 };
+        readonly Anfitrion anfitrion = new Anfitrion();
         readonly Word.Document doc;
 
         public InsercionesTests()
         {
-            Global.ConexionSQL = Conexion;
-            var cinta = new Panel { Dock = DockStyle.Top, Height = 150 };
-            var paneles = new Panel { Dock = DockStyle.Fill };
-            ventana.Controls.Add(paneles);
-            ventana.Controls.Add(cinta);
-            modulo.ConnectToHost(word, 16, cinta, paneles);
-            ventana.Show();
             Global.PlantillaActiva = Global.PlantillaActiva ?? BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1);
             doc = Abrir(BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == 1).Ruta);
             Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
@@ -39,17 +29,11 @@ namespace ZenraVik.Tests
 
         public void Dispose()
         {
-            ventana.Close();
-            foreach (var d in word.Documents.Cast<Word.Document>().ToList()) d.Close();
+            anfitrion.Ventana.Close();
+            foreach (var d in anfitrion.Aplicacion.Documents.Cast<Word.Document>().ToList()) d.Close();
         }
 
-        Word.Document Abrir(string ruta)
-        {
-            var d = word.Documents.Open(ruta);
-            modulo.RaiseDocumentOpen(d);
-            modulo.RaiseDocumentChange();
-            return d;
-        }
+        Word.Document Abrir(string ruta) => anfitrion.Abrir(ruta);
 
         static object Invocar(object o, string metodo, params object[] args)
         {
@@ -59,7 +43,7 @@ namespace ZenraVik.Tests
         static void Pulsar(object o, string manejador) => Invocar(o, manejador, null, EventArgs.Empty);
         static T Campo<T>(object o, string nombre) => (T)o.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         static Bitmap Imagen(byte[] b) => new Bitmap(new MemoryStream(b));
-        byte[][] Imagenes(Word.Range r) => word.Pictures(r);
+        byte[][] Imagenes(Word.Range r) => anfitrion.Aplicacion.Pictures(r);
         static MngFormulaPlantilla Formula(string nombre) => Global.ColeccionFormulasP.SingleOrDefault(f => f.Nombre == nombre);
 
         [Fact]

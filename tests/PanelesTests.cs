@@ -14,29 +14,18 @@ namespace ZenraVik.Tests
     /// </summary>
     public class PanelesTests : IDisposable
     {
-        const string Conexion = "Data Source=127.0.0.1,14330;Initial Catalog=ZenraVik;User ID=zenravik;Password=zenravik";
-        readonly Word.ApplicationClass word = new Word.ApplicationClass();
-        readonly AddinModule modulo = new AddinModule();
-        readonly Form ventana = new Form { Width = 1300, Height = 800 };
-        readonly Panel cinta = new Panel { Dock = DockStyle.Top, Height = 150 }, paneles = new Panel { Dock = DockStyle.Fill };
+        readonly Anfitrion anfitrion = new Anfitrion();
         readonly Word.Document doc;
 
         public PanelesTests()
         {
-            Global.ConexionSQL = Conexion;
-            ventana.Controls.Add(paneles);
-            ventana.Controls.Add(cinta);
-            modulo.ConnectToHost(word, 16, cinta, paneles);
-            ventana.Show();
-            doc = word.Documents.Open(Ruta(1));
-            modulo.RaiseDocumentOpen(doc);
-            modulo.RaiseDocumentChange();
+            doc = anfitrion.Abrir(Ruta(1));
             Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
         }
 
         public void Dispose()
         {
-            ventana.Close();
+            anfitrion.Ventana.Close();
             doc.Close();
         }
 
@@ -46,9 +35,8 @@ namespace ZenraVik.Tests
             return BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == idioma).Ruta;
         }
 
-        static IEnumerable<Control> Controles(Control c) => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(Controles(h)));
         static IEnumerable<TreeNode> Nodos(TreeNodeCollection n) => n.Cast<TreeNode>().SelectMany(h => new[] { h }.Concat(Nodos(h.Nodes)));
-        Button Boton(string texto) => Controles(cinta).OfType<Button>().Single(b => b.Text == texto);
+        Button Boton(string texto) => Anfitrion.Controles(anfitrion.Cinta).OfType<Button>().Single(b => b.Text == texto);
         static object Invocar(object o, string metodo, params object[] args)
         {
             var t = o.GetType();
@@ -141,7 +129,7 @@ namespace ZenraVik.Tests
             foreach (var nombre in new[] { "Cat A", "Cat B" })
             {
                 var f = new FormAgregarCategoria();
-                Controles(f).OfType<TextBox>().Single().Text = nombre;
+                Anfitrion.Controles(f).OfType<TextBox>().Single().Text = nombre;
                 Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
                 Assert.Equal(DialogResult.OK, f.DialogResult);
                 plantilla.Refrescar();
@@ -156,14 +144,14 @@ namespace ZenraVik.Tests
         {
             var plantilla = Plantilla();
             var f = new FormAgregarFormulas();
-            Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Nueva";
-            Controles(f).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Mayusculas(Municipio)";
+            Anfitrion.Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Nueva";
+            Anfitrion.Controles(f).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Mayusculas(Municipio)";
             Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
             Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.Nombre == "Nueva");
             var lineas = Global.ColeccionFormulasP.Single(x => x.Nombre == "Lineas");
             var r = new FormAgregarFormulas(lineas.HijosRegionID);
-            Controles(r).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Fecha";
-            Controles(r).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Lineas.Fecha";
+            Anfitrion.Controles(r).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Fecha";
+            Anfitrion.Controles(r).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Lineas.Fecha";
             Invocar(r, "buttonOK_Click", r, EventArgs.Empty);
             Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.Nombre == "Lineas.Fecha");
             BBDD.EliminarFormula(r.FormulaActiva.IDFormula);
@@ -174,7 +162,7 @@ namespace ZenraVik.Tests
         public void FormulaConNombreRepetidoNoSeAcepta()
         {
             var f = new FormAgregarFormulas();
-            var nombre = Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre");
+            var nombre = Anfitrion.Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre");
             var e = new System.ComponentModel.CancelEventArgs();
             nombre.Text = "saludo";
             Invocar(f, "txControl_Validating", nombre, e);
@@ -203,7 +191,7 @@ namespace ZenraVik.Tests
         {
             Plantilla();
             var lineas = Global.ColeccionFormulasP.Single(x => x.Nombre == "Lineas");
-            word.Selection.SetRange(doc.Content.End - 1, doc.Content.End - 1);
+            anfitrion.Aplicacion.Selection.SetRange(doc.Content.End - 1, doc.Content.End - 1);
             Global.DocAñadirMergeFieldFormulaMarcadorRegion(lineas, true, false);
             Global.DocAñadirMergeFieldFormulaMarcadorRegion(lineas, true, true);
             var t = doc.Content.Text;
@@ -213,7 +201,7 @@ namespace ZenraVik.Tests
         [Fact]
         public void PlantillaCamposHuerfanos()
         {
-            word.Selection.SetRange(0, 0);
+            anfitrion.Aplicacion.Selection.SetRange(0, 0);
             Global.DocAñadirCampoMergeField("Huerfano1");
             Global.DocAñadirCampoMergeField("Huerfano2");
             var plantilla = Plantilla();
@@ -267,9 +255,9 @@ namespace ZenraVik.Tests
         {
             var plantilla = Plantilla();
             var t = doc.Content.Text;
-            var pos = word.TextPositions(doc.Content);
-            word.Selection.SetRange(pos[t.IndexOf("«DNIInteresado»") + 2], pos[t.IndexOf("«DNIInteresado»") + 2]);
-            modulo.RaiseWindowSelectionChange(word.Selection);
+            var pos = anfitrion.Aplicacion.TextPositions(doc.Content);
+            anfitrion.Aplicacion.Selection.SetRange(pos[t.IndexOf("«DNIInteresado»") + 2], pos[t.IndexOf("«DNIInteresado»") + 2]);
+            anfitrion.Modulo.RaiseWindowSelectionChange(anfitrion.Aplicacion.Selection);
             Assert.Equal("DNIInteresado", (plantilla.vtDallara.SelectedNode.Tag as MngVariablePlantilla)?.Variable.Nombre);
         }
 
@@ -298,18 +286,18 @@ namespace ZenraVik.Tests
             Global.PlantillaAñadirVariableDesdeBiblioteca(libre);
             var rota = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null) { NombreVariable = "Rota", Formula = "Mayusculas((Municipio)" };
             BBDD.AgregarFormula(rota);
-            word.Selection.SetRange(0, 0);
+            anfitrion.Aplicacion.Selection.SetRange(0, 0);
             Global.DocAñadirCampoMergeField("Suelto");
-            modulo.Refrescar();
+            anfitrion.Modulo.Refrescar();
             BBDD.PlantillaVerificar();
-            modulo.Refrescar();
+            anfitrion.Modulo.Refrescar();
             Assert.True(Global.ColeccionFormulasP.Single(x => x.Nombre == "Rota").TieneError);
             Assert.True(Global.ColeccionFormulasP.Single(x => x.Nombre == "Rota").NoUsada);
             Assert.False(Global.ColeccionFormulasP.Single(x => x.Nombre == "Saludo").TieneError);
             Assert.True(Global.ListaVariablesP.Single(v => v.Variable.IDVar == libre.IDVar).NoUsada);
             Assert.False(Global.ListaVariablesP.Single(v => v.Variable.Nombre == "DNIInteresado").NoUsada);
             Assert.Contains("Suelto", Global.PlantillaActiva.Anotaciones);
-            Assert.Contains("Suelto", Controles(plantilla).OfType<TextBox>().Single(t => t.Name == "txtTextoDestacado" && t.Visible).Text);
+            Assert.Contains("Suelto", Anfitrion.Controles(plantilla).OfType<TextBox>().Single(t => t.Name == "txtTextoDestacado" && t.Visible).Text);
             BBDD.EliminarFormula(rota.IDFormula);
             BBDD.QuitarVariablesPlantilla(libre.IDVar);
         }

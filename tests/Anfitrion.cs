@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace ZenraVik.Tests
+{
+    /// <summary>
+    /// El complemento cargado como lo carga el anfitrión de Word: el módulo conectado a una ventana con la cinta arriba y
+    /// los paneles debajo, contra el sustituto de SQL Server.
+    /// </summary>
+    class Anfitrion
+    {
+        public const string Conexion = "Data Source=127.0.0.1,14330;Initial Catalog=ZenraVik;User ID=zenravik;Password=zenravik";
+        public readonly Word.ApplicationClass Aplicacion = new Word.ApplicationClass();
+        public readonly AddinModule Modulo = new AddinModule();
+        public readonly Form Ventana = new Form { Width = 1300, Height = 800 };
+        public readonly Panel Cinta = new Panel { Dock = DockStyle.Top, Height = 150 }, Paneles = new Panel { Dock = DockStyle.Fill };
+
+        public Anfitrion()
+        {
+            Global.ConexionSQL = Conexion;
+            Ventana.Controls.Add(Paneles);
+            Ventana.Controls.Add(Cinta);
+            Modulo.ConnectToHost(Aplicacion, 16, Cinta, Paneles);
+            Ventana.Show();
+        }
+
+        /// <summary>Abre el documento como lo abre Word: DocumentOpen y luego DocumentChange.</summary>
+        public Word.Document Abrir(string ruta)
+        {
+            var d = Aplicacion.Documents.Open(ruta);
+            Modulo.RaiseDocumentOpen(d);
+            Modulo.RaiseDocumentChange();
+            return d;
+        }
+
+        public static IEnumerable<Control> Controles(Control c) => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(Controles(h)));
+    }
+}
