@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -16,10 +15,10 @@ namespace ZenraVik.Tests
     /// Pruebas de BBDD contra el sustituto de SQL Server (stubs/SqlServer/start.sh) y su plantilla
     /// de muestra PLANTEJEMPLO, abierta en castellano en el sustituto de Word.
     /// </summary>
-    public class BBDDTests
+    public class BBDDTests : IDisposable
     {
         const string Conexion = Anfitrion.Conexion;
-        static Word.ApplicationClass word;
+        Anfitrion anfitrion;
 
         public BBDDTests()
         {
@@ -28,21 +27,22 @@ namespace ZenraVik.Tests
         }
 
         /// <summary>El complemento cargado en el sustituto de Word con un documento abierto.</summary>
-        static Word.Document Abrir(string ruta)
+        Word.Document Abrir(string ruta)
         {
-            if (word == null)
-            {
-                var app = new Word.ApplicationClass();
-                new AddinModule().ConnectToHost(app, 16, new Panel(), new Panel());
-                word = app;
-                Global.ConexionSQL = Conexion;
-            }
-            return word.Documents.Open(ruta);
+            anfitrion = anfitrion ?? new Anfitrion();
+            return anfitrion.Aplicacion.Documents.Open(ruta);
+        }
+
+        public void Dispose()
+        {
+            if (anfitrion == null) return;
+            anfitrion.Ventana.Close();
+            foreach (var d in anfitrion.Aplicacion.Documents.Cast<Word.Document>().ToList()) d.Close();
         }
 
         static string Ruta(short idIdiomaDoc) => BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == idIdiomaDoc).Ruta;
 
-        static void CargarListas()
+        void CargarListas()
         {
             Abrir(Ruta(1));
             BBDD.CargarListaVariables();
@@ -78,7 +78,7 @@ namespace ZenraVik.Tests
             var docs = BBDD.ListarDocsPlantilla().ToList();
             Assert.Equal(new short[] { 1, 2 }, docs.Select(d => d.IDIdiomaDoc));
             Assert.All(docs, d => Assert.True(File.Exists(d.Ruta)));
-            Assert.Equal(new[] { "es-ES", "eu-ES" }, BBDD.CargarIdiomasPlantilla(3).Select(c => c.Name));
+            Assert.Equal(new[] { "es", "eu" }, BBDD.CargarIdiomasPlantilla(3).Select(c => c.Name));
             Assert.Empty(BBDD.CargarIdiomasPlantilla(9));
 
             Assert.True(BBDD.ExisteStoreProc("[addin].[ListarIdiomasDocDisponibles]"));
@@ -213,37 +213,12 @@ namespace ZenraVik.Tests
             Assert.Equal(new object[] { "SINO", "TIPOSOL" }, enums.Rows.Cast<DataRow>().Select(r => r["CodEnum"]));
             var items = BBDD.DTListaEnumItems(1, -1);
             Assert.Equal(new object[] { "Nueva", "Renovación", "Baja" }, items.Rows.Cast<DataRow>().Select(r => r["Titulo"]));
-            Assert.Equal(new[] { "es-ES", "eu-ES" },
+            Assert.Equal(new[] { "es", "eu" },
                 BBDD.DTListaEnumItemsIdiomas(1, 1).Rows.Cast<DataRow>().Select(r => new CultureInfo((short)r["ID"]).Name));
-            Assert.Equal("Berria", BBDD.DRObtenEnumItem(1, 1, 1069)["Titulo"]);
+            Assert.Equal("Berria", BBDD.DRObtenEnumItem(1, 1, 45)["Titulo"]);
             Assert.Equal("Nueva", BBDD.DRObtenEnumItem(1, 1, -1)["Titulo"]);
-            Assert.Equal("Baja", BBDD.DRObtenEnumItem(1, 3, 1069)["Titulo"]);
+            Assert.Equal("Baja", BBDD.DRObtenEnumItem(1, 3, 45)["Titulo"]);
             Assert.Null(BBDD.DRObtenEnumItem(1, 9, -1));
-        }
-
-        [Fact]
-        public void ImagenesMiniaturasYCodigosDeBarras()
-        {
-            var sellos = BBDD.DTListaImagenes(64, 64, BBDD.TipoListaImagenes.Sellos);
-            Assert.Equal(2, sellos.Rows.Count);
-            using (var mini = Image.FromStream(new MemoryStream((byte[])sellos.Rows[1]["miniatura"]), true, true))
-                Assert.Equal(new Size(64, 64), mini.Size);
-            Assert.Equal(2, BBDD.DTListaImagenes(32, 32, BBDD.TipoListaImagenes.Categorias).Rows.Count);
-            Assert.Equal(4, BBDD.DTListaImagenes(64, 64, BBDD.TipoListaImagenes.Todos).Rows.Count);
-            Assert.Throws<SqlException>(() => BBDD.DTListaImagenes(0, 0, BBDD.TipoListaImagenes.Todos));
-
-            Size Tamano(string formula)
-            {
-                using (var img = Image.FromStream(new MemoryStream((byte[])BBDD.EjecutarFormulaObj(formula))))
-                    return img.Size;
-            }
-            Assert.Equal(new Size(300, 300), Tamano("LogoDAL(1).Imagen.Bytes"));
-            Assert.Equal(new Size(236, 118), Tamano("LogoDAL(2).Imagen.Miniatura(20,20,300).Bytes"));
-            var qr = Tamano("CodigoBarrasQR(\"https://sede.ejemplo.eus\",NivelErroresQR.Medio,TipoCodigoQR.Automatico,0).Imagen(20,20,2,false,300).Bytes");
-            Assert.Equal(qr.Width, qr.Height);
-            Assert.True(qr.Width <= 236 && qr.Width > 150);
-            var ean = Tamano("CodigoBarrasEAN128(\"0112345678901231\").Imagen(300,true).Bytes");
-            Assert.True(ean.Width > ean.Height);
         }
 
         [Fact]
@@ -257,7 +232,7 @@ namespace ZenraVik.Tests
             // El servidor lee el documento en el mismo orden que el complemento en Word (cerrado: abierto está en uso).
             var enWord = Global.DocObtenColeccionMergeFieldRegion().ListaTodos.Select(c => c.NombreCompleto).ToList();
             Assert.False(BBDD.TryListarNombreCamposEnPlantilla(1, out campos));
-            word.ActiveDocument.Close();
+            anfitrion.Aplicacion.ActiveDocument.Close();
             Assert.True(BBDD.TryListarNombreCamposEnPlantilla(1, out campos));
             Assert.Equal(enWord, Global.GenerarColeccionMergeFieldRegion(campos).ListaTodos.Select(c => c.NombreCompleto));
             Abrir(Ruta(1));

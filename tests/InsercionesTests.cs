@@ -156,10 +156,10 @@ namespace ZenraVik.Tests
                 Pulsar(f, "cmdOK_Click");
             }
             Assert.Equal("Entorno.Enums[\"TIPOSOL\"][\"R\"]", Formula("TipoSolR").Formula);
-            Assert.Equal("TipoSolR[\"eu-ES\"].TextoLargo", Formula("TipoSolREu_ESTextoLargo").Formula);
+            Assert.Equal("TipoSolR[\"eu\"].TextoLargo", Formula("TipoSolREuTextoLargo").Formula);
             var tabla = doc.Content.Tables[1];
             Assert.Equal(new[] { 2, 2 }, tabla.Rows.Cast<Word.Row>().Select(r => r.Cells.Count));
-            Assert.StartsWith("«TipoSolREs_ESTitulo»\r\a«TipoSolREu_ESTitulo»\r\a\r\a«TipoSolREs_ESTextoLargo»", tabla.Range.Text);
+            Assert.StartsWith("«TipoSolREsTitulo»\r\a«TipoSolREuTitulo»\r\a\r\a«TipoSolREsTextoLargo»", tabla.Range.Text);
 
             int secciones = doc.Sections.Count;
             using (var f = Enumerado("N", false, "Columnas", 0, 1, 2))
@@ -179,7 +179,7 @@ namespace ZenraVik.Tests
             Pulsar(f, "cmdOK_Click");
             Assert.True(f.IsDisposed);
             Assert.Equal("Entorno.Enums[\"TIPOSOL\"][TipoSolicitud]", Formula("TIPOSOLTipoSolicitud").Formula);
-            Assert.StartsWith("«TIPOSOLTipoSolicitudEs_ESTitulo»\r«TIPOSOLTipoSolicitudEs_ESTextoLargo»\r", doc.Content.Text);
+            Assert.StartsWith("«TIPOSOLTipoSolicitudEsTitulo»\r«TIPOSOLTipoSolicitudEsTextoLargo»\r", doc.Content.Text);
         }
 
         [Fact]
@@ -243,9 +243,12 @@ namespace ZenraVik.Tests
                 Assert.NotEqual(prefijo, otro);
                 Campo<RadioButton>(f, "radTodoDoc").Checked = true;
                 Campo<RadioButton>(f, "radEncabezado").Checked = true;
+                Campo<ComboBox>(f, "cboIdiomas").SelectedValue = (short)3;
+                Global.TextosCajetin["eu"] = "Egiaztatu dokumentu hau";
                 Pulsar(f, "buttonOK_Click");
                 foreach (Word.Section s in doc.Sections)
                     Assert.Contains("«" + otro + "Codigo»", s.Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text);
+                Assert.Contains(Global.TextosCajetin["es"] + "  /  Egiaztatu dokumentu hau", doc.Sections[1].Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range.Text);
                 Assert.NotNull(Formula(otro + "UrlValidacion"));
             }
         }

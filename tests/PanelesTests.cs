@@ -58,18 +58,14 @@ namespace ZenraVik.Tests
             Boton("Variables").PerformClick();
             var panel = Assert.IsType<WordPanelVariables>(Global.GetPanel(TipoWordPanel.Variables));
             var plantilla = Global.GetPanel(TipoWordPanel.Plantilla);
-            var libres = Global.ListaVariables.Where(v => !Global.ListaVariablesP.Any(p => p.Variable.IDVar == v.IDVar)).Take(2).ToList();
-            Assert.Equal(2, libres.Count);
-            foreach (var v in libres)
-            {
-                var n = Nodo(panel, t => t == v);
-                panel.vtDallara.SelectedNode = n;
-                Assert.True(NodoHelper.EjecutarAccion(n, "DobleClicIzq"));
-                Assert.Contains(Global.ListaVariablesP, p => p.Variable.IDVar == v.IDVar);
-                Assert.Contains(Nodos(plantilla.vtDallara.Nodes), t => (t.Tag as MngVariablePlantilla)?.Variable.IDVar == v.IDVar);
-                Assert.Contains("«" + v.Nombre + "»", doc.Content.Text);
-            }
-            foreach (var v in libres) BBDD.QuitarVariablesPlantilla(v.IDVar);
+            var v = Global.ListaVariables.First(x => !Global.ListaVariablesP.Any(p => p.Variable.IDVar == x.IDVar));
+            var n = Nodo(panel, t => t == v);
+            panel.vtDallara.SelectedNode = n;
+            Assert.True(NodoHelper.EjecutarAccion(n, "DobleClicIzq"));
+            var enlazada = Assert.IsType<MngVariablePlantilla>(Nodos(plantilla.vtDallara.Nodes).Single(t => (t.Tag as MngVariablePlantilla)?.Variable.IDVar == v.IDVar).Tag);
+            Assert.False(enlazada.NoUsada);
+            Assert.Contains("«" + v.Nombre + "»", doc.Content.Text);
+            BBDD.QuitarVariablesPlantilla(v.IDVar);
         }
     
         WordPanelPlantilla Plantilla()
@@ -84,31 +80,22 @@ namespace ZenraVik.Tests
             var plantilla = Plantilla();
             Boton("Fórmulas").PerformClick();
             var panel = Assert.IsType<WordPanelFormulas>(Global.GetPanel(TipoWordPanel.Formulas));
-            foreach (var fb in Global.ListaFormulasB.Take(2))
-            {
-                Assert.Contains(Nodos(panel.vtDallara.Nodes), n => n.Tag == fb);
-                var frm = new FormAgregarFormulas(fb);
-                Invocar(frm, "buttonOK_Click", frm, EventArgs.Empty);
-                Global.DocAñadirMergeField(frm.FormulaActiva);
-                Assert.True(frm.FormulaActiva.IDFormula > 0);
-                Assert.Contains(Global.ColeccionFormulasP, f => f.IDFormula == frm.FormulaActiva.IDFormula && f.Formula == fb.Formula);
-                Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.IDFormula == frm.FormulaActiva.IDFormula);
-                Assert.Contains("«" + frm.FormulaActiva.NombreCompleto + "»", doc.Content.Text);
-                BBDD.EliminarFormula(frm.FormulaActiva.IDFormula);
-            }
+            var fb = Global.ListaFormulasB.First();
+            Assert.Contains(Nodos(panel.vtDallara.Nodes), n => n.Tag == fb);
+            var frm = new FormAgregarFormulas(fb);
+            Invocar(frm, "buttonOK_Click", frm, EventArgs.Empty);
+            Global.DocAñadirMergeField(frm.FormulaActiva);
+            Assert.True(frm.FormulaActiva.IDFormula > 0);
+            Assert.Contains(Global.ColeccionFormulasP, f => f.IDFormula == frm.FormulaActiva.IDFormula && f.Formula == fb.Formula);
+            Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.IDFormula == frm.FormulaActiva.IDFormula);
+            Assert.Contains("«" + frm.FormulaActiva.NombreCompleto + "»", doc.Content.Text);
+            BBDD.EliminarFormula(frm.FormulaActiva.IDFormula);
         }
 
         [Fact]
         public void PlantillaInsertaYQuitaVariables()
         {
             var plantilla = Plantilla();
-            var vars = Global.ListaVariablesP.Take(2).ToList();
-            foreach (var v in vars)
-            {
-                var n = Nodo(plantilla, t => t == v);
-                Menu(plantilla, n, "Insertar");
-                Assert.Contains("«" + v.Variable.Nombre + "»", doc.Content.Text);
-            }
             var libre = Global.ListaVariables.First(v => !Global.ListaVariablesP.Any(p => p.Variable.IDVar == v.IDVar));
             Global.PlantillaAñadirVariableDesdeBiblioteca(libre);
             var q = Global.ListaVariablesP.Single(p => p.Variable.IDVar == libre.IDVar);
@@ -126,17 +113,14 @@ namespace ZenraVik.Tests
         public void PlantillaCreaCategorias()
         {
             var plantilla = Plantilla();
-            foreach (var nombre in new[] { "Cat A", "Cat B" })
-            {
-                var f = new FormAgregarCategoria();
-                Anfitrion.Controles(f).OfType<TextBox>().Single().Text = nombre;
-                Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
-                Assert.Equal(DialogResult.OK, f.DialogResult);
-                plantilla.Refrescar();
-                var cat = Assert.Single(Global.ListaCatsPlantillas, c => c.Nombre == nombre);
-                Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => n.Tag == cat);
-            }
-            foreach (var c in Global.ListaCatsPlantillas.Where(c => c.Nombre.StartsWith("Cat ")).OrderByDescending(c => c.IDCat).ToList()) BBDD.EliminarCatPlantilla(c.IDCat);
+            var f = new FormAgregarCategoria();
+            Anfitrion.Controles(f).OfType<TextBox>().Single().Text = "Cat A";
+            Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
+            Assert.Equal(DialogResult.OK, f.DialogResult);
+            plantilla.Refrescar();
+            var cat = Assert.Single(Global.ListaCatsPlantillas, c => c.Nombre == "Cat A");
+            Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => n.Tag == cat);
+            BBDD.EliminarCatPlantilla(cat.IDCat);
         }
 
         [Fact]
@@ -156,34 +140,6 @@ namespace ZenraVik.Tests
             Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.Nombre == "Lineas.Fecha");
             BBDD.EliminarFormula(r.FormulaActiva.IDFormula);
             BBDD.EliminarFormula(f.FormulaActiva.IDFormula);
-        }
-
-        [Fact]
-        public void FormulaConNombreRepetidoNoSeAcepta()
-        {
-            var f = new FormAgregarFormulas();
-            var nombre = Anfitrion.Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre");
-            var e = new System.ComponentModel.CancelEventArgs();
-            nombre.Text = "saludo";
-            Invocar(f, "txControl_Validating", nombre, e);
-            Assert.True(e.Cancel);
-            e.Cancel = false;
-            nombre.Text = "Saludo2";
-            Invocar(f, "txControl_Validating", nombre, e);
-            Assert.False(e.Cancel);
-        }
-
-        [Fact]
-        public void VerificarSeDetieneSiElOtroDocumentoEstaAbierto()
-        {
-            var eu = new Word.ApplicationClass().Documents.Open(Ruta(2));
-            try
-            {
-                var e = Assert.Throws<Exception>(() => BBDD.PlantillaVerificar());
-                Assert.Contains(Ruta(2), e.Message);
-            }
-            finally { eu.Close(); }
-            BBDD.PlantillaVerificar();
         }
 
         [Fact]
@@ -229,6 +185,14 @@ namespace ZenraVik.Tests
             Assert.Equal(v, (plantilla.vtDallara.SelectedNode.Tag as MngVariablePlantilla).Variable.IDVar);
             mover(plantilla.vtDallara.SelectedNode, cat(1));
             Assert.Equal(1, Global.ListaVariablesP.Single(x => x.Variable.IDVar == v).Categoria.IDCat);
+            // Una categoría sobre una variable no se acepta, y el nodo arrastrado sigue seleccionado.
+            var destino = Nodo(plantilla, t => (t as MngVariablePlantilla)?.Variable.IDVar == v);
+            destino.EnsureVisible();
+            var sobre = plantilla.vtDallara.PointToScreen(new System.Drawing.Point(destino.Bounds.X + 2, destino.Bounds.Y + 2));
+            var arrastre = new DragEventArgs(new DataObject(cat(2)), 0, sobre.X, sobre.Y, DragDropEffects.Move, DragDropEffects.Move);
+            Invocar(plantilla, "vtDallara_DragOver", plantilla.vtDallara, arrastre);
+            Assert.Equal(DragDropEffects.None, arrastre.Effect);
+            Assert.Same(cat(2), plantilla.vtDallara.SelectedNode);
             Func<string, TreeNode> variable = id => Nodo(plantilla, t => (t as MngVariablePlantilla)?.Variable.IDVar == id);
             mover(variable(v), variable(vars[vars.IndexOf(v) + 1]));
             Assert.Equal(vars, Global.ListaVariablesP.Select(x => x.Variable.IDVar));

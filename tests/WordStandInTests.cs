@@ -7,20 +7,24 @@ using Xunit;
 namespace ZenraVik.Tests
 {
     /// <summary>The add-in's document jobs (Global) on a template opened from tests/data/plantilla.docx in the Word stand-in.</summary>
-    public class WordStandInTests
+    public class WordStandInTests : IDisposable
     {
-        static readonly ApplicationClass Word = new ApplicationClass();
+        readonly Anfitrion anfitrion = new Anfitrion();
+        ApplicationClass Word => anfitrion.Aplicacion;
 
         readonly Document doc;
 
         public WordStandInTests()
         {
-            if (AddinModule.CurrentInstance == null) new AddinModule();
-            typeof(AddinExpress.MSO.ADXAddinModule).GetProperty("HostApplication").SetValue(AddinModule.CurrentInstance, Word);
-            foreach (var d in Word.Documents.Cast<Document>().ToList()) d.Close();
             doc = Word.Documents.Open(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "plantilla.docx"));
             Global.PonerTitulo = PosicionTituloMergeField.Inicio;
             Global.SaltoLinea = false;
+        }
+
+        public void Dispose()
+        {
+            anfitrion.Ventana.Close();
+            doc.Close();
         }
 
         static string[] Nombres() => Global.DocObtenColeccionMergeFieldRegion().ListaTodos.Select(c => c.NombreCompleto).ToArray();

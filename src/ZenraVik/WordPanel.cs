@@ -314,8 +314,9 @@ namespace ZenraVik
                     e.Effect = DragDropEffects.None;
 
                 // Selection follows the pointer during the drag, which also refreshes the property
-                // grid on each move.
-                tvw.SelectedNode = Seleccionado;
+                // grid on each move. A refused target gives no node, and Mono's TreeView fails with
+                // none selected while the mouse moves, so the dragged node is selected instead.
+                tvw.SelectedNode = Seleccionado ?? sourceNode;
             }
         }
         #endregion

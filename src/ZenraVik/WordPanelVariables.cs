@@ -56,7 +56,8 @@ namespace ZenraVik
             if (variable == null) return;
             // Se enlaza a la plantilla (si no lo estaba) y se inserta su campo en el documento.
             Global.PlantillaAñadirVariableDesdeBiblioteca(variable);
-            Global.DocAñadirMergeField(variable);
+            Global.DocAñadirMergeField(Global.ListaVariablesP.Find(x => x.Variable.IDVar == variable.IDVar));
+            Global.RefrescarPanel(TipoWordPanel.Plantilla);
         }
         private void WordPanelVariables_ADXAfterTaskPaneShow(object sender, AddinExpress.WD.ADXAfterTaskPaneShowEventArgs e)
         {

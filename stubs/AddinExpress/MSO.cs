@@ -21,12 +21,7 @@ namespace AddinExpress.MSO
     public delegate void ADXError_EventHandler(ADXErrorEventArgs e);
     public delegate void ADXTaskPaneAfterCreate_EventHandler(object sender, ADXTaskPane.ADXCustomTaskPaneInstance instance, object control);
 
-    public class ADXErrorEventArgs : EventArgs
-    {
-        public ADXErrorEventArgs(Exception ex) { ADXError = ex; }
-        public Exception ADXError { get; }
-        public bool Handled { get; set; }
-    }
+    public class ADXErrorEventArgs : EventArgs { }
 
     public class ADXHostBeforeActionEventArgs : EventArgs
     {
@@ -61,7 +56,6 @@ namespace AddinExpress.MSO
 
         public static ADXAddinModule CurrentInstance => current;
         public ADXOfficeHostApp SupportedApps { get; set; }
-        public string AddinName { get; set; }
         public object HostApplication { get; private set; }
         public int HostMajorVersion { get; private set; }
 
@@ -156,16 +150,14 @@ namespace AddinExpress.MSO
             }
         }
 
-        /// <summary>An exception out of the add-in's handlers goes to OnError; unhandled there, it is shown as Office shows it.</summary>
+        /// <summary>An exception out of the add-in's handlers goes to OnError, then it is shown as Office shows it.</summary>
         internal void Guard(Action a)
         {
             try { a(); }
             catch (Exception ex)
             {
-                var e = new ADXErrorEventArgs(ex);
-                OnError?.Invoke(e);
-                if (!e.Handled)
-                    MessageBox.Show(ex.ToString(), AddinName ?? "Add-in Express", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                OnError?.Invoke(new ADXErrorEventArgs());
+                MessageBox.Show(ex.ToString(), "Add-in Express", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
     }

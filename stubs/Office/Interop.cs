@@ -301,7 +301,7 @@ namespace Microsoft.Office.Interop.Word
     }
 
     public enum WdCollapseDirection { wdCollapseEnd = 0, wdCollapseStart = 1 }
-    public enum WdFieldType { wdFieldEmpty = -1, wdFieldHyperlink = 88, wdFieldMergeField = 59 }
+    public enum WdFieldType { wdFieldMergeField = 59 }
     public enum WdFieldKind { wdFieldKindNone = 0, wdFieldKindWarm = 2, wdFieldKindCold = 3 }
     public enum WdHeaderFooterIndex { wdHeaderFooterPrimary = 1, wdHeaderFooterFirstPage = 2, wdHeaderFooterEvenPages = 3 }
     public enum WdColor { wdColorAutomatic = -16777216 }
@@ -310,9 +310,9 @@ namespace Microsoft.Office.Interop.Word
     public enum WdDefaultTableBehavior { wdWord9TableBehavior = 1 }
     public enum WdPreferredWidthType { wdPreferredWidthAuto = 1, wdPreferredWidthPoints = 3 }
     public enum WdTextureIndex { wdTextureNone = 0 }
-    public enum WdBreakType { wdSectionBreakContinuous = 3, wdLineBreak = 6, wdPageBreak = 7, wdColumnBreak = 8 }
-    public enum WdRulerStyle { wdAdjustNone = 0, wdAdjustFirstColumn = 2 }
-    public enum WdCellVerticalAlignment { wdCellAlignVerticalTop = 0, wdCellAlignVerticalCenter = 1 }
+    public enum WdBreakType { wdSectionBreakContinuous = 3, wdColumnBreak = 8 }
+    public enum WdRulerStyle { wdAdjustFirstColumn = 2 }
+    public enum WdCellVerticalAlignment { wdCellAlignVerticalCenter = 1 }
     public enum WdViewType { wdNormalView = 1, wdPrintView = 3 }
     public enum WdSeekView { wdSeekMainDocument = 0 }
     public enum WdSpecialPane { wdPaneNone = 0 }

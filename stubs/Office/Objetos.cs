@@ -111,13 +111,11 @@ namespace Microsoft.Office.Interop.Word
         public void TypeParagraph() => TypeText("\r");
         public void InsertBreak(ref object Type)
         {
-            int t = Util.Omitido(Type) ? (int)WdBreakType.wdPageBreak : Convert.ToInt32(Type);
+            int t = Convert.ToInt32(Type);
             if (R.S < R.E) R.St.Delete(R.S, R.E);
             Ch c;
             if (t == (int)WdBreakType.wdColumnBreak) c = new Ch('\x0E');
-            else if (t == (int)WdBreakType.wdLineBreak) c = new Ch('\v');
-            else if (t == (int)WdBreakType.wdPageBreak) c = new Ch('\f');
-            else if (t >= 2 && t <= 5)
+            else if (t == (int)WdBreakType.wdSectionBreakContinuous)
             {
                 if (!R.St.EsPrincipal || R.S < R.St.Count && R.St.Chars[R.S].Cell != null) throw Util.Error("No se puede insertar un salto de sección aquí.");
                 // The text before the break becomes a new section with this section's setup and headers; this one keeps

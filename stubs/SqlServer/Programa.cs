@@ -23,19 +23,6 @@ static class Programa
         var escucha = new TcpListener(IPAddress.Loopback, puerto);
         escucha.Start();
         Console.WriteLine("Sustituto de SQL Server escuchando en 127.0.0.1," + puerto);
-        try
-        {
-            // También "localhost" cuando se resuelve a ::1.
-            var v6 = new TcpListener(IPAddress.IPv6Loopback, puerto);
-            v6.Start();
-            new Thread(() => Aceptar(v6)) { IsBackground = true }.Start();
-        }
-        catch (SocketException) { }
-        Aceptar(escucha);
-    }
-
-    static void Aceptar(TcpListener escucha)
-    {
         while (true)
         {
             var cliente = escucha.AcceptTcpClient();
@@ -109,8 +96,6 @@ class Sesion
                     case 0x12: Enviar(0x04, Prelogin()); break;
                     case 0x10: if (!Login(datos)) return; break;
                     case 0x03: Enviar(0x04, Rpc(datos)); break;
-                    case 0x01: Enviar(0x04, Lote(datos)); break;
-                    case 0x06: var w = new Escritor(); w.Done(0xFD, 0x20, 0); Enviar(0x04, w.ToArray()); break;
                     default: throw new InvalidDataException("Paquete TDS no admitido: " + tipo);
                 }
             }
@@ -221,16 +206,6 @@ class Sesion
         return true;
     }
 
-    byte[] Lote(byte[] d)
-    {
-        int pos = BitConverter.ToInt32(d, 0);
-        var texto = Encoding.Unicode.GetString(d, pos, d.Length - pos);
-        var w = new Escritor();
-        w.Error(40000, "Este servidor solo admite llamadas a procedimientos almacenados: " + texto.Trim());
-        w.Done(0xFD, 0x02, 0);
-        return w.ToArray();
-    }
-
     byte[] Rpc(byte[] d)
     {
         var l = new Lector(d) { Pos = BitConverter.ToInt32(d, 0) };
@@ -291,18 +266,14 @@ class Sesion
             var p = new Parametro { Nombre = Ucs2(U8()), Estado = (byte)U8(), Tipo = (byte)U8() };
             switch (p.Tipo)
             {
-                case 0x26: case 0x68: case 0x6D: case 0x6F: case 0x24:
+                case 0x26: case 0x68:
                     p.Largo = U8();
                     int n = U8();
-                    if (n > 0) p.Valor = Fijo(p.Tipo, B(n));
+                    if (n > 0) p.Valor = p.Tipo == 0x68 ? B(n)[0] != 0 : n == 2 ? BitConverter.ToInt16(B(n)) : (object)BitConverter.ToInt32(B(n));
                     break;
-                case 0x30: case 0x32: case 0x34: case 0x38: case 0x7F: case 0x3E: case 0x3D:
-                    p.Valor = Fijo(p.Tipo, B(p.Tipo switch { 0x30 or 0x32 => 1, 0x34 => 2, 0x38 => 4, _ => 8 }));
-                    break;
-                case 0xA7: case 0xAF: case 0xE7: case 0xEF: case 0xA5: case 0xAD:
+                case 0xA7: case 0xAF: case 0xE7:
                     p.Largo = U16();
-                    bool texto = p.Tipo != 0xA5 && p.Tipo != 0xAD;
-                    if (texto) Pos += 5;
+                    Pos += 5;
                     byte[] bytes;
                     if (p.Largo == 0xFFFF)
                     {
@@ -318,30 +289,12 @@ class Sesion
                         if (m == 0xFFFF) break;
                         bytes = B(m);
                     }
-                    p.Valor = !texto ? bytes : p.Tipo == 0xE7 || p.Tipo == 0xEF ? Encoding.Unicode.GetString(bytes) : Ansi.GetString(bytes);
-                    break;
-                case 0x6A: case 0x6C:
-                    U8(); U8(); int escala = U8(), k = U8();
-                    if (k > 0)
-                    {
-                        int signo = U8();
-                        var entero = new System.Numerics.BigInteger(B(k - 1), isUnsigned: true);
-                        p.Valor = (decimal)entero / (decimal)Math.Pow(10, escala) * (signo == 1 ? 1 : -1);
-                    }
+                    p.Valor = p.Tipo == 0xE7 ? Encoding.Unicode.GetString(bytes) : Ansi.GetString(bytes);
                     break;
                 default: throw new ErrorSql(8016, $"Tipo de dato TDS 0x{p.Tipo:X2} no admitido en el parámetro {p.Nombre}.");
             }
             return p;
         }
-
-        static object Fijo(byte tipo, byte[] b) => tipo switch
-        {
-            0x68 or 0x32 => b[0] != 0,
-            0x6D or 0x3E => b.Length == 4 ? BitConverter.ToSingle(b) : BitConverter.ToDouble(b),
-            0x6F or 0x3D => new DateTime(1900, 1, 1).AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(BitConverter.ToUInt32(b, 4) / 0.3),
-            0x24 => new Guid(b),
-            _ => b.Length switch { 1 => (object)b[0], 2 => BitConverter.ToInt16(b), 4 => BitConverter.ToInt32(b), _ => BitConverter.ToInt64(b) }
-        };
     }
 }
 
@@ -436,12 +389,7 @@ class Escritor
 
     public void ValorRetorno(int ordinal, Parametro p, object v)
     {
-        var tipo = p.Tipo switch
-        {
-            0x26 => p.Largo switch { 2 => TipoTds.SmallInt, 8 => TipoTds.BigInt, _ => TipoTds.Int },
-            0x68 => TipoTds.Bit, 0x6F => TipoTds.DateTime, 0x6D => TipoTds.Float, 0xA5 or 0xAD => TipoTds.VarBinaryMax,
-            _ => TipoTds.NVarCharMax
-        };
+        var tipo = p.Tipo == 0x68 ? TipoTds.Bit : p.Largo == 2 ? TipoTds.SmallInt : TipoTds.Int;
         Byte(0xAC); U16(ordinal); BVarChar(p.Nombre); Byte(1); Bytes(new byte[4]); U16(1);
         InfoTipo(tipo); Valor(tipo, v);
     }

@@ -2,9 +2,10 @@
 -- psql lo carga desde la carpeta muestras/ con la variable muestras = su ruta absoluta.
 SET search_path = dbo, public;
 
-INSERT INTO idioma VALUES (3082, 'es', 'Español'), (1069, 'eu', 'Euskera');
+INSERT INTO idioma VALUES (10, 'es', 'Español'), (45, 'eu', 'Euskera');
 INSERT INTO idiomadoc VALUES (1, 'Castellano', true), (2, 'Euskera', true), (3, 'Bilingüe', true);
-INSERT INTO idiomadocidioma VALUES (1, 3082, 1), (2, 1069, 1), (3, 3082, 1), (3, 1069, 2);
+INSERT INTO idiomadocidioma VALUES (1, 10, 1), (2, 45, 1), (3, 10, 1), (3, 45, 2);
+-- Los nombres de los idiomas de documento van por el LCID del idioma del usuario (es-ES, eu-ES).
 INSERT INTO idiomadoctexto VALUES (1, 3082, 'Castellano'), (2, 3082, 'Euskera'), (3, 3082, 'Bilingüe'),
   (1, 1069, 'Gaztelania'), (2, 1069, 'Euskara'), (3, 1069, 'Elebiduna');
 INSERT INTO entorno VALUES (0, 'Sin restricción'), (1, 'Tramitación'), (2, 'Registro'), (3, 'Solicitud');
@@ -16,16 +17,16 @@ INSERT INTO docplantilla VALUES
 
 INSERT INTO enum (codenum, nombreenum, activo) VALUES ('TIPOSOL', 'Tipo de solicitud', true), ('SINO', 'Sí / No', true),
   ('ANTIGUO', 'Enumerado dado de baja', false);
-INSERT INTO enumidioma VALUES (1, 1069, 'Eskaera mota'), (2, 1069, 'Bai / Ez');
+INSERT INTO enumidioma VALUES (1, 45, 'Eskaera mota'), (2, 45, 'Bai / Ez');
 INSERT INTO enumitem VALUES
   (1, 1, 'N', 'Nueva', 'Solicitud nueva', 1, true), (1, 2, 'R', 'Renovación', 'Renovación de una solicitud anterior', 2, true),
   (1, 3, 'B', 'Baja', 'Baja de la solicitud', 3, false),
   (2, 1, 'S', 'Sí', NULL, 1, true), (2, 2, 'N', 'No', NULL, 2, true), (3, 1, 'X', 'Antiguo', NULL, 1, true);
 INSERT INTO enumitemidioma VALUES
-  (1, 1, 3082, 'Nueva', 'Solicitud nueva'), (1, 1, 1069, 'Berria', 'Eskaera berria'),
-  (1, 2, 3082, 'Renovación', 'Renovación de una solicitud anterior'), (1, 2, 1069, 'Berritzea', 'Aurreko eskaera baten berritzea'),
-  (1, 3, 3082, 'Baja', 'Baja de la solicitud'),
-  (2, 1, 3082, 'Sí', NULL), (2, 1, 1069, 'Bai', NULL), (2, 2, 3082, 'No', NULL), (2, 2, 1069, 'Ez', NULL);
+  (1, 1, 10, 'Nueva', 'Solicitud nueva'), (1, 1, 45, 'Berria', 'Eskaera berria'),
+  (1, 2, 10, 'Renovación', 'Renovación de una solicitud anterior'), (1, 2, 45, 'Berritzea', 'Aurreko eskaera baten berritzea'),
+  (1, 3, 10, 'Baja', 'Baja de la solicitud'),
+  (2, 1, 10, 'Sí', NULL), (2, 1, 45, 'Bai', NULL), (2, 2, 10, 'No', NULL), (2, 2, 45, 'Ez', NULL);
 
 INSERT INTO varcategoria VALUES (1, 'Datos del interesado'), (2, 'Datos del expediente'), (3, 'Fechas y horas');
 INSERT INTO variable VALUES
@@ -68,7 +69,7 @@ INSERT INTO plantillaformula VALUES
   (1, 2, 'Lineas', NULL, 'Expediente.Documentos', 'Región con los documentos presentados', false, false),
   (1, 3, 'Descripcion', 'Lineas', 'Lineas.Descripcion', NULL, false, false),
   (1, 4, 'Importe', 'Lineas', 'Formato(Lineas.Importe, "0.00")', NULL, false, false),
-  (1, 5, 'TipoSolicitudTexto', NULL, 'Entorno.Enums["TIPOSOL"][TipoSolicitud]["es-ES"].Titulo', NULL, false, false),
+  (1, 5, 'TipoSolicitudTexto', NULL, 'Entorno.Enums["TIPOSOL"][TipoSolicitud]["es"].Titulo', NULL, false, false),
   (1, 6, 'NombreSinCerrar', NULL, 'Mayusculas(NombreInteresado', 'Fórmula con un paréntesis sin cerrar', false, true);
 
 \set sello1 `base64 -w0 sello_ayuntamiento.png`

@@ -326,7 +326,7 @@ RETURNS TABLE ("IDEnum" int, "IDItem" smallint, "ItemVal" text, "Titulo" text, "
 
 CREATE FUNCTION dbo.cgsenumitemidiomas(idenum int, iditem smallint) RETURNS TABLE ("ID" smallint, "Nombre" text) LANGUAGE sql AS $$
   SELECT i.lcid, i.nombre FROM dbo.enumitemidioma t JOIN dbo.idioma i ON i.lcid = t.lcid
-  WHERE t.idenum = $1 AND t.iditem = $2 ORDER BY i.lcid DESC $$;
+  WHERE t.idenum = $1 AND t.iditem = $2 ORDER BY i.lcid $$;
 
 -- ======================= E. Imágenes (la miniatura la escala el servidor TDS) =======================
 CREATE FUNCTION addin.listarimagenes(thumbx int, thumby int, tipo smallint)

@@ -17,6 +17,8 @@ namespace WordHost
         static void Main(string[] args)
         {
             System.Windows.Forms.Application.EnableVisualStyles();
+            // Word shows an exception that an add-in's window leaves unhandled, and goes on.
+            System.Windows.Forms.Application.ThreadException += (s, e) => MessageBox.Show(e.Exception.Message, "Word", MessageBoxButtons.OK, MessageBoxIcon.Error);
             System.Windows.Forms.Application.Run(new HostForm(args));
         }
     }
@@ -165,7 +167,10 @@ namespace WordHost
                 }
             Text = (doc?.Name ?? "") + " - Word";
             if (view.Text != sb.ToString())
+            {
+                view.Select(0, 0); // Mono's TextBox fails when the old selection reaches past the new text
                 view.Text = sb.ToString();
+            }
             ShowPictures();
             if (doc == null) return;
             var sel = word.Selection;
