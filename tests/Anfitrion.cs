@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Word = Microsoft.Office.Interop.Word;
 
@@ -33,6 +34,30 @@ namespace ZenraVik.Tests
             Modulo.RaiseDocumentOpen(d);
             Modulo.RaiseDocumentChange();
             return d;
+        }
+
+        /// <summary>Cierra la ventana y los documentos que quedan abiertos.</summary>
+        public void Cerrar()
+        {
+            Ventana.Close();
+            foreach (var d in Aplicacion.Documents.Cast<Word.Document>().ToList()) d.Close();
+        }
+
+        /// <summary>Ruta del documento de la plantilla de muestra PLANTEJEMPLO en ese idioma; deja activa la plantilla si no lo está.</summary>
+        public static string Plantilla(short idioma)
+        {
+            Global.PlantillaActiva = Global.PlantillaActiva ?? BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1);
+            return BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == idioma).Ruta;
+        }
+
+        /// <summary>Llama a un método no público del objeto, declarado en su clase o en una base.</summary>
+        public static object Invocar(object o, string metodo, params object[] args)
+        {
+            const BindingFlags flags = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly;
+            var t = o.GetType();
+            while (t.GetMethod(metodo, flags) == null) t = t.BaseType;
+            try { return t.GetMethod(metodo, flags).Invoke(o, args); }
+            catch (TargetInvocationException e) { throw e.InnerException; }
         }
 
         public static IEnumerable<Control> Controles(Control c) => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(Controles(h)));

@@ -33,18 +33,12 @@ namespace ZenraVik.Tests
             return anfitrion.Aplicacion.Documents.Open(ruta);
         }
 
-        public void Dispose()
-        {
-            if (anfitrion == null) return;
-            anfitrion.Ventana.Close();
-            foreach (var d in anfitrion.Aplicacion.Documents.Cast<Word.Document>().ToList()) d.Close();
-        }
+        public void Dispose() => anfitrion?.Cerrar();
 
-        static string Ruta(short idIdiomaDoc) => BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == idIdiomaDoc).Ruta;
 
         void CargarListas()
         {
-            Abrir(Ruta(1));
+            Abrir(Anfitrion.Plantilla(1));
             BBDD.CargarListaVariables();
             BBDD.CargarListaFormulasB();
             BBDD.CargarListaFormulasP();
@@ -93,7 +87,7 @@ namespace ZenraVik.Tests
         [Fact]
         public void DatosDelDocumentoGenerado()
         {
-            var ruta = Path.Combine(Path.GetDirectoryName(Ruta(1)), "DocumentoGenerado.docx");
+            var ruta = Path.Combine(Path.GetDirectoryName(Anfitrion.Plantilla(1)), "DocumentoGenerado.docx");
             var doc = Abrir(ruta);
             var props = new PropiedadesDocumento((Microsoft.Office.Core.DocumentProperties)doc.CustomDocumentProperties);
             var dt = BBDD.DatosDocumentoDesdePropiedadesDoc(props);
@@ -235,9 +229,9 @@ namespace ZenraVik.Tests
             anfitrion.Aplicacion.ActiveDocument.Close();
             Assert.True(BBDD.TryListarNombreCamposEnPlantilla(1, out campos));
             Assert.Equal(enWord, Global.GenerarColeccionMergeFieldRegion(campos).ListaTodos.Select(c => c.NombreCompleto));
-            Abrir(Ruta(1));
+            Abrir(Anfitrion.Plantilla(1));
 
-            var ruta = Ruta(2);
+            var ruta = Anfitrion.Plantilla(2);
             var propietario = Path.Combine(Path.GetDirectoryName(ruta), "~$" + Path.GetFileName(ruta).Substring(2));
             File.WriteAllText(propietario, "zenravik");
             try

@@ -22,25 +22,15 @@ namespace ZenraVik.Tests
 
         public InsercionesTests()
         {
-            Global.PlantillaActiva = Global.PlantillaActiva ?? BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1);
-            doc = Abrir(BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == 1).Ruta);
+            doc = Abrir(Anfitrion.Plantilla(1));
             Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
         }
 
-        public void Dispose()
-        {
-            anfitrion.Ventana.Close();
-            foreach (var d in anfitrion.Aplicacion.Documents.Cast<Word.Document>().ToList()) d.Close();
-        }
+        public void Dispose() => anfitrion.Cerrar();
 
         Word.Document Abrir(string ruta) => anfitrion.Abrir(ruta);
 
-        static object Invocar(object o, string metodo, params object[] args)
-        {
-            try { return o.GetType().GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
-        }
-        static void Pulsar(object o, string manejador) => Invocar(o, manejador, null, EventArgs.Empty);
+        static void Pulsar(object o, string manejador) => Anfitrion.Invocar(o, manejador, null, EventArgs.Empty);
         static T Campo<T>(object o, string nombre) => (T)o.GetType().GetField(nombre, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
         static Bitmap Imagen(byte[] b) => new Bitmap(new MemoryStream(b));
         byte[][] Imagenes(Word.Range r) => anfitrion.Aplicacion.Pictures(r);
@@ -83,7 +73,7 @@ namespace ZenraVik.Tests
             {
                 f.txNombre.Text = nombre;
                 var e = new CancelEventArgs();
-                Invocar(f, "txControl_Validating", f.txNombre, e);
+                Anfitrion.Invocar(f, "txControl_Validating", f.txNombre, e);
                 Assert.True(e.Cancel);
                 Assert.Equal(FormAgregarFormulas_Resources.ResourceManager.GetString(recurso), Campo<ErrorProvider>(f, "Errores").GetError(f.txNombre));
             }

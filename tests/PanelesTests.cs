@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 using Word = Microsoft.Office.Interop.Word;
@@ -19,31 +18,14 @@ namespace ZenraVik.Tests
 
         public PanelesTests()
         {
-            doc = anfitrion.Abrir(Ruta(1));
+            doc = anfitrion.Abrir(Anfitrion.Plantilla(1));
             Assert.Equal(TipoDocActivo.Plantilla, Global.TipoDocActivo);
         }
 
-        public void Dispose()
-        {
-            anfitrion.Ventana.Close();
-            doc.Close();
-        }
-
-        static string Ruta(short idioma)
-        {
-            Global.PlantillaActiva = Global.PlantillaActiva ?? BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1);
-            return BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == idioma).Ruta;
-        }
+        public void Dispose() => anfitrion.Cerrar();
 
         static IEnumerable<TreeNode> Nodos(TreeNodeCollection n) => n.Cast<TreeNode>().SelectMany(h => new[] { h }.Concat(Nodos(h.Nodes)));
         Button Boton(string texto) => Anfitrion.Controles(anfitrion.Cinta).OfType<Button>().Single(b => b.Text == texto);
-        static object Invocar(object o, string metodo, params object[] args)
-        {
-            var t = o.GetType();
-            while (t.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly) == null) t = t.BaseType;
-            try { return t.GetMethod(metodo, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly).Invoke(o, args); }
-            catch (TargetInvocationException e) { throw e.InnerException; }
-        }
         static TreeNode Nodo(WordPanel p, Func<object, bool> tag) => Nodos(p.vtDallara.Nodes).First(n => n.Tag != null && tag(n.Tag));
         static void Menu(WordPanel p, TreeNode n, string opcion)
         {
@@ -83,7 +65,7 @@ namespace ZenraVik.Tests
             var fb = Global.ListaFormulasB.First();
             Assert.Contains(Nodos(panel.vtDallara.Nodes), n => n.Tag == fb);
             var frm = new FormAgregarFormulas(fb);
-            Invocar(frm, "buttonOK_Click", frm, EventArgs.Empty);
+            Anfitrion.Invocar(frm, "buttonOK_Click", frm, EventArgs.Empty);
             Global.DocAñadirMergeField(frm.FormulaActiva);
             Assert.True(frm.FormulaActiva.IDFormula > 0);
             Assert.Contains(Global.ColeccionFormulasP, f => f.IDFormula == frm.FormulaActiva.IDFormula && f.Formula == fb.Formula);
@@ -102,7 +84,7 @@ namespace ZenraVik.Tests
             Menu(plantilla, Nodo(plantilla, t => t == q), "Insertar");
             Assert.Contains("«" + q.Variable.Nombre + "»", doc.Content.Text);
             plantilla.vtDallara.SelectedNode = Nodo(plantilla, t => t == q);
-            Invocar(plantilla, "Accion_QuitarVariablePlantilla", q);
+            Anfitrion.Invocar(plantilla, "Accion_QuitarVariablePlantilla", q);
             Assert.DoesNotContain("«" + q.Variable.Nombre + "»", doc.Content.Text);
             Assert.DoesNotContain(Nodos(plantilla.vtDallara.Nodes), t => t.Tag == q);
             BBDD.CargarListaVariablesP();
@@ -115,7 +97,7 @@ namespace ZenraVik.Tests
             var plantilla = Plantilla();
             var f = new FormAgregarCategoria();
             Anfitrion.Controles(f).OfType<TextBox>().Single().Text = "Cat A";
-            Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
+            Anfitrion.Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
             Assert.Equal(DialogResult.OK, f.DialogResult);
             plantilla.Refrescar();
             var cat = Assert.Single(Global.ListaCatsPlantillas, c => c.Nombre == "Cat A");
@@ -130,13 +112,13 @@ namespace ZenraVik.Tests
             var f = new FormAgregarFormulas();
             Anfitrion.Controles(f).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Nueva";
             Anfitrion.Controles(f).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Mayusculas(Municipio)";
-            Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
+            Anfitrion.Invocar(f, "buttonOK_Click", f, EventArgs.Empty);
             Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.Nombre == "Nueva");
             var lineas = Global.ColeccionFormulasP.Single(x => x.Nombre == "Lineas");
             var r = new FormAgregarFormulas(lineas.HijosRegionID);
             Anfitrion.Controles(r).OfType<TextBox>().Single(t => t.Name == "txNombre").Text = "Fecha";
             Anfitrion.Controles(r).OfType<TextBox>().Single(t => t.Name == "txFormula").Text = "Lineas.Fecha";
-            Invocar(r, "buttonOK_Click", r, EventArgs.Empty);
+            Anfitrion.Invocar(r, "buttonOK_Click", r, EventArgs.Empty);
             Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.Nombre == "Lineas.Fecha");
             BBDD.EliminarFormula(r.FormulaActiva.IDFormula);
             BBDD.EliminarFormula(f.FormulaActiva.IDFormula);
@@ -177,7 +159,7 @@ namespace ZenraVik.Tests
             var plantilla = Plantilla();
             Func<short, TreeNode> cat = id => Nodo(plantilla, t => (t as MngCatPlantillas)?.IDCat == id);
             Func<string, TreeNode> formula = n => Nodo(plantilla, t => (t as MngFormulaPlantilla)?.Nombre == n);
-            Action<TreeNode, TreeNode> mover = (o, d) => Invocar(plantilla, "MoverNodo", o, d);
+            Action<TreeNode, TreeNode> mover = (o, d) => Anfitrion.Invocar(plantilla, "MoverNodo", o, d);
             var vars = Global.ListaVariablesP.Select(x => x.Variable.IDVar).ToList();
             var v = Global.ListaVariablesP.First(x => x.Categoria.IDCat == 1).Variable.IDVar;
             mover(Nodo(plantilla, t => (t as MngVariablePlantilla)?.Variable.IDVar == v), cat(2));
@@ -190,7 +172,7 @@ namespace ZenraVik.Tests
             destino.EnsureVisible();
             var sobre = plantilla.vtDallara.PointToScreen(new System.Drawing.Point(destino.Bounds.X + 2, destino.Bounds.Y + 2));
             var arrastre = new DragEventArgs(new DataObject(cat(2)), 0, sobre.X, sobre.Y, DragDropEffects.Move, DragDropEffects.Move);
-            Invocar(plantilla, "vtDallara_DragOver", plantilla.vtDallara, arrastre);
+            Anfitrion.Invocar(plantilla, "vtDallara_DragOver", plantilla.vtDallara, arrastre);
             Assert.Equal(DragDropEffects.None, arrastre.Effect);
             Assert.Same(cat(2), plantilla.vtDallara.SelectedNode);
             Func<string, TreeNode> variable = id => Nodo(plantilla, t => (t as MngVariablePlantilla)?.Variable.IDVar == id);
@@ -270,7 +252,7 @@ namespace ZenraVik.Tests
         public void CerrarPanelLoOcultaYVolverLoMuestra()
         {
             var plantilla = Plantilla();
-            Invocar(plantilla, "WordPanel_ADXCloseButtonClick", plantilla, null);
+            Anfitrion.Invocar(plantilla, "WordPanel_ADXCloseButtonClick", plantilla, null);
             Assert.False(Global.EstaPanelHabilitado(TipoWordPanel.Plantilla));
             Boton("Plantilla").PerformClick();
             Assert.True(Global.EstaPanelHabilitado(TipoWordPanel.Plantilla));
