@@ -57,7 +57,8 @@ namespace ZenraVik
             // Se enlaza a la plantilla (si no lo estaba) y se inserta su campo en el documento.
             Global.PlantillaAñadirVariableDesdeBiblioteca(variable);
             Global.DocAñadirMergeField(Global.ListaVariablesP.Find(x => x.Variable.IDVar == variable.IDVar));
-            Global.RefrescarPanel(TipoWordPanel.Plantilla);
+            // Como tras insertar desde el panel Plantilla: se repinta su árbol con la variable ya usada.
+            Global.GetPanel(TipoWordPanel.Plantilla)?.vtDallara.Refresh();
         }
         private void WordPanelVariables_ADXAfterTaskPaneShow(object sender, AddinExpress.WD.ADXAfterTaskPaneShowEventArgs e)
         {

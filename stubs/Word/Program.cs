@@ -166,10 +166,11 @@ namespace WordHost
                     Stories(sb, sec.Footers, "Footer", sec.Index);
                 }
             Text = (doc?.Name ?? "") + " - Word";
-            if (view.Text != sb.ToString())
+            string text = sb.ToString();
+            if (view.Text != text)
             {
                 view.Select(0, 0); // Mono's TextBox fails when the old selection reaches past the new text
-                view.Text = sb.ToString();
+                view.Text = text;
             }
             ShowPictures();
             if (doc == null) return;
