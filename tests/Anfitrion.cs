@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -61,5 +62,25 @@ namespace ZenraVik.Tests
         }
 
         public static IEnumerable<Control> Controles(Control c) => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(Controles(h)));
+
+        /// <summary>Atiende el primer formulario modal que cumpla la condición en cuanto se muestra.</summary>
+        public static void AlAbrirse(Func<Form, bool> cual, Action<Form> accion)
+        {
+            var t = new System.Windows.Forms.Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && cual(x));
+                if (f == null) return;
+                t.Stop();
+                accion(f);
+            };
+            t.Start();
+        }
+
+        public static void AlAbrirse<T>(Action<T> accion) where T : Form => AlAbrirse(f => f is T, f => accion((T)f));
+
+        /// <summary>Cierra el siguiente MessageBox y cuenta los mostrados.</summary>
+        public static void AceptarMensaje(List<string> mensajes) =>
+            AlAbrirse(f => f.GetType().Name == "MessageBoxForm", f => { mensajes.Add(string.Join(" ", Controles(f).Select(c => c.Text)) + f.Text); f.Close(); });
     }
 }

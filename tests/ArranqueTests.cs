@@ -8,6 +8,7 @@ using System.Threading;
 using System.Windows.Forms;
 using WordHost;
 using Xunit;
+using static ZenraVik.Tests.Anfitrion;
 
 namespace ZenraVik.Tests
 {
@@ -52,26 +53,6 @@ namespace ZenraVik.Tests
         IEnumerable<string> Cajas => Controles(host).OfType<TextBox>().Where(t => t.ReadOnly && !t.Multiline).Select(t => t.Text);
 
         static T Hijo<T>(Control f, string nombre) where T : Control => (T)f.Controls.Find(nombre, true).Single();
-
-        /// <summary>Atiende el primer formulario modal que cumpla la condición en cuanto se muestra.</summary>
-        static void AlAbrirse(Func<Form, bool> cual, Action<Form> accion)
-        {
-            var t = new System.Windows.Forms.Timer { Interval = 50 };
-            t.Tick += (s, e) =>
-            {
-                var f = Application.OpenForms.Cast<Form>().FirstOrDefault(x => x.Visible && cual(x));
-                if (f == null) return;
-                t.Stop();
-                accion(f);
-            };
-            t.Start();
-        }
-
-        static void AlAbrirse<T>(Action<T> accion) where T : Form => AlAbrirse(f => f is T, f => accion((T)f));
-
-        /// <summary>Cierra el siguiente MessageBox y cuenta los mostrados.</summary>
-        static void AceptarMensaje(List<string> mensajes) =>
-            AlAbrirse(f => f.GetType().Name == "MessageBoxForm", f => { mensajes.Add(string.Join(" ", Controles(f).Select(c => c.Text)) + f.Text); f.Close(); });
 
         [Fact]
         public void ElEstadoSigueAlDocumentoActivo()
@@ -135,7 +116,14 @@ namespace ZenraVik.Tests
         [Fact]
         public void ParametrosSeGuardanAlCerrarYSeLeenAlArrancar()
         {
+            // Un fichero de configuración dañado se rehace al arrancar, como en un proceso nuevo, y se guarda en él.
+            host.Close();
+            File.WriteAllText(FicheroConfig, "no es xml");
+            typeof(Configuracion).GetField("con", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             var mensajes = new List<string>();
+            AceptarMensaje(mensajes);
+            host = Arrancar();
+            Assert.Empty(mensajes);
             AlAbrirse<FormConfiguracion>(f =>
             {
                 Hijo<CheckBox>(f, "chPonerTitulo").Checked = true;
@@ -143,7 +131,6 @@ namespace ZenraVik.Tests
                 Hijo<CheckBox>(f, "chSaltoLinea").Checked = true;
                 Hijo<ComboBox>(f, "cboIdioma").SelectedIndex = 2;
                 Hijo<TextBox>(f, "tbTextoCajetin").Text = "Verifique este documento";
-                AceptarMensaje(mensajes);
                 Hijo<Button>(f, "buttonOK").PerformClick();
             });
             Boton("Parámetros").PerformClick();

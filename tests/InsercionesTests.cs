@@ -100,6 +100,22 @@ namespace ZenraVik.Tests
 
                 lista.Items[0].Selected = true;
                 var item = vista.SelectedImaViewItem;
+                // Sin mantener el aspecto cada medida queda como se escribe; con él el ancho sigue al alto, sin pasar de 500.
+                NumericUpDown alto = Campo<NumericUpDown>(f, "nudAlto"), ancho = Campo<NumericUpDown>(f, "nudAncho");
+                Campo<CheckBox>(f, "cbxMantenerAspecto").Checked = false;
+                alto.Value = 50;
+                ancho.Value = 30;
+                Pulsar(f, "nudAlto_Leave");
+                Assert.Equal(30, ancho.Value);
+                Campo<CheckBox>(f, "cbxMantenerAspecto").Checked = true;
+                Pulsar(f, "nudAlto_Enter");
+                alto.Value = 700;
+                Assert.Equal(500, ancho.Value);
+                Pulsar(f, "nudAlto_Leave");
+                // Sin imagen elegida no se puede aceptar.
+                lista.Items[0].Selected = false;
+                Assert.False(Campo<Button>(f, "cmdOK").Enabled);
+                lista.Items[0].Selected = true;
                 Campo<NumericUpDown>(f, "nudAncho").Value = item.TamañoMM.Width / 2;
                 Campo<NumericUpDown>(f, "nudAlto").Value = item.TamañoMM.Height / 2;
                 Campo<RadioButton>(f, "radGenerarComoImagen").Checked = true;
@@ -164,6 +180,12 @@ namespace ZenraVik.Tests
         [Fact]
         public void EnumeracionDependienteDeUnaVariableCierraTrasInsertarSinVolverAValidarElPrefijo()
         {
+            // Sin elemento elegido la lista de idiomas se vacía.
+            using (var g = Enumerado("N", true, "Seguido"))
+            {
+                Campo<DataGridView>(g, "dgwEnumItems").ClearSelection();
+                Assert.Empty(Campo<CheckedListBox>(g, "cbxList").Items);
+            }
             var f = Enumerado("N", true, "Seguido", 1);
             Campo<CheckBox>(f, "cbxDependienteVariable").Checked = true;
             Pulsar(f, "cmdOK_Click");
@@ -185,6 +207,9 @@ namespace ZenraVik.Tests
                 Pulsar(f, "cmdOK_Click");
                 Assert.Equal(FormAgregarCodigoBarras_Resources.No_puede_estar_vacío, Campo<ErrorProvider>(f, "Errores").GetError(Campo<TextBox>(f, "txtTextoCodificar")));
                 Assert.Empty(Imagenes(doc.Content));
+                // Las comillas del texto se doblan dentro del texto entre comillas de la fórmula.
+                Campo<TextBox>(f, "txtTextoCodificar").Text = "EXP \"2026\", 0042";
+                Assert.StartsWith("CodigoBarrasQR(\"EXP \"\"2026\"\", 0042\",", (string)Anfitrion.Invocar(f, "GenerarFormula"));
                 Campo<TextBox>(f, "txtTextoCodificar").Text = "EXP-2026/0042";
                 Pulsar(f, "cmdOK_Click");
             }

@@ -71,6 +71,9 @@ namespace ZenraVik.Tests
             Assert.Contains(Global.ColeccionFormulasP, f => f.IDFormula == frm.FormulaActiva.IDFormula && f.Formula == fb.Formula);
             Assert.Contains(Nodos(plantilla.vtDallara.Nodes), n => (n.Tag as MngFormulaPlantilla)?.IDFormula == frm.FormulaActiva.IDFormula);
             Assert.Contains("«" + frm.FormulaActiva.NombreCompleto + "»", doc.Content.Text);
+            // Tras el sufijo _99 el nombre propuesto lleva tres cifras.
+            Global.ColeccionFormulasP.Add(new MngFormulaPlantilla(Global.PlantillaActiva.ID) { Nombre = fb.Nombre + "_99" });
+            Assert.Equal(fb.Nombre + "_100", new FormAgregarFormulas(fb).FormulaActiva.Nombre);
             BBDD.EliminarFormula(frm.FormulaActiva.IDFormula);
         }
 
@@ -134,6 +137,14 @@ namespace ZenraVik.Tests
             Global.DocAñadirMergeFieldFormulaMarcadorRegion(lineas, true, true);
             var t = doc.Content.Text;
             Assert.Equal(3, t.Split(new[] { "«TableStart:Lineas»" }, StringSplitOptions.None).Length - 1);
+            // Si todos los hijos son regiones no hay columnas: se avisa y la pantalla vuelve a actualizarse.
+            foreach (var h in lineas.ObtenHijos().ToList())
+                h.AñadirHijo(new MngFormulaPlantilla(lineas.IDPlantilla, h.HijosRegionID) { Nombre = h.Nombre + ".X" });
+            var mensajes = new List<string>();
+            Anfitrion.AceptarMensaje(mensajes);
+            Global.DocAñadirMergeFieldFormulaMarcadorRegion(lineas, false, true);
+            Assert.Single(mensajes);
+            Assert.True(anfitrion.Aplicacion.ScreenUpdating);
         }
 
         [Fact]
@@ -175,6 +186,8 @@ namespace ZenraVik.Tests
             Anfitrion.Invocar(plantilla, "vtDallara_DragOver", plantilla.vtDallara, arrastre);
             Assert.Equal(DragDropEffects.None, arrastre.Effect);
             Assert.Same(cat(2), plantilla.vtDallara.SelectedNode);
+            // Soltarla en su padre la pondría antes de la categoría por defecto: tampoco se acepta.
+            Assert.False((bool)Anfitrion.Invocar(plantilla, "EsNodoMovibleDestino", new object[] { cat(2), cat(2).Parent, null }));
             Func<string, TreeNode> variable = id => Nodo(plantilla, t => (t as MngVariablePlantilla)?.Variable.IDVar == id);
             mover(variable(v), variable(vars[vars.IndexOf(v) + 1]));
             Assert.Equal(vars, Global.ListaVariablesP.Select(x => x.Variable.IDVar));
@@ -205,6 +218,13 @@ namespace ZenraVik.Tests
             anfitrion.Aplicacion.Selection.SetRange(pos[t.IndexOf("«DNIInteresado»") + 2], pos[t.IndexOf("«DNIInteresado»") + 2]);
             anfitrion.Modulo.RaiseWindowSelectionChange(anfitrion.Aplicacion.Selection);
             Assert.Equal("DNIInteresado", (plantilla.vtDallara.SelectedNode.Tag as MngVariablePlantilla)?.Variable.Nombre);
+            // También en un campo de la cabecera.
+            var cabecera = doc.Sections[1].Headers[Word.WdHeaderFooterIndex.wdHeaderFooterPrimary].Range;
+            var p = anfitrion.Aplicacion.TextPositions(cabecera)[cabecera.Text.IndexOf("«NumeroExpediente»") + 2];
+            cabecera.Select();
+            anfitrion.Aplicacion.Selection.SetRange(p, p);
+            anfitrion.Modulo.RaiseWindowSelectionChange(anfitrion.Aplicacion.Selection);
+            Assert.Equal("NumeroExpediente", (plantilla.vtDallara.SelectedNode.Tag as MngVariablePlantilla)?.Variable.Nombre);
         }
 
         [Fact]

@@ -101,15 +101,17 @@ namespace ZenraVik
                     {
                         short idCat = (short)r["IDVarCategoria"];
                         // A category met in an earlier row is looked up in
-                        // Global.ListaCatsVariables, but this method never adds to that list, so
-                        // each row with a category gets its own MngCatVariables instance.
+                        // Global.ListaCatsVariables, so the rows of one category share one instance.
                         mngVar.Categoria = Global.ListaCatsVariables.Find(x => x.ID == idCat);
                         if (mngVar.Categoria == null)
+                        {
                             mngVar.Categoria = new MngCatVariables()
                             {
                                 ID = idCat,
                                 Nombre = r["Categoria"] as string
                             };
+                            Global.ListaCatsVariables.Add(mngVar.Categoria);
+                        }
                     }
                     mngVar.Nombre = (string)r["VarNombre"];
                     // A format code outside C, F, N, L, M, H and Q leaves Formato at its default
@@ -349,8 +351,8 @@ namespace ZenraVik
 
         public static void CargarListaFormulasB()
         {
-            // Any error, including a failed connection, is swallowed. The list is left empty or
-            // partly filled, and the user is not told.
+            // Any error, including a failed connection, is shown to the user. The list is left
+            // empty or partly filled.
             try
             {
                 const string proc = "addin.ListadoBibliotecaFormulas";
@@ -375,8 +377,7 @@ namespace ZenraVik
                         mngForm.Titulo = r["Titulo"] as string;
                         mngForm.IDFormula = (int) r["IDFormula"];
                         // Tipo is used directly as an index into Global.StrTipoFormula, so a value
-                        // outside that array's range throws, and that is swallowed by the catch
-                        // below.
+                        // outside that array's range throws, and that is shown by the catch below.
                         mngForm.Formato = Global.StrTipoFormula[(short) r["Tipo"]];
                         mngForm.Formula = r["Formula"] as string;
 
@@ -385,8 +386,10 @@ namespace ZenraVik
                     r.Close();
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                MessageBox.Show(e.Message, BBDD_Resources.Se_ha_producido_un_error_al_ejecutar_la_consulta,
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -419,8 +422,10 @@ namespace ZenraVik
                         mngFormula.NoUsadaDocActual = mngFormula.NoUsada || !nombresCamposDoc.Contains(mngFormula.CalcularNombreRegionAbsolutaActual(), StringComparer.InvariantCultureIgnoreCase);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                MessageBox.Show(e.Message, BBDD_Resources.Se_ha_producido_un_error_al_ejecutar_la_consulta,
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 

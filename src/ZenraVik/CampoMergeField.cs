@@ -96,8 +96,8 @@ namespace ZenraVik
             if (this.NombreEnDoc == nombreNuevo) return;
             // sustituimos el del campo por el nuevo
             var campoEntero = this.Field.Code.Text;
-            // Only the first occurrence of the old name in the code text is replaced.
-            var i = campoEntero.IndexOf(this.NombreEnDoc);
+            // Only the first occurrence of the old name after the keyword is replaced.
+            var i = campoEntero.IndexOf(this.NombreEnDoc, campoEntero.IndexOf(Prefijo) + Prefijo.Length);
             // copiamos la cadena inicial
             if (i > 0) {
                 this.Field.Code.Text = campoEntero.Substring(0, i) + nombreNuevo;

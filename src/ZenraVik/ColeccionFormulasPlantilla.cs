@@ -108,7 +108,7 @@ namespace ZenraVik
                 if (nombreCompletoExistente.StartsWith(NombrePropuesto + separador,
                     StringComparison.InvariantCultureIgnoreCase))
                 {
-                    string numeroSecuencialxloposible = nombreCompletoExistente.Substring(NombrePropuesto.Length + 1, nombreCompletoExistente.Length - NombrePropuesto.Length - 1);
+                    string numeroSecuencialxloposible = nombreCompletoExistente.Substring(NombrePropuesto.Length + separador.Length, nombreCompletoExistente.Length - NombrePropuesto.Length - separador.Length);
                     int numSec = 0;
                     if (Int32.TryParse(numeroSecuencialxloposible, out numSec))
                     {
@@ -116,13 +116,13 @@ namespace ZenraVik
                         {
                             numeroSecuencial = numSec + 1;
                             plusAnnadido = separador + numeroSecuencial;
-                            // When the suffix grows past the reserved room, the base is shortened
-                            // further and the scan starts over with the shorter prefix.
+                            // When the suffix grows past the reserved room, a base too long for it is
+                            // shortened further and the scan starts over from the first formula.
                             if (maximoNostalgico < plusAnnadido.Length)
                             {
                                 maximoNostalgico = plusAnnadido.Length;
-                                NombrePropuesto = NombrePropuesto.Substring(0, (50 - maximoNostalgico));
-                                i = 0;
+                                NombrePropuesto = NombrePropuesto.Substring(0, Math.Min(NombrePropuesto.Length, 50 - maximoNostalgico));
+                                i = -1;
                             }
                         }
                     }

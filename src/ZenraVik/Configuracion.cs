@@ -195,13 +195,13 @@ namespace ZenraVik
             };
             try
             {
-                // If the file cannot be opened it is rewritten with defaults. con keeps its
-                // previous value, so the getters below may fall back to defaults.
+                // If the file cannot be opened it is rewritten with defaults and opened again.
                 con = ConfigurationManager.OpenMappedExeConfiguration(Ruta, ConfigurationUserLevel.None);
             }
             catch
             {
                 CrearFicheroConfiguracion(ficheroConfiguracion);
+                con = ConfigurationManager.OpenMappedExeConfiguration(Ruta, ConfigurationUserLevel.None);
             }
             //Configuraciones
             Global.ConexionSQL = Conexion;

@@ -25,9 +25,10 @@ namespace ZenraVik
     {
       StringBuilder chain = new StringBuilder();
 
-      // In image mode the typed text becomes a quoted string literal in the formula. In formula
-      // mode the selected variable or formula name is used as the source expression as is.
-      string origen = InsertarComoImagen ? "\"" + txtTextoCodificar.Text + "\"" : cboFormulaOrigen.Text;
+      // In image mode the typed text becomes a quoted string literal in the formula, with each
+      // double quote doubled. In formula mode the selected variable or formula name is used as
+      // the source expression as is.
+      string origen = InsertarComoImagen ? "\"" + txtTextoCodificar.Text.Replace("\"", "\"\"") + "\"" : cboFormulaOrigen.Text;
       bool incluirTexto;
       if (tabCtrlFormato.SelectedTab == tabEAN128)
       {
@@ -178,7 +179,8 @@ namespace ZenraVik
           e.Graphics.DrawImage(imgListCombo.Images[fila.ImageIndex], new System.Drawing.PointF(e.Bounds.Left, e.Bounds.Top));
         }
 
-        e.Graphics.DrawString(fila.Etiqueta, e.Font, new System.Drawing.SolidBrush(e.ForeColor), new System.Drawing.PointF(e.Bounds.Left + imgListCombo.ImageSize.Width + 1, e.Bounds.Top));
+        using (var brocha = new System.Drawing.SolidBrush(e.ForeColor))
+          e.Graphics.DrawString(fila.Etiqueta, e.Font, brocha, new System.Drawing.PointF(e.Bounds.Left + imgListCombo.ImageSize.Width + 1, e.Bounds.Top));
       }
     }
 

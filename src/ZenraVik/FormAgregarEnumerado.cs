@@ -738,9 +738,10 @@ namespace ZenraVik
       formulaResultNombre += tipoCampoNombre;
       formulaResult.Nombre = Global.ColeccionFormulasP.GenerarNombreUnicoFormula(formulaResultNombre, "_");
       string formulaResultFormula = formulaBase.Nombre;
-      // The language indexer is added only for IDs above 0, so the neutral entry reads the field
-      // straight from the base formula. Example: ESTA["es"].Titulo against ESTA.Titulo.
-      if (idioma.ID > 0)
+      // The language indexer is added for every real language, as the name is, so the neutral
+      // entry reads the field straight from the base formula. Example: ESTA["es"].Titulo against
+      // ESTA.Titulo.
+      if (idioma.ID >= 0)
       {
         formulaResultFormula += "[\"" + idioma.ISO + "\"]";
       }
@@ -1034,6 +1035,7 @@ namespace ZenraVik
       else
       {
         this.cbxList.DataSource = null;
+        this.cbxList.Items.Clear();
         this.IDItemSeleccion = null;
       }
       RegenerarPrefijoFormula();

@@ -128,7 +128,8 @@ namespace ZenraVik
 
         private void imgView_ItemSelectionChanged(object sender, ListViewItemSelectionChangedEventArgs e)
         {
-            var info = e.Item.Tag as RENBEREX.Forms.ImaViewItem;
+            // Deselecting an item also raises this event; it counts as no selection.
+            var info = e.IsSelected ? e.Item.Tag as RENBEREX.Forms.ImaViewItem : null;
             if (info != null)
             {
                 grpTamañoSalida.Enabled = true;
@@ -157,23 +158,23 @@ namespace ZenraVik
         /// <summary>
         /// Makes the width follow the height using the selected image's stored millimetre ratio,
         /// truncated to whole millimetres. Example: an original of 40 x 20 mm with height 30 gives
-        /// width (40 * 30) / 20 = 60. The setter throws if the result falls outside the 1..500
-        /// range of nudAncho.
+        /// width (40 * 30) / 20 = 60. A result outside the 1..500 range of nudAncho is brought
+        /// to the nearest end of it.
         /// </summary>
         private void SincRatioAncho()
         {
             var item = imgView.SelectedImaViewItem;
-            nudAncho.Value = (int)((item.TamañoMM.Width * (double)nudAlto.Value) / (double)item.TamañoMM.Height);
+            nudAncho.Value = Math.Max(nudAncho.Minimum, Math.Min(nudAncho.Maximum, (int)((item.TamañoMM.Width * (double)nudAlto.Value) / (double)item.TamañoMM.Height)));
         }
 
         /// <summary>
         /// Mirror of SincRatioAncho. Example: an original of 40 x 20 mm with width 50 gives height
-        /// (20 * 50) / 40 = 25, which must stay within 1..700.
+        /// (20 * 50) / 40 = 25, brought within 1..700.
         /// </summary>
         private void SincRatioAlto()
         {
             var item = imgView.SelectedImaViewItem;
-            nudAlto.Value = (int)((item.TamañoMM.Height * (double)nudAncho.Value) / (double)item.TamañoMM.Width);
+            nudAlto.Value = Math.Max(nudAlto.Minimum, Math.Min(nudAlto.Maximum, (int)((item.TamañoMM.Height * (double)nudAncho.Value) / (double)item.TamañoMM.Width)));
         }
 
         /// <summary>
@@ -194,18 +195,20 @@ namespace ZenraVik
         }
 
         /// <summary>
-        /// Recomputes the width once on leaving, then turns propagation off so later changes made
-        /// in code are not echoed.
+        /// Recomputes the width once on leaving while the aspect is kept, then turns propagation
+        /// off so later changes made in code are not echoed.
         /// </summary>
         private void nudAlto_Leave(object sender, EventArgs e)
         {
-            SincRatioAncho();
+            if (cbxMantenerAspecto.Checked)
+                SincRatioAncho();
             PropagarCambioEnAlto = false;
         }
 
         private void nudAncho_Leave(object sender, EventArgs e)
         {
-            SincRatioAlto();
+            if (cbxMantenerAspecto.Checked)
+                SincRatioAlto();
             PropagarCambioEnAncho = false;
         }
 

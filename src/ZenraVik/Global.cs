@@ -124,19 +124,24 @@ namespace ZenraVik
         public static void DocAñadirImagen(byte[] bytesImagen)
         {
             string nombreTempFich = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllBytes(nombreTempFich, bytesImagen);
+            try
+            {
+                System.IO.File.WriteAllBytes(nombreTempFich, bytesImagen);
 
-            Range aux = WordApp.Selection.Range;
-            object oRngStart = WdCollapseDirection.wdCollapseStart;
+                Range aux = WordApp.Selection.Range;
+                object oRngStart = WdCollapseDirection.wdCollapseStart;
 
-            aux.Collapse(ref oRngStart);
+                aux.Collapse(ref oRngStart);
 
-            object missing1 = System.Type.Missing;
-            object missing2 = System.Type.Missing;
-            object missing3 = System.Type.Missing;
-            WordApp.Selection.Range.InlineShapes.AddPicture(nombreTempFich, ref missing1, ref missing2, ref missing3);
-
-            System.IO.File.Delete(nombreTempFich);
+                object missing1 = System.Type.Missing;
+                object missing2 = System.Type.Missing;
+                object missing3 = System.Type.Missing;
+                WordApp.Selection.Range.InlineShapes.AddPicture(nombreTempFich, ref missing1, ref missing2, ref missing3);
+            }
+            finally
+            {
+                System.IO.File.Delete(nombreTempFich);
+            }
         }
 
 
@@ -563,7 +568,7 @@ namespace ZenraVik
                     // is set. Each kept child gets its own column.
                     hijos = formula.ObtenHijos().Where(f => !f.EsMarcadorRegion | recursivo).ToArray();
 
-                    // Screen updating is turned back on only on the success path.
+                    // Screen updating is turned back on at the end, or in the catch below.
                     WordApp.ScreenUpdating = false;
                     // Row 1 holds the headers and row 2 holds the fields. A table of hijos.Length
                     // columns has no columns if there are no children.
@@ -672,6 +677,7 @@ namespace ZenraVik
                 }
                 catch (Exception)
                 {
+                    WordApp.ScreenUpdating = true;
                     MessageBox.Show(Global_Resources.No_es_posible_añadir_campos_en_la_posicion_actual,
                     Global_Resources.Error_al_insertar_campo,
                     MessageBoxButtons.OK,
@@ -848,7 +854,7 @@ namespace ZenraVik
             {
 
                 WordApp.Selection.SetRange(campoAnterior.CampoData.Field.Result.Start + 1, campoAnterior.CampoData.Field.Result.End + 1);
-                WordApp.Selection.Collapse(WdCollapseDirection.wdCollapseStart);
+                WordApp.Selection.Collapse(WdCollapseDirection.wdCollapseEnd);
             }
         }
 
@@ -1022,7 +1028,7 @@ namespace ZenraVik
 
 
             }
-            else if (seleccion.Sections.Count <= 1)
+            else if (seleccion.Sections.Count < 1)
             {
                 return Enumerable.Empty<MergeFieldEnRegion<CampoMergeField>>();
             }

@@ -283,8 +283,8 @@ namespace ZenraVik
         /// </summary>
         public bool EsMarcadorRegion { get { return _formulaHijos.Count > 0; } }
         /// <summary>
-        /// Removes this node from its parent and makes it a root. Returns the old parent, or null
-        /// if there was none.
+        /// Removes this node from its parent and makes it a root, and rewrites the stored regions of
+        /// its descendants. Returns the old parent, or null if there was none.
         /// </summary>
         public MngFormulaPlantilla DesacoplarPadre()
         {
@@ -298,6 +298,7 @@ namespace ZenraVik
                 RegionAbsolutaDefinida = string.Empty;
                 RegionParcialDefinida = string.Empty;
                 _formulaPadre = null;
+                PropagarRegionHijos();
             }
             return OldPadre;
         }

@@ -399,9 +399,8 @@ namespace ZenraVik
             {
                 if (i == 0 || Global.PlantillaActiva.Entorno == i)
                 {
-                    // The duplicate check is always on the root collection, even when adding under
-                    // nodoPadre.
-                    if (!this.vtDallara.Nodes.ContainsKey("E" + i.ToString()))
+                    // The duplicate check is on the collection the nodes go into.
+                    if (!Nodos.ContainsKey("E" + i.ToString()))
                     {
                         TreeNode Entorno = Nodos.Add("E" + i.ToString(), Global.StrEntornoArbol[i]);
                         Entorno.Tag = new MngEntorno() { ID = ((short)i), Nombre = Global.StrEntorno[i] };

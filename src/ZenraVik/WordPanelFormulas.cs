@@ -50,6 +50,7 @@ namespace ZenraVik
             {
                 Global.DocAñadirMergeField(frm.FormulaActiva);
             }
+            frm.Dispose();
         }
         private void WordPanelFormulas_ADXAfterTaskPaneHide(object sender, AddinExpress.WD.ADXAfterTaskPaneHideEventArgs e)
         {

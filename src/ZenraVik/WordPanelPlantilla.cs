@@ -403,8 +403,9 @@ namespace ZenraVik
                     nodoSeleccionado = null;
                     return false;
                 }
-                //Si el nodo destino es la categoria defecto tampoco
-                if ((deTag is MngCatPlantillas) && (((deTag as MngCatPlantillas).IDCat == 0)))
+                //Si el nodo destino es la categoria defecto tampoco; soltar en el padre es soltar en su primer hijo
+                var deCat = (heredadoDelDestino ? nodoDestino.Nodes[0].Tag : deTag) as MngCatPlantillas;
+                if ((deCat != null) && (deCat.IDCat == 0))
                 {
                     nodoSeleccionado = null;
                     return false;
@@ -710,18 +711,21 @@ namespace ZenraVik
         {
             var f = new FormAgregarFormulas(vtDallara.SelectedNode.Tag as MngFormulaPlantilla);
             f.ShowDialog();
+            f.Dispose();
         }
 
         private void ctxMnFormulasPRoot_Crear_Click(object sender, EventArgs e)
         {
             var f = new FormAgregarFormulas();
             f.ShowDialog();
+            f.Dispose();
         }
 
         private void ctxMnFormulasP_CrearFormulaRegion_Click(object sender, System.EventArgs e)
         {
             var f = new FormAgregarFormulas((vtDallara.SelectedNode.Tag as MngFormulaPlantilla).HijosRegionID);
             f.ShowDialog();
+            f.Dispose();
         }
 
         private void ctxMnFormulasP_Eliminar_Click(object sender, EventArgs e)

@@ -46,7 +46,7 @@ static class Formulas
         return cmd.ExecuteScalar() is var v && v is DBNull ? null : v;
     }
 
-    /// <summary>Separa los argumentos; un texto entre comillas termina en la comilla seguida de , o del final.</summary>
+    /// <summary>Separa los argumentos; dentro de un texto entre comillas, "" es una comilla.</summary>
     static List<string> Argumentos(string s)
     {
         var res = new List<string>();
@@ -58,9 +58,9 @@ static class Formulas
             if (i < s.Length && s[i] == '"')
             {
                 fin = i + 1;
-                while (fin < s.Length && !(s[fin] == '"' && (fin + 1 == s.Length || s.Substring(fin + 1).TrimStart().StartsWith(",")))) fin++;
+                while (fin < s.Length && (s[fin] != '"' || fin + 1 < s.Length && s[fin + 1] == '"')) fin += s[fin] == '"' ? 2 : 1;
                 if (fin >= s.Length) throw new ErrorSql(50000, "Texto sin cerrar en la fórmula.");
-                res.Add(s.Substring(i + 1, fin - i - 1));
+                res.Add(s.Substring(i + 1, fin - i - 1).Replace("\"\"", "\""));
                 fin = s.IndexOf(',', fin);
             }
             else

@@ -90,7 +90,7 @@ namespace ZenraVik.Clases
                 oCellRange.Text = this.UrlValidacion;
                 // The hyperlink is added over the range whose text was just set, so the link
                 // covers exactly the inserted address.
-                doc.Hyperlinks.Add(oCellRange, this.UrlValidacion, "", "", oCellRange.Text, oCollapseStart);
+                doc.Hyperlinks.Add(oCellRange, this.UrlValidacion, "", "", oCellRange.Text, Type.Missing);
             }
         }
 
