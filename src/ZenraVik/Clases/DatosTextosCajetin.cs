@@ -128,18 +128,22 @@ namespace ZenraVik.Clases
             {
                 // Guardamos la imagen en un fichero temporal
                 string ficTempPNG = System.IO.Path.GetTempFileName();
-                System.IO.File.WriteAllBytes(ficTempPNG, ImgQR);
+                try
+                {
+                    System.IO.File.WriteAllBytes(ficTempPNG, ImgQR);
 
-                Microsoft.Office.Interop.Word.Range oCellRange = celda.Range;
-                oCellRange.Font.Name = "Tahoma";
-                oCellRange.Font.Size = 10;
-                object oCollapseStart = Microsoft.Office.Interop.Word.WdCollapseDirection.wdCollapseStart;
-                oCellRange.Collapse(ref oCollapseStart);
-                oCellRange.InlineShapes.AddPicture(ficTempPNG);
-
-                // The file is removed only after AddPicture returns. If AddPicture throws, the
-                // file is left in the temp folder.
-                System.IO.File.Delete(ficTempPNG);
+                    Microsoft.Office.Interop.Word.Range oCellRange = celda.Range;
+                    oCellRange.Font.Name = "Tahoma";
+                    oCellRange.Font.Size = 10;
+                    object oCollapseStart = Microsoft.Office.Interop.Word.WdCollapseDirection.wdCollapseStart;
+                    oCellRange.Collapse(ref oCollapseStart);
+                    oCellRange.InlineShapes.AddPicture(ficTempPNG);
+                }
+                finally
+                {
+                    // The file is removed whether or not AddPicture succeeds.
+                    System.IO.File.Delete(ficTempPNG);
+                }
             }
         }
 
