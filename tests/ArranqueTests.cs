@@ -18,7 +18,6 @@ namespace ZenraVik.Tests
     /// </summary>
     public class ArranqueTests : IDisposable
     {
-        const string Conexion = Anfitrion.Conexion;
         static readonly string Muestras = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../stubs/SqlServer/muestras");
         static readonly string FicheroConfig = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "CGS S.L", "ZenraVik", "User.config");
         HostForm host;
@@ -45,8 +44,6 @@ namespace ZenraVik.Tests
         }
 
         static string Muestra(string nombre) => Path.GetFullPath(Path.Combine(Muestras, nombre));
-
-        static IEnumerable<Control> Controles(Control c) => c.Controls.Cast<Control>().SelectMany(h => new[] { h }.Concat(Controles(h)));
 
         Button Boton(string texto) => Controles(host).OfType<Button>().Single(b => b.Text.Replace("\n", " ") == texto);
 

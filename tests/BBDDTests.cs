@@ -35,7 +35,6 @@ namespace ZenraVik.Tests
 
         public void Dispose() => anfitrion?.Cerrar();
 
-
         void CargarListas()
         {
             Abrir(Anfitrion.Plantilla(1));
