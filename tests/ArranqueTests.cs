@@ -116,7 +116,7 @@ namespace ZenraVik.Tests
             // Un fichero de configuración dañado se rehace al arrancar, como en un proceso nuevo, y se guarda en él.
             host.Close();
             File.WriteAllText(FicheroConfig, "no es xml");
-            typeof(Configuracion).GetField("con", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(Configuracion).GetField("configuracion", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             var mensajes = new List<string>();
             AceptarMensaje(mensajes);
             host = Arrancar();

@@ -12,7 +12,7 @@ namespace ZenraVik
     {
         #region CAMPOS Y PROPIEDADES
 
-        private static System.Configuration.Configuration con;
+        private static System.Configuration.Configuration configuracion;
         private const string NombreConexion = "ZenraVik.Properties.Settings.ConectSQL";
 
         /// <summary>
@@ -23,11 +23,11 @@ namespace ZenraVik
             get
             {
                 string ConnectionString;
-                if (con != null)
+                if (configuracion != null)
                 {
                     try
                     {
-                        ConnectionString = con.ConnectionStrings.ConnectionStrings[NombreConexion].ConnectionString;
+                        ConnectionString = configuracion.ConnectionStrings.ConnectionStrings[NombreConexion].ConnectionString;
                     }
                     catch (Exception)
                     {
@@ -43,7 +43,7 @@ namespace ZenraVik
             // The setter needs a loaded configuration and an existing entry, or it throws.
             set
             {
-                con.ConnectionStrings.ConnectionStrings[NombreConexion].ConnectionString = value;
+                configuracion.ConnectionStrings.ConnectionStrings[NombreConexion].ConnectionString = value;
             }
         }
         private static PosicionTituloMergeField PonerTitulo
@@ -65,13 +65,13 @@ namespace ZenraVik
         /// </summary>
         private static T Get<T>(string clave, Func<string, T> Parser, T Default)
         {
-            if (con == null)
+            if (configuracion == null)
                 return Default;
-            if (con.AppSettings.Settings[clave] == null)
+            if (configuracion.AppSettings.Settings[clave] == null)
                 return Default;
             try
             {
-                return Parser(con.AppSettings.Settings[clave].Value);
+                return Parser(configuracion.AppSettings.Settings[clave].Value);
             }
             catch (Exception)
             {
@@ -90,12 +90,11 @@ namespace ZenraVik
             get
             {
                 // Only "es" and "eu" are read. Each has a built-in default text.
-                ListaTextosCajetin TextosCajetin = new ListaTextosCajetin
+                return new ListaTextosCajetin
                 {
                     ["es"] = Get<string>(CrearClave("es"), (v => Convert.ToString(v)), Configuracion_Resources.TextoCajetin),
                     ["eu"] = Get<string>(CrearClave("eu"), (v => Convert.ToString(v)), $"Dokumentu honen baliotasuna egiaztatzeko hurrengo Web-an sarbideratu zaitez edo QR irudia irakurri ezazu")
                 };
-                return TextosCajetin;
             }
             // Writes every language in the list, including languages the getter never reads back.
             set
@@ -114,11 +113,11 @@ namespace ZenraVik
         {
             try
             {
-                con.AppSettings.Settings[clave].Value = valor;
+                configuracion.AppSettings.Settings[clave].Value = valor;
             }
             catch (Exception) //La clave no existe en el fichero de configuración creado anteriormente
             {
-                con.AppSettings.Settings.Add(clave, valor);
+                configuracion.AppSettings.Settings.Add(clave, valor);
             }
         }
         private static bool SaltoLinea
@@ -189,19 +188,19 @@ namespace ZenraVik
                 CrearFicheroConfiguracion(ficheroConfiguracion);
             }
             //Fichero de configuración del addin
-            ExeConfigurationFileMap Ruta = new ExeConfigurationFileMap
+            ExeConfigurationFileMap MapaFichero = new ExeConfigurationFileMap
             {
                 ExeConfigFilename = ficheroConfiguracion
             };
             try
             {
                 // If the file cannot be opened it is rewritten with defaults and opened again.
-                con = ConfigurationManager.OpenMappedExeConfiguration(Ruta, ConfigurationUserLevel.None);
+                configuracion = ConfigurationManager.OpenMappedExeConfiguration(MapaFichero, ConfigurationUserLevel.None);
             }
             catch
             {
                 CrearFicheroConfiguracion(ficheroConfiguracion);
-                con = ConfigurationManager.OpenMappedExeConfiguration(Ruta, ConfigurationUserLevel.None);
+                configuracion = ConfigurationManager.OpenMappedExeConfiguration(MapaFichero, ConfigurationUserLevel.None);
             }
             //Configuraciones
             Global.ConexionSQL = Conexion;
@@ -228,25 +227,25 @@ namespace ZenraVik
             WordPanelVariablesVisible       = Global.PanelVariablesVisibleAlInicio;
             try
             {
-                ConfigurationSection ConnectionSection = con.GetSection(@"connectionStrings");
+                ConfigurationSection ConnectionSection = configuracion.GetSection(@"connectionStrings");
                 // The first save encrypts connectionStrings with DPAPI for the current user.
                 // ForceSave and Full mode make sure the protected section is written.
                 if (!ConnectionSection.SectionInformation.IsProtected)
                 {
                     ConnectionSection.SectionInformation.ProtectSection(@"DataProtectionConfigurationProvider");
                     ConnectionSection.SectionInformation.ForceSave = true;
-                    con.Save(ConfigurationSaveMode.Full);
+                    configuracion.Save(ConfigurationSaveMode.Full);
                 }
                 else
                 {
-                    con.Save();
+                    configuracion.Save();
                 }
             }
             catch (NotSupportedException)
             {
                 // Sin DPAPI (fuera de Windows) la cadena de conexión se guarda sin cifrar.
-                con.GetSection(@"connectionStrings").SectionInformation.UnprotectSection();
-                con.Save(ConfigurationSaveMode.Full);
+                configuracion.GetSection(@"connectionStrings").SectionInformation.UnprotectSection();
+                configuracion.Save(ConfigurationSaveMode.Full);
             }
             catch (Exception) { }
         }

@@ -26,16 +26,16 @@ namespace ZenraVik
                 {
                     // This is an unboxing cast, so a value that is not a boxed short throws and
                     // falls through to the catch below.
-                    short xID = (short)value;
+                    short idEntorno = (short)value;
                     // Ids at or past the end of the table get a "not valid" text instead of an
                     // index error. Negative ids are not caught here and throw into the catch.
-                    if (ZenraVik.Global.StrEntorno.Length > xID)
+                    if (ZenraVik.Global.StrEntorno.Length > idEntorno)
                     {
-                        return ZenraVik.Global.StrEntorno[xID];
+                        return ZenraVik.Global.StrEntorno[idEntorno];
                     }
                     else
                     {
-                        return string.Format(IDEntornoConverter_Resources.Identificador_de_entorno_0_no_valido, xID);
+                        return string.Format(IDEntornoConverter_Resources.Identificador_de_entorno_0_no_valido, idEntorno);
                     }
                 }
                 catch

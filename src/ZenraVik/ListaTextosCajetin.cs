@@ -54,12 +54,12 @@ namespace ZenraVik
         /// </summary>
         public ListaTextosCajetin Clonar()
         {
-            ListaTextosCajetin c = new ListaTextosCajetin();
+            ListaTextosCajetin copia = new ListaTextosCajetin();
             foreach(KeyValuePair<string, string> kvp in this)
             {
-                c[kvp.Key] = kvp.Value;
+                copia[kvp.Key] = kvp.Value;
             }
-            return c;
+            return copia;
         }
     }
 }

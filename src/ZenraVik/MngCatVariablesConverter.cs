@@ -21,8 +21,7 @@ namespace ZenraVik
             // Any other value, including null, goes to the base converter.
             if (destinationType == typeof(string) && value is MngCatVariables)
             {
-                MngCatVariables CatVars = value as MngCatVariables;
-                return CatVars.Nombre;
+                return (value as MngCatVariables).Nombre;
             }
             return base.ConvertTo(context, culture, value, destinationType);
         }
