@@ -47,7 +47,7 @@ namespace ZenraVik.Tests
         /// <summary>Ruta del documento de la plantilla de muestra PLANTEJEMPLO en ese idioma; deja activa la plantilla si no lo está.</summary>
         public static string Plantilla(short idioma)
         {
-            Global.PlantillaActiva = Global.PlantillaActiva ?? BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1);
+            Global.PlantillaActiva = Global.PlantillaActiva ?? BBDD.ObtenerPlantillaByCodigo("PLANTEJEMPLO", 1);
             return BBDD.ListarDocsPlantilla().Single(d => d.IDIdiomaDoc == idioma).Ruta;
         }
 

@@ -23,7 +23,7 @@ namespace ZenraVik.Tests
         public BBDDTests()
         {
             Global.ConexionSQL = Conexion;
-            Global.PlantillaActiva = BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1);
+            Global.PlantillaActiva = BBDD.ObtenerPlantillaByCodigo("PLANTEJEMPLO", 1);
         }
 
         /// <summary>El complemento cargado en el sustituto de Word con un documento abierto.</summary>
@@ -64,9 +64,9 @@ namespace ZenraVik.Tests
             Assert.Equal(1, p.ID);
             Assert.Equal(1, p.Entorno);
             Assert.Equal("Castellano", p.txIdioma);
-            Assert.Equal(2, BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 2).IDIdiomaDoc);
-            Assert.Null(BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 3));
-            Assert.Null(BBDD.ObtenerIDPlantillaByCodigo("NOEXISTE", 1));
+            Assert.Equal(2, BBDD.ObtenerPlantillaByCodigo("PLANTEJEMPLO", 2).IDIdiomaDoc);
+            Assert.Null(BBDD.ObtenerPlantillaByCodigo("PLANTEJEMPLO", 3));
+            Assert.Null(BBDD.ObtenerPlantillaByCodigo("NOEXISTE", 1));
 
             var docs = BBDD.ListarDocsPlantilla().ToList();
             Assert.Equal(new short[] { 1, 2 }, docs.Select(d => d.IDIdiomaDoc));
@@ -250,12 +250,12 @@ namespace ZenraVik.Tests
             Assert.False(Global.ColeccionFormulasP.Single(f => f.Nombre == "Lineas.Importe").TieneError);
             Assert.True(Global.ListaVariablesP.Single(v => v.Variable.IDVar == "V007").NoUsada);
             Assert.False(Global.ListaVariablesP.Single(v => v.Variable.IDVar == "V004").NoUsada);
-            Assert.Equal("", BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1).Anotaciones);
+            Assert.Equal("", BBDD.ObtenerPlantillaByCodigo("PLANTEJEMPLO", 1).Anotaciones);
 
             BBDD.SetPlantillaAnotaciones(new string('x', 600));
-            Assert.Equal(510, BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1).Anotaciones.Length);
+            Assert.Equal(510, BBDD.ObtenerPlantillaByCodigo("PLANTEJEMPLO", 1).Anotaciones.Length);
             BBDD.SetPlantillaAnotaciones(null);
-            Assert.Equal("", BBDD.ObtenerIDPlantillaByCodigo("PLANTEJEMPLO", 1).Anotaciones);
+            Assert.Equal("", BBDD.ObtenerPlantillaByCodigo("PLANTEJEMPLO", 1).Anotaciones);
         }
     }
 }

@@ -840,7 +840,7 @@ namespace ZenraVik
                         // Convert.ToInt16, while a non-numeric or out-of-range value throws out of
                         // this method.
                         short intIDIdiomaDoc = Convert.ToInt16(Global.DocGetCustomProperty(("talnenixIDIdiomaDoc")) as String);
-                        Global.PlantillaActiva = BBDD.ObtenerIDPlantillaByCodigo(strPlantilla, intIDIdiomaDoc);
+                        Global.PlantillaActiva = BBDD.ObtenerPlantillaByCodigo(strPlantilla, intIDIdiomaDoc);
                     }
                 }
 
@@ -862,9 +862,9 @@ namespace ZenraVik
                     Global.TipoDocActivo = TipoDocActivo.Plantilla;
                     CargarListasVariablesFormulasYPlantilla();
 
-                    // Entorno is cast to int and used as an index into StrEntorno, so each Entorno
-                    // value must have a matching entry there.
-                    txEntorno.Text = Global.StrEntorno[(int)Global.PlantillaActiva.Entorno];
+                    // Entorno is used as an index into StrEntorno, so each Entorno value must have
+                    // a matching entry there.
+                    txEntorno.Text = Global.StrEntorno[Global.PlantillaActiva.Entorno];
                     txCodPlantilla.Text = Global.PlantillaActiva.Codigo;
                     txIdioma.Text = Global.PlantillaActiva.txIdioma;
                     // The three panes open in this order, and only if they were enabled when the
@@ -921,7 +921,7 @@ namespace ZenraVik
 
         private void CargarListasVariablesFormulasYPlantilla()
         {
-            Plantilla oPlantillaVariablesFormulas = BBDD.ObtenerIDPlantillaByCodigo(Global.PlantillaActiva.Codigo, Global.PlantillaActiva.IDIdiomaDoc); 
+            Plantilla oPlantillaVariablesFormulas = BBDD.ObtenerPlantillaByCodigo(Global.PlantillaActiva.Codigo, Global.PlantillaActiva.IDIdiomaDoc); 
             if(oPlantillaVariablesFormulas != null)
             {
                 Global.PlantillaActiva.Anotaciones = oPlantillaVariablesFormulas.Anotaciones;

@@ -41,7 +41,7 @@ namespace ZenraVik
         /// This returns null when no template matches the code and language. Plantilla.Codigo is
         /// taken from the argument, not from the result row.
         /// </summary>
-        public static Plantilla ObtenerIDPlantillaByCodigo(string CodPlantilla, short IDIdiomaDoc)
+        public static Plantilla ObtenerPlantillaByCodigo(string CodPlantilla, short IDIdiomaDoc)
         {
             Plantilla plantilla = null;
             const string proc = "addin.ObtenerPlantilla2";
@@ -169,15 +169,15 @@ namespace ZenraVik
             var dt = new DataTable();
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn);
-                da.CommandType = CommandType.StoredProcedure;
+                var cmd = new SqlCommand(proc, conn);
+                cmd.CommandType = CommandType.StoredProcedure;
 
                 // Setting Value to null sends no value at all, unlike DBNull.Value.
-                da.Parameters.Add(new SqlParameter("@ID", SqlDbType.Int)).Value = null;
+                cmd.Parameters.Add(new SqlParameter("@ID", SqlDbType.Int)).Value = null;
                 try
                 {
                     conn.Open();
-                    new SqlDataAdapter(da).Fill(dt);
+                    new SqlDataAdapter(cmd).Fill(dt);
                     return dt;
                 }
                 catch (Exception e)
@@ -197,17 +197,17 @@ namespace ZenraVik
             var dt = new DataTable("Imagenes");
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn)
+                var cmd = new SqlCommand(proc, conn)
                                      {
                                          CommandType = CommandType.StoredProcedure
                                      };
 
-                da.Parameters.Add(new SqlParameter("@thumbX", SqlDbType.Int)).Value = miniaturaX;
-                da.Parameters.Add(new SqlParameter("@thumbY", SqlDbType.Int)).Value = miniaturaY;
-                da.Parameters.Add(new SqlParameter("@tipo", SqlDbType.SmallInt)).Value = (short) tipo;
+                cmd.Parameters.Add(new SqlParameter("@thumbX", SqlDbType.Int)).Value = miniaturaX;
+                cmd.Parameters.Add(new SqlParameter("@thumbY", SqlDbType.Int)).Value = miniaturaY;
+                cmd.Parameters.Add(new SqlParameter("@tipo", SqlDbType.SmallInt)).Value = (short) tipo;
 
                 conn.Open();
-                new SqlDataAdapter(da).Fill(dt);
+                new SqlDataAdapter(cmd).Fill(dt);
                 return dt;
             }
         }
@@ -334,10 +334,9 @@ namespace ZenraVik
             // The filter compares column names with an ordinal, case-sensitive match, so "IDVar"
             // and "idvar" count as different columns. The same table is changed in place and
             // returned, not copied.
-            IList<string> strs = columnas;
             for (var i = 0; i < dt.Columns.Count; i++)
             {
-                if (!strs.Contains(dt.Columns[i].ColumnName))
+                if (!columnas.Contains(dt.Columns[i].ColumnName))
                 {
                     // Removing a column shifts the later ones down one index, so i is stepped back
                     // to look at the column that moved into slot i; without it every column right
@@ -413,8 +412,8 @@ namespace ZenraVik
                     // The formulas are sorted by IDFormula before they go into the shared
                     // collection, so the collection order is the ID order whatever order the
                     // procedure returns.
-                    foreach (var row in dt.Rows.Cast<DataRow>().Select(r => new MngFormulaPlantilla(r)).OrderBy(d => d.IDFormula))
-                            Global.ColeccionFormulasP.Add(row);
+                    foreach (var mngFormula in dt.Rows.Cast<DataRow>().Select(r => new MngFormulaPlantilla(r)).OrderBy(d => d.IDFormula))
+                            Global.ColeccionFormulasP.Add(mngFormula);
 
                     // Usage is checked against the absolute region name of the formula, not its
                     // bare name.
@@ -542,12 +541,12 @@ namespace ZenraVik
             const string proc = "dbo.cgsEnumItem";
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn);
-                da.CommandType = CommandType.StoredProcedure;
+                var cmd = new SqlCommand(proc, conn);
+                cmd.CommandType = CommandType.StoredProcedure;
 
-                da.Parameters.Add(new SqlParameter("@IDEnum", SqlDbType.Int)).Value = IDEnum;
-                da.Parameters.Add(new SqlParameter("@IDItem", SqlDbType.SmallInt)).Value = IDItem;
-                var pIdioma = da.Parameters.Add(new SqlParameter("@Idioma", SqlDbType.SmallInt));
+                cmd.Parameters.Add(new SqlParameter("@IDEnum", SqlDbType.Int)).Value = IDEnum;
+                cmd.Parameters.Add(new SqlParameter("@IDItem", SqlDbType.SmallInt)).Value = IDItem;
+                var pIdioma = cmd.Parameters.Add(new SqlParameter("@Idioma", SqlDbType.SmallInt));
                 // A negative language is sent as a null value, not as a language number.
                 if (Idioma < 0)
                     pIdioma.Value = null;
@@ -557,7 +556,7 @@ namespace ZenraVik
                 try
                 {
                     conn.Open();
-                    new SqlDataAdapter(da).Fill(dt);
+                    new SqlDataAdapter(cmd).Fill(dt);
                     // Only the first row is returned. Null means either no match or an error that
                     // was already shown to the user.
                     if (dt.Rows.Count > 0)
@@ -587,11 +586,11 @@ namespace ZenraVik
             const string proc = "dbo.cgsEnumItemsTodos";
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn);
-                da.CommandType = CommandType.StoredProcedure;
+                var cmd = new SqlCommand(proc, conn);
+                cmd.CommandType = CommandType.StoredProcedure;
 
-                da.Parameters.Add(new SqlParameter("@IDEnum", SqlDbType.Int)).Value = IDEnum;
-                var pIdioma = da.Parameters.Add(new SqlParameter("@Idioma", SqlDbType.SmallInt));
+                cmd.Parameters.Add(new SqlParameter("@IDEnum", SqlDbType.Int)).Value = IDEnum;
+                var pIdioma = cmd.Parameters.Add(new SqlParameter("@Idioma", SqlDbType.SmallInt));
                 if (Idioma < 0)
                     pIdioma.Value = null;
                 else
@@ -600,7 +599,7 @@ namespace ZenraVik
                 try
                 {
                     conn.Open();
-                    new SqlDataAdapter(da).Fill(dt);
+                    new SqlDataAdapter(cmd).Fill(dt);
                     return dt;
                 }
                 catch (Exception e)
@@ -631,15 +630,15 @@ namespace ZenraVik
             const string proc = "dbo.cgsEnums";
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn);
-                da.CommandType = CommandType.StoredProcedure;
+                var cmd = new SqlCommand(proc, conn);
+                cmd.CommandType = CommandType.StoredProcedure;
 
-                da.Parameters.Add(new SqlParameter("@CodEnum", SqlDbType.VarChar, 32)).Value = CodEnum;
-                da.Parameters.Add(new SqlParameter("@Idioma", SqlDbType.SmallInt)).Value = 0;
+                cmd.Parameters.Add(new SqlParameter("@CodEnum", SqlDbType.VarChar, 32)).Value = CodEnum;
+                cmd.Parameters.Add(new SqlParameter("@Idioma", SqlDbType.SmallInt)).Value = 0;
                 try
                 {
                     conn.Open();
-                    new SqlDataAdapter(da).Fill(dt);
+                    new SqlDataAdapter(cmd).Fill(dt);
                     return dt;
                 }
                 catch (Exception e)
@@ -657,14 +656,14 @@ namespace ZenraVik
             var dt = new DataTable();
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn);
-                da.CommandType = CommandType.StoredProcedure;
-                da.Parameters.Add(new SqlParameter("@IDEnum", SqlDbType.Int)).Value = IDEnum;
-                da.Parameters.Add(new SqlParameter("@IDItem", SqlDbType.SmallInt)).Value = IDItem;
+                var cmd = new SqlCommand(proc, conn);
+                cmd.CommandType = CommandType.StoredProcedure;
+                cmd.Parameters.Add(new SqlParameter("@IDEnum", SqlDbType.Int)).Value = IDEnum;
+                cmd.Parameters.Add(new SqlParameter("@IDItem", SqlDbType.SmallInt)).Value = IDItem;
                 try
                 {
                     conn.Open();
-                    new SqlDataAdapter(da).Fill(dt);
+                    new SqlDataAdapter(cmd).Fill(dt);
                     return dt;
                 }
                 catch (Exception e)
@@ -700,15 +699,15 @@ namespace ZenraVik
             const string proc = "dbo.DocTablaListado";            
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn);
-                da.CommandType = CommandType.StoredProcedure;
+                var cmd = new SqlCommand(proc, conn);
+                cmd.CommandType = CommandType.StoredProcedure;
 
-                da.Parameters.Add(new SqlParameter("@Formula", SqlDbType.NVarChar,4000)).Value = formula;
+                cmd.Parameters.Add(new SqlParameter("@Formula", SqlDbType.NVarChar,4000)).Value = formula;
 
                 try
                 {
                     conn.Open();
-                    new SqlDataAdapter(da).Fill(dt);                    
+                    new SqlDataAdapter(cmd).Fill(dt);                    
                     return dt;                    
                 }
                 catch (Exception e)
@@ -926,15 +925,15 @@ namespace ZenraVik
             var dt = new DataTable();
             using (var conn = new SqlConnection(Global.ConexionSQL))
             {
-                var da = new SqlCommand(proc, conn);
-                da.CommandType = CommandType.StoredProcedure;
+                var cmd = new SqlCommand(proc, conn);
+                cmd.CommandType = CommandType.StoredProcedure;
 
-                da.Parameters.Add(new SqlParameter("@IDPlantilla", SqlDbType.Int) {Value = Global.PlantillaActiva.ID});
+                cmd.Parameters.Add(new SqlParameter("@IDPlantilla", SqlDbType.Int) {Value = Global.PlantillaActiva.ID});
   
                 try
                 {
                     conn.Open();
-                    new SqlDataAdapter(da).Fill(dt);
+                    new SqlDataAdapter(cmd).Fill(dt);
                     // The rows are wrapped lazily, but they are already loaded into dt, so
                     // enumerating after the connection is disposed still works.
                     return dt.Rows.Cast<DataRow>().Select(rw => new DocPlantilla(Global.PlantillaActiva.ID, rw));
@@ -1229,20 +1228,20 @@ namespace ZenraVik
                 ret.Columns.Add("IDIdiomaDoc", typeof (short));
                 ret.Columns.Add("IdiomaDoc", typeof (string));
 
-                var nuevo1 = ret.NewRow();
-                nuevo1["IDIdiomaDoc"] = (short)1;
-                nuevo1["IdiomaDoc"] = Global_Resources.DocIdiomaCastellano;
-                ret.Rows.Add(nuevo1);
+                var filaCastellano = ret.NewRow();
+                filaCastellano["IDIdiomaDoc"] = (short)1;
+                filaCastellano["IdiomaDoc"] = Global_Resources.DocIdiomaCastellano;
+                ret.Rows.Add(filaCastellano);
 
-                var nuevo2 = ret.NewRow();
-                nuevo2["IDIdiomaDoc"] = (short)2;
-                nuevo2["IdiomaDoc"] = Global_Resources.DocIdiomaEuskera;
-                ret.Rows.Add(nuevo2);
+                var filaEuskera = ret.NewRow();
+                filaEuskera["IDIdiomaDoc"] = (short)2;
+                filaEuskera["IdiomaDoc"] = Global_Resources.DocIdiomaEuskera;
+                ret.Rows.Add(filaEuskera);
 
-                var nuevo3 = ret.NewRow();
-                nuevo3["IDIdiomaDoc"] = (short)3;
-                nuevo3["IdiomaDoc"] = Global_Resources.DocIdiomaBilingue;
-                ret.Rows.Add(nuevo3);
+                var filaBilingue = ret.NewRow();
+                filaBilingue["IDIdiomaDoc"] = (short)3;
+                filaBilingue["IdiomaDoc"] = Global_Resources.DocIdiomaBilingue;
+                ret.Rows.Add(filaBilingue);
             }
             else
             {
@@ -1254,8 +1253,7 @@ namespace ZenraVik
                     var cmd = new SqlCommand(proc, conn) {CommandType = CommandType.StoredProcedure };
                     cmd.Parameters.Add(new SqlParameter("@LCID", SqlDbType.Int) { Value = cultureInfo.LCID});
                     conn.Open();
-                    var da = new SqlDataAdapter(cmd);
-                    da.Fill(ret);
+                    new SqlDataAdapter(cmd).Fill(ret);
                 }
             }
             return ret;
