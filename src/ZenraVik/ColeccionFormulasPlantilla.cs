@@ -50,17 +50,17 @@ namespace ZenraVik
             }
             else
             {
-                MngFormulaPlantilla f = null;
+                MngFormulaPlantilla padre = null;
                 // An absolute region is matched against each formula's current absolute region.
                 // Otherwise the partial region is matched against variable names. Both comparisons
                 // ignore case, and only the first match becomes the parent.
                 if (formula.RegionAbsolutaDefinida != null)
-                    f = _listaFormulasP.FirstOrDefault((f2) => f2.CalcularRegionAbsolutaActual().Equals(formula.RegionAbsolutaDefinida, StringComparison.CurrentCultureIgnoreCase));
+                    padre = _listaFormulasP.FirstOrDefault((f2) => f2.CalcularRegionAbsolutaActual().Equals(formula.RegionAbsolutaDefinida, StringComparison.CurrentCultureIgnoreCase));
                 else
-                    f = _listaFormulasP.FirstOrDefault((f2) => f2.NombreVariable.Equals(formula.RegionParcialDefinida, StringComparison.CurrentCultureIgnoreCase));
-                if (f != null)
+                    padre = _listaFormulasP.FirstOrDefault((f2) => f2.NombreVariable.Equals(formula.RegionParcialDefinida, StringComparison.CurrentCultureIgnoreCase));
+                if (padre != null)
                 {
-                    f.AñadirHijo(formula);
+                    padre.AñadirHijo(formula);
                 }
 
                 // The formula is kept even when no parent was found. It then stays unlinked and
@@ -92,10 +92,10 @@ namespace ZenraVik
 
             // Reserves room for the separator plus two digits. With "_" the base is cut to 47
             // characters, so "_99" still fits within 50.
-            int maximoNostalgico = separador.Length + 2;
-            if (NombrePropuesto.Length > (maximoPermitido - maximoNostalgico))
+            int longitudSufijo = separador.Length + 2;
+            if (NombrePropuesto.Length > (maximoPermitido - longitudSufijo))
             {
-                NombrePropuesto = NombrePropuesto.Substring(0, (maximoPermitido - maximoNostalgico));
+                NombrePropuesto = NombrePropuesto.Substring(0, (maximoPermitido - longitudSufijo));
             }
 			/// si ya existe un padron con ese nombre, entonces vamos viendo si hay nombres
 			/// para el mismo nombre, pero ya con numero de secuencia, y debemos escoger el máximo
@@ -118,10 +118,10 @@ namespace ZenraVik
                             plusAnnadido = separador + numeroSecuencial;
                             // When the suffix grows past the reserved room, a base too long for it is
                             // shortened further and the scan starts over from the first formula.
-                            if (maximoNostalgico < plusAnnadido.Length)
+                            if (longitudSufijo < plusAnnadido.Length)
                             {
-                                maximoNostalgico = plusAnnadido.Length;
-                                NombrePropuesto = NombrePropuesto.Substring(0, Math.Min(NombrePropuesto.Length, 50 - maximoNostalgico));
+                                longitudSufijo = plusAnnadido.Length;
+                                NombrePropuesto = NombrePropuesto.Substring(0, Math.Min(NombrePropuesto.Length, maximoPermitido - longitudSufijo));
                                 i = -1;
                             }
                         }
@@ -193,8 +193,8 @@ namespace ZenraVik
                     // Children are queued before the node goes through the non-recursive removal,
                     // so they are read while it still lists them. The walk goes breadth-first, one
                     // level at a time.
-                    foreach(var ff in f.ObtenHijos())
-                        cola.Enqueue(ff);
+                    foreach(var hijo in f.ObtenHijos())
+                        cola.Enqueue(hijo);
 
                     Remove(f, false);
                 }

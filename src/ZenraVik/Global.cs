@@ -52,7 +52,7 @@ namespace ZenraVik
         public static bool PanelFormulasVisibleAlInicio { get; set; }
         public static bool PanelVariablesVisibleAlInicio { get; set; }
         public static bool PanelPlantillaVisibleAlInicio { get; set; }
-        public static string UrlAyudaFormulas { get { Properties.Settings dd = new Properties.Settings(); return dd.UrlAyudaFormulas; } }
+        public static string UrlAyudaFormulas { get { return new Properties.Settings().UrlAyudaFormulas; } }
         public static Plantilla PlantillaActiva { get; set; }
 
         public static Microsoft.Office.Interop.Word._Application WordApp { get { return AddinModule.CurrentInstance.WordApp; } }
@@ -702,7 +702,7 @@ namespace ZenraVik
             object DefaultTable = WdDefaultTableBehavior.wdWord9TableBehavior;
             object AutoFit = WdAutoFitBehavior.wdAutoFitWindow;
 
-            object oEndOfDoc = WdCollapseDirection.wdCollapseStart; // Start instead 
+            object oColapsoInicio = WdCollapseDirection.wdCollapseStart; // Start instead 
 
 
             wdRng.Select();
@@ -711,7 +711,7 @@ namespace ZenraVik
             // The selection is deleted before insertion, so any selected text is lost.
             WordApp.Selection.Delete(ref missing1, ref missing2);//esto es equivalente a Ctrl+Supr en versiones anteriores de Word
 
-            wdRng.Collapse(ref oEndOfDoc); // Start instead                            /*vuelvo a establecer el rango al rango inicial*/
+            wdRng.Collapse(ref oColapsoInicio); // Start instead                            /*vuelvo a establecer el rango al rango inicial*/
 
             if (wdRng.Tables.Count > 0)
             {
@@ -751,27 +751,27 @@ namespace ZenraVik
                 {
                     case 0: //la selección es el principio de una tabla, se inserta tabla antes del principio actual
                         wdRng.InsertParagraphBefore();
-                        wdRng.Collapse(ref oEndOfDoc);
+                        wdRng.Collapse(ref oColapsoInicio);
                         break;
                     case 1: //la selección está dentro de una tabla, se inserta una línea en blanco tras la selección
                         Range rangoTablaActual = tb.Range;
-                        rangoTablaActual.Collapse(ref oEndOfDoc);
+                        rangoTablaActual.Collapse(ref oColapsoInicio);
 
                         wdRng.InsertParagraphAfter();
-                        wdRng.Collapse(ref oEndOfDoc);
+                        wdRng.Collapse(ref oColapsoInicio);
 
                         break;
 
                     case 2: //la selección es final de una tabla, ir al final de la actual e insertar línea en blanco
 
                         wdRng.InsertParagraphAfter();
-                        wdRng.Collapse(ref oEndOfDoc);
+                        wdRng.Collapse(ref oColapsoInicio);
                         break;
                     case 3:
                         // Moves to the range that follows the table and inserts the table there.
                         wdRng = tb.Range;
                         wdRng = wdRng.Next();
-                        wdRng.Collapse(ref oEndOfDoc);
+                        wdRng.Collapse(ref oColapsoInicio);
                         break;
                     default:
 
@@ -1077,9 +1077,9 @@ namespace ZenraVik
             }
         }
 
-        public static bool IDItemTieneError(object obj)
+        public static bool IDItemTieneError(object elemento)
         {
-            return (obj is IFormulaValidable) && (obj as IFormulaValidable).TieneError;
+            return (elemento is IFormulaValidable) && (elemento as IFormulaValidable).TieneError;
 
         }
 
@@ -1156,9 +1156,9 @@ namespace ZenraVik
                     // instance.
                     return formula;
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    MessageBox.Show(Global_Resources.Error + Environment.NewLine + ex2.Message, Properties.Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    MessageBox.Show(Global_Resources.Error + Environment.NewLine + ex.Message, Properties.Resources.Error, MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
 
             }

@@ -29,7 +29,7 @@ namespace ZenraVik.Clases
             IDIdiomaDoc = plantilla.IDIdiomaDoc;
             foreach (string formula in Formulas)
             {
-                Add(new MngFormulaPlantilla(plantilla.ID, (RegionID)null)
+                Add(new MngFormulaPlantilla(plantilla.ID, null)
                 {
                     Formula = formula,
                     IDEntorno = plantilla.Entorno,
