@@ -370,8 +370,8 @@ namespace ZenraVik
 
                 // Variables can also go to another category: onto a node whose parent is their
                 // grandparent (the category), or onto a variable under a sibling category.
-                var laAbueloParentPadre = (nodoOrigen.Parent != null) && (nodoOrigen.Parent.Parent != null) && (nodoDestino.Parent != null);
-                if (laAbueloParentPadre)
+                var hayAbueloYPadreDestino = (nodoOrigen.Parent != null) && (nodoOrigen.Parent.Parent != null) && (nodoDestino.Parent != null);
+                if (hayAbueloYPadreDestino)
                 {
                     //El origen es nieto es decir el padre del padre es el mismo
                     if (nodoOrigen.Parent.Parent == nodoDestino.Parent)
@@ -599,15 +599,15 @@ namespace ZenraVik
             for (var i = 0; i < listaHijosIDs.Count; i++)
             {
                 //Mover hijo
-                var idFormulaOri = (short)(idFormulaSiguiente + i);
+                var idFormulaDes = (short)(idFormulaSiguiente + i);
 
                 // Moves every formula of the subtree into the reserved block in pre-order. IDs at
                 // or above the block start are read shifted by the block size, since the
                 // reservation moves them up by that count. Example: start 5 with three formulas 8,
                 // 9 and 10 means sources 11, 12 and 13 go to 5, 6 and 7.
-                var idFormulaDes = (short)(listaHijosIDs[i] >= idFormulaSiguiente ? listaHijosIDs[i] + listaHijosIDs.Count : listaHijosIDs[i]);
+                var idFormulaOri = (short)(listaHijosIDs[i] >= idFormulaSiguiente ? listaHijosIDs[i] + listaHijosIDs.Count : listaHijosIDs[i]);
 
-                BBDD.MoverFormulaPlantilla(idFormulaDes, idFormulaOri);
+                BBDD.MoverFormulaPlantilla(idFormulaOri, idFormulaDes);
             }
 
             //recargar la coleccion de formulas
@@ -633,35 +633,35 @@ namespace ZenraVik
             if (nodoDestino.Tag is MngVariablePlantilla)
             {
                 var deTag = nodoDestino.Tag as MngVariablePlantilla;
-                short? numCatPrimario = null;
+                short? idCatDestino = null;
 
                 if (deTag.Categoria != orTag.Categoria)
                 {
-                    numCatPrimario = deTag.Categoria.IDCat;
+                    idCatDestino = deTag.Categoria.IDCat;
                 }
 
-                // Same up or down rule as categories and formulas, only on Orden. numCatPrimario
+                // Same up or down rule as categories and formulas, only on Orden. idCatDestino
                 // is non-null only when the variable also changes category.
                 if (orTag.Orden > deTag.Orden)
                 {
-                    BBDD.MoverVariablePlantilla(orTag.Variable.IDVar, (short?)deTag.Orden, numCatPrimario);
+                    BBDD.MoverVariablePlantilla(orTag.Variable.IDVar, deTag.Orden, idCatDestino);
                 }
                 else
                 {
                     //Si no hay nodo depues
                     if (nodoDestino.NextNode != null)
                     {
-                        BBDD.MoverVariablePlantilla(orTag.Variable.IDVar, ((nodoDestino.NextNode.Tag as MngVariablePlantilla).Orden), numCatPrimario);
+                        BBDD.MoverVariablePlantilla(orTag.Variable.IDVar, ((nodoDestino.NextNode.Tag as MngVariablePlantilla).Orden), idCatDestino);
                     }
                     else
                     {
-                        BBDD.MoverVariablePlantilla(orTag.Variable.IDVar, (short)(deTag.Orden + 1), numCatPrimario);
+                        BBDD.MoverVariablePlantilla(orTag.Variable.IDVar, (short)(deTag.Orden + 1), idCatDestino);
                     }
                 }
 
                 // A category change rebuilds the tree. The position is saved now because the node
                 // objects are replaced by Refrescar(false, true).
-                if (numCatPrimario != null)
+                if (idCatDestino != null)
                 {
                     tnPos = nodoDestino.GetTreeNodePosicion();
                 }
@@ -734,7 +734,7 @@ namespace ZenraVik
             {
                 // The position is saved before deleting, so selection can move to whatever takes
                 // its place.
-                var tnPadre = NodoHelper.GetTreeNodePosicion(vtDallara.SelectedNode);
+                var tnPos = NodoHelper.GetTreeNodePosicion(vtDallara.SelectedNode);
 
 
                 // Breadth-first pass: each formula and its descendants are deleted from the
@@ -773,7 +773,7 @@ namespace ZenraVik
                 Global.RefrescarPanel(TipoWordPanel.Plantilla);
 
                 //Select siguiente
-                vtDallara.SelectedNode = vtDallara.GetTreeNode(tnPadre);
+                vtDallara.SelectedNode = vtDallara.GetTreeNode(tnPos);
                 if (vtDallara.SelectedNode != null)
                 {
                     vtDallara.SelectedNode.EnsureVisible();
@@ -845,7 +845,7 @@ namespace ZenraVik
         private void Accion_QuitarVariablePlantilla(MngVariablePlantilla varPlantilla)
         {
             //Seleccionar siguiente nodo
-            var tnPadre = NodoHelper.GetTreeNodePosicion(vtDallara.SelectedNode);
+            var tnPos = NodoHelper.GetTreeNodePosicion(vtDallara.SelectedNode);
 
             //Eliminar la variable de la plantilla físicamente
             BBDD.QuitarVariablesPlantilla(varPlantilla.Variable.IDVar);
@@ -860,7 +860,7 @@ namespace ZenraVik
             vtDallara.SelectedNode.Remove();
 
             //Select siguiente
-            vtDallara.SelectedNode = vtDallara.GetTreeNode(tnPadre);
+            vtDallara.SelectedNode = vtDallara.GetTreeNode(tnPos);
             if (vtDallara.SelectedNode != null)
             {
                 vtDallara.SelectedNode.EnsureVisible();
@@ -899,7 +899,7 @@ namespace ZenraVik
             Global.DocAñadirMergeFieldFormulaMarcadorRegion(mngFormula, true, (fa.Formato == FormAgregarFormulaRegion.FormatoFormulasRegion.Tabla));
         }
 
-        private void ctxMnVarsP_Refrescar_Click(object sender, EventArgs e)
+        private void ctxMnCamposHuerfanosRoot_Refrescar_Click(object sender, EventArgs e)
         {
             var root = new ContenedorCamposHuerfanos();
             if (vtDallara.Nodes.ContainsKey(root.ID))
@@ -937,7 +937,7 @@ namespace ZenraVik
         private void ctxMnCampoHuerfano_Eliminar_Click(object sender, EventArgs e)
         {
             //Seleccionar siguiente nodo
-            var tnPadre = NodoHelper.GetTreeNodePosicion(vtDallara.SelectedNode);
+            var tnPos = NodoHelper.GetTreeNodePosicion(vtDallara.SelectedNode);
 
             // Fields inside a region are deleted directly; others are deleted by name.
             if (vtDallara.SelectedNode.Tag is MergeFieldEnRegion<CampoMergeField>)
@@ -952,7 +952,7 @@ namespace ZenraVik
             vtDallara.SelectedNode.Remove();
 
             //Select siguiente
-            vtDallara.SelectedNode = vtDallara.GetTreeNode(tnPadre);
+            vtDallara.SelectedNode = vtDallara.GetTreeNode(tnPos);
             if (vtDallara.SelectedNode != null)
             {
                 vtDallara.SelectedNode.EnsureVisible();
@@ -1209,7 +1209,7 @@ namespace ZenraVik
             this.ctxMnCamposHuerfanosRoot_Refrescar.Size = new System.Drawing.Size(150, 22);
             this.ctxMnCamposHuerfanosRoot_Refrescar.Tag = "DobleClicIzq";
             this.ctxMnCamposHuerfanosRoot_Refrescar.Text = "&Refrescar";
-            this.ctxMnCamposHuerfanosRoot_Refrescar.Click += new System.EventHandler(this.ctxMnVarsP_Refrescar_Click);
+            this.ctxMnCamposHuerfanosRoot_Refrescar.Click += new System.EventHandler(this.ctxMnCamposHuerfanosRoot_Refrescar_Click);
             // 
             // ctxMnCamposHuerfanosRoot_EliminarTodos
             // 
