@@ -420,13 +420,13 @@ namespace ZenraVik
                 
                 // Index is the 1-based document position of the last target section. This holds
                 // even when only the selection's sections were processed.
-                int iSecIni = arSec[arSec.Length - 1].Index;
+                int iSecUltima = arSec[arSec.Length - 1].Index;
                 
                 // The section after the range would otherwise inherit the new stamp through
                 // LinkToPrevious. Unlinking keeps the stamp inside the chosen sections.
-                if (Global.WordApp.ActiveDocument.Sections.Count > iSecIni)
+                if (Global.WordApp.ActiveDocument.Sections.Count > iSecUltima)
                 {
-                    Wd.Section sec = Global.WordApp.ActiveDocument.Sections[iSecIni + 1];
+                    Wd.Section sec = Global.WordApp.ActiveDocument.Sections[iSecUltima + 1];
                     Wd.HeadersFooters sPageHF = (chkEncabezadoActivo ? sec.Headers : sec.Footers);
 
                     if (PrevSecQCreateCurr == true)
@@ -463,24 +463,24 @@ namespace ZenraVik
             Wd.Table wdTbl = Global.InsertarTabla(ref wdRng, nfilas, ncolumnas);
 
             //Rellenar Tabla con los textos
-            string aux, codigo, titular, cudo, urlValidaccion, descripcion;
+            string descripcionIdioma, codigo, titular, cudo, urlValidaccion, descripcion;
             // The URL cell title is always the literal "URL", whatever the languages.
             codigo = ""; titular = ""; cudo = ""; urlValidaccion = "URL"; descripcion = "";
-            foreach (CultureInfo rs in listaIdiomas)
+            foreach (CultureInfo idioma in listaIdiomas)
             {
                 // Texts for several languages are joined with "/" (e.g. two cultures give
                 // "Code1/Code2"). Descriptions use "  /  " and skip languages with no text.
                 if (codigo.Length > 0) { codigo += "/"; }
                 if (titular.Length > 0) { titular += "/"; }
-                titular += FormAgregarCaja_Resources.ResourceManager.GetString("NombreEntidad", rs);
+                titular += FormAgregarCaja_Resources.ResourceManager.GetString("NombreEntidad", idioma);
 
-                codigo += FormAgregarCaja_Resources.ResourceManager.GetString("Código", rs);
+                codigo += FormAgregarCaja_Resources.ResourceManager.GetString("Código", idioma);
 
-                aux = Global.TextosCajetin[rs.Name];
-                if (!string.IsNullOrEmpty(aux))
+                descripcionIdioma = Global.TextosCajetin[idioma.Name];
+                if (!string.IsNullOrEmpty(descripcionIdioma))
                 {
                     if (descripcion.Length > 0) { descripcion += "  /  "; }
-                    descripcion += aux;
+                    descripcion += descripcionIdioma;
                 }
             }
             // Only Cudo is looked up with the current UI culture, not per language.

@@ -23,7 +23,7 @@ namespace ZenraVik
     /// <returns></returns>
     private string GenerarFormula()
     {
-      StringBuilder chain = new StringBuilder();
+      StringBuilder formula = new StringBuilder();
 
       // In image mode the typed text becomes a quoted string literal in the formula, with each
       // double quote doubled. In formula mode the selected variable or formula name is used as
@@ -32,14 +32,14 @@ namespace ZenraVik
       bool incluirTexto;
       if (tabCtrlFormato.SelectedTab == tabEAN128)
       {
-        chain.AppendFormat("CodigoBarrasEAN128({0})", origen);
+        formula.AppendFormat("CodigoBarrasEAN128({0})", origen);
         incluirTexto = cbxTextoEAN128.Checked;
       }
       else
       {
         // Each combo must hold a selection or the cast yields null. Load sets a default index on
         // all three.
-        chain.AppendFormat("CodigoBarrasQR({0},{1},{2},{3})", origen, (cboError.SelectedItem as ItemError).Valor, (cboTipo.SelectedItem as ItemTipo).Valor, (cboNivel.SelectedItem as ItemNivel).Valor);
+        formula.AppendFormat("CodigoBarrasQR({0},{1},{2},{3})", origen, (cboError.SelectedItem as ItemError).Valor, (cboTipo.SelectedItem as ItemTipo).Valor, (cboNivel.SelectedItem as ItemNivel).Valor);
         incluirTexto = cbxTextoQR.Checked;
       }
 
@@ -48,19 +48,19 @@ namespace ZenraVik
         // The two Imagen overloads take arguments in different orders. The optimal-size call
         // passes (dpi, showText). The custom call passes (width, height, margin, showText, dpi),
         // so DPI comes last there.
-        chain.AppendFormat(".Imagen({0},{1})", nudDPI.Value, incluirTexto ? "true" : "false");
+        formula.AppendFormat(".Imagen({0},{1})", nudDPI.Value, incluirTexto ? "true" : "false");
       }
       else
       {
-        chain.AppendFormat(".Imagen({0},{1},{2},{3},{4})", nudAncho.Value, nudAlto.Value, nudMargen.Value, incluirTexto ? "true" : "false", nudDPI.Value);
+        formula.AppendFormat(".Imagen({0},{1},{2},{3},{4})", nudAncho.Value, nudAlto.Value, nudMargen.Value, incluirTexto ? "true" : "false", nudDPI.Value);
       }
 
       // Only the image path evaluates the formula right away, so it needs the raw bytes. The
       // formula path keeps the image object in the stored template formula.
       if (InsertarComoImagen)
-        chain.Append(".Bytes");
+        formula.Append(".Bytes");
 
-      return chain.ToString();
+      return formula.ToString();
     }
 
     #endregion
@@ -129,7 +129,7 @@ namespace ZenraVik
 
       if (!InsertarComoImagen)
       {
-        MngFormulaPlantilla nueva = new MngFormulaPlantilla(Global.PlantillaActiva.ID, (RegionID)null)
+        MngFormulaPlantilla nueva = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null)
         {
           Nombre = txtNombreFormulaDestino.Text,
           Formula = formula,

@@ -540,18 +540,18 @@ namespace ZenraVik
 
     private void cbxList_ItemCheck(object sender, ItemCheckEventArgs e)
     {
-      int num = this.cbxList.CheckedItems.Count;
+      int numMarcados = this.cbxList.CheckedItems.Count;
 
       // ItemCheck fires before CheckedItems changes, so the pending change is applied by hand.
       // Example: one item checked and being unchecked gives 0, which disables OK.
       if (e.CurrentValue != e.NewValue)
       {
         if (e.NewValue == CheckState.Checked)
-          num++;
+          numMarcados++;
         else
-          num--;
+          numMarcados--;
       }
-      this.cmdOK.Enabled = (num > 0);
+      this.cmdOK.Enabled = (numMarcados > 0);
     }
 
     private void cbxList_SelectedIndexChanged(object sender, EventArgs e)
@@ -687,13 +687,12 @@ namespace ZenraVik
     /// <returns></returns>
     private MngFormulaPlantilla AñadirFormulaBase(string prefijo, string CodEnum, MngVariable elementoDependienteVar)
     {
-      MngFormulaPlantilla formulaBase = new MngFormulaPlantilla(Global.PlantillaActiva.ID, (RegionID)null);
+      MngFormulaPlantilla formulaBase = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null);
       formulaBase.Nombre = Global.ColeccionFormulasP.GenerarNombreUnicoFormula(prefijo, "_");
       // The variable name is inserted unquoted, so the item is looked up by whatever value the
       // variable holds when the formula is evaluated. Example: CodEnum "EST" and variable
       // "vEstado" give Entorno.Enums["EST"][vEstado].
-      string formula1 = string.Format(@"Entorno.Enums[""{0}""][{1}]", CodEnum, elementoDependienteVar.Nombre);
-      formulaBase.Formula = formula1;
+      formulaBase.Formula = string.Format(@"Entorno.Enums[""{0}""][{1}]", CodEnum, elementoDependienteVar.Nombre);
       formulaBase.Descripcion = string.Format(FormAgregarEnumerado_Resources.Fórmula_generada_de_forma_automática_para_obtener_el_elemento_con_el_código_almacenado_en_la_variable_1_del_enumerado_0, CodEnum, elementoDependienteVar.Nombre);
       Global.SyncFormula(formulaBase, false);
       return formulaBase;
@@ -708,13 +707,12 @@ namespace ZenraVik
     /// <returns></returns>
     private MngFormulaPlantilla AñadirFormulaBase(string prefijo, string CodEnum, string elemento)
     {
-      MngFormulaPlantilla nueva = new MngFormulaPlantilla(Global.PlantillaActiva.ID, (RegionID)null);
+      MngFormulaPlantilla nueva = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null);
 
       nueva.Nombre = Global.ColeccionFormulasP.GenerarNombreUnicoFormula(prefijo, "_");
       // Here the item code is quoted, which fixes the formula to one item. Example: CodEnum "EST"
       // and item "A" give Entorno.Enums["EST"]["A"].
-      string formula = string.Format(@"Entorno.Enums[""{0}""][""{1}""]", CodEnum, elemento);
-      nueva.Formula = formula;
+      nueva.Formula = string.Format(@"Entorno.Enums[""{0}""][""{1}""]", CodEnum, elemento);
       nueva.Descripcion = string.Format(FormAgregarEnumerado_Resources.Fórmula_generada_de_forma_automática_para_obtener_el_elemento_1_del_enumerado_0, CodEnum, elemento);
       Global.SyncFormula(nueva, false);
       return nueva;
@@ -723,7 +721,7 @@ namespace ZenraVik
 
     private MngFormulaPlantilla AñadirFormula(MngFormulaPlantilla formulaBase, IdiomaItem idioma, TipoCampoItemEnum tipoCampo)
     {
-      MngFormulaPlantilla formulaResult = new MngFormulaPlantilla(Global.PlantillaActiva.ID, (RegionID)null);
+      MngFormulaPlantilla formulaResult = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null);
 
       string tipoCampoNombre = Enum.GetName(typeof(TipoCampoItemEnum), tipoCampo);
       var formulaResultNombre = formulaBase.Nombre;
@@ -823,44 +821,44 @@ namespace ZenraVik
       {
         if (index == 0)
         {
-          int columnas = ((string.IsNullOrEmpty(ItemValFormula) ? 0 : 1)
+          int filas = ((string.IsNullOrEmpty(ItemValFormula) ? 0 : 1)
             + (string.IsNullOrEmpty(TituloFormula) ? 0 : 1)
             + (string.IsNullOrEmpty(TextoLargoFormula) ? 0 : 1));
-          int filas = total;
+          int columnas = total;
           object defaultTableBehavior = WdDefaultTableBehavior.wdWord9TableBehavior;
           object autoFitBehavior = WdAutoFitBehavior.wdAutoFitFixed;
           // Word's Tables.Add takes rows before columns. The table therefore gets one row per
           // shown field and one column per checked language, which matches the Cell(row, index +
           // 1) calls below. Example: three languages with title and description shown give 2 rows
           // by 3 columns.
-          this.TempTabla = Global.WordApp.Selection.Tables.Add(Global.WordApp.Selection.Range, columnas, filas, ref defaultTableBehavior, ref autoFitBehavior);
+          this.TempTabla = Global.WordApp.Selection.Tables.Add(Global.WordApp.Selection.Range, filas, columnas, ref defaultTableBehavior, ref autoFitBehavior);
         }
-        int num3 = 1;
+        int fila = 1;
         int columna = index + 1;
         try
         {
           if (!string.IsNullOrEmpty(ItemValFormula))
           {
-            Word.Range cell = this.TempTabla.Cell(num3, columna).Range;
+            Word.Range celda = this.TempTabla.Cell(fila, columna).Range;
             // Collapsing to the start puts the field inside the cell, ahead of its end-of-cell
             // mark, instead of replacing the cell's range.
-            cell.Collapse(ref beggining);
-            Global.WordApp.ActiveDocument.Fields.Add(cell, WdFieldType.wdFieldMergeField, ItemValFormula, true);
-            num3++;
+            celda.Collapse(ref beggining);
+            Global.WordApp.ActiveDocument.Fields.Add(celda, WdFieldType.wdFieldMergeField, ItemValFormula, true);
+            fila++;
           }
           if (!string.IsNullOrEmpty(TituloFormula))
           {
-            Word.Range range3 = this.TempTabla.Cell(num3, columna).Range;
-            range3.Collapse(ref beggining);
-            Global.WordApp.ActiveDocument.Fields.Add(range3, WdFieldType.wdFieldMergeField, TituloFormula, true);
-            num3++;
+            Word.Range celda = this.TempTabla.Cell(fila, columna).Range;
+            celda.Collapse(ref beggining);
+            Global.WordApp.ActiveDocument.Fields.Add(celda, WdFieldType.wdFieldMergeField, TituloFormula, true);
+            fila++;
           }
           if (!string.IsNullOrEmpty(TextoLargoFormula))
           {
-            Word.Range range4 = this.TempTabla.Cell(num3, columna).Range;
-            range4.Collapse(ref beggining);
-            Global.WordApp.ActiveDocument.Fields.Add(range4, WdFieldType.wdFieldMergeField, TextoLargoFormula, true);
-            num3++;
+            Word.Range celda = this.TempTabla.Cell(fila, columna).Range;
+            celda.Collapse(ref beggining);
+            Global.WordApp.ActiveDocument.Fields.Add(celda, WdFieldType.wdFieldMergeField, TextoLargoFormula, true);
+            fila++;
           }
         }
         catch (Exception)
@@ -932,34 +930,34 @@ namespace ZenraVik
       {
         if (index == 0)
         {
-          int columnas = ((string.IsNullOrEmpty(ItemVal) ? 0 : 1)
+          int filas = ((string.IsNullOrEmpty(ItemVal) ? 0 : 1)
             + (string.IsNullOrEmpty(Titulo) ? 0 : 1)
             + (string.IsNullOrEmpty(TextoLargo) ? 0 : 1));
-          int filas = total;
+          int columnas = total;
           object defaultTableBehavior = WdDefaultTableBehavior.wdWord9TableBehavior;
           object autoFitBehavior = WdAutoFitBehavior.wdAutoFitFixed;
           // The shape is the same as in formula mode: one row per shown field and one column per
           // language. The table is built only on the first call and kept in TempTabla. Calls must
           // therefore start at index 0 and show the same fields each time.
-          this.TempTabla = Global.WordApp.Selection.Tables.Add(Global.WordApp.Selection.Range, columnas, filas, ref defaultTableBehavior, ref autoFitBehavior);
+          this.TempTabla = Global.WordApp.Selection.Tables.Add(Global.WordApp.Selection.Range, filas, columnas, ref defaultTableBehavior, ref autoFitBehavior);
         }
-        int num3 = 1;
+        int fila = 1;
         int columna = index + 1;
         if (!string.IsNullOrEmpty(ItemVal))
         {
           // Assigning Range.Text replaces the cell's content with the plain value.
-          this.TempTabla.Rows[num3].Cells[columna].Range.Text = ItemVal;
-          num3++;
+          this.TempTabla.Rows[fila].Cells[columna].Range.Text = ItemVal;
+          fila++;
         }
         if (!string.IsNullOrEmpty(Titulo))
         {
-          this.TempTabla.Rows[num3].Cells[columna].Range.Text = Titulo;
-          num3++;
+          this.TempTabla.Rows[fila].Cells[columna].Range.Text = Titulo;
+          fila++;
         }
         if (!string.IsNullOrEmpty(TextoLargo))
         {
-          this.TempTabla.Rows[num3].Cells[columna].Range.Text = TextoLargo;
-          num3++;
+          this.TempTabla.Rows[fila].Cells[columna].Range.Text = TextoLargo;
+          fila++;
         }
       }
     }
@@ -972,27 +970,27 @@ namespace ZenraVik
         // Unboxing needs the exact stored type, so IDItem must come back as Int16. The same holds
         // for the (short) ID cast below. This is set before the list is rebuilt because selecting
         // an entry raises cbxList_SelectedIndexChanged, which reads it.
-        this.IDItemSeleccion = new short?((short)boundItem.Row["IDItem"]);
-        string s = boundItem.Row["ItemVal"] as string;
-        DataTable dataTable = BBDD.DTListaEnumItemsIdiomas(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value);
+        this.IDItemSeleccion = (short)boundItem.Row["IDItem"];
+        string ItemVal = boundItem.Row["ItemVal"] as string;
+        DataTable dtIdiomas = BBDD.DTListaEnumItemsIdiomas(this.IDEnumSeleccion.Value, this.IDItemSeleccion.Value);
         this.cbxList.DisplayMember = "Nombre";
         this.cbxList.ValueMember = "ID";
-        List<int> list = null;
-        IdiomaItem item2 = null;
-        bool flag = false;
+        List<int> idsMarcados = null;
+        IdiomaItem idiomaSeleccionado = null;
+        bool restaurarSeleccion = false;
         // Rebuilding the list drops check marks and the selection. The checked IDs and the
         // selected entry are saved first and restored by ID once the new list is filled.
         if (this.cbxList.Items.Count > 0)
         {
-          list = new List<int>();
-          item2 = this.cbxList.SelectedItem as IdiomaItem;
+          idsMarcados = new List<int>();
+          idiomaSeleccionado = this.cbxList.SelectedItem as IdiomaItem;
           IEnumerator enumerator = this.cbxList.CheckedItems.GetEnumerator();
           while (enumerator.MoveNext())
           {
             IdiomaItem current = (IdiomaItem)enumerator.Current;
-            list.Add(current.ID);
+            idsMarcados.Add(current.ID);
           }
-          flag = true;
+          restaurarSeleccion = true;
           this.cbxList.Items.Clear();
         }
         // The neutral entry is always first and uses ID -1, which AñadirFormula treats as having
@@ -1002,7 +1000,7 @@ namespace ZenraVik
           ID = -1,
           Nombre = "Neutro"
         });
-        foreach (DataRow row in dataTable.Rows)
+        foreach (DataRow row in dtIdiomas.Rows)
         {
           this.cbxList.Items.Add(new IdiomaItem()
           {
@@ -1010,16 +1008,16 @@ namespace ZenraVik
             Nombre = (string)row["Nombre"]
           });
         }
-        if (flag)
+        if (restaurarSeleccion)
         {
           for (int i = 0; i < this.cbxList.Items.Count; i++)
           {
-            int item = (this.cbxList.Items[i] as IdiomaItem).ID;
-            if ((item2 != null) && (item2.ID == item))
+            int idIdioma = (this.cbxList.Items[i] as IdiomaItem).ID;
+            if ((idiomaSeleccionado != null) && (idiomaSeleccionado.ID == idIdioma))
             {
               this.cbxList.SetSelected(i, true);
             }
-            if (list.Contains(item))
+            if (idsMarcados.Contains(idIdioma))
             {
               this.cbxList.SetItemChecked(i, true);
             }
@@ -1045,7 +1043,7 @@ namespace ZenraVik
     {
       if (this.ddlEnumerados.SelectedItem != null)
       {
-        this.IDEnumSeleccion = new int?((int)(this.ddlEnumerados.SelectedItem as DataRowView).Row["IDEnum"]);
+        this.IDEnumSeleccion = (int)(this.ddlEnumerados.SelectedItem as DataRowView).Row["IDEnum"];
         DataTable dt = BBDD.DTListaEnumItems(this.IDEnumSeleccion.Value, -1);
         // The grid shows only these three columns. IDItem stays as the key read on selection.
         dt = BBDD.HelperFiltrarColumna(dt, new string[] { "IDItem", "ItemVal", "Titulo" });
@@ -1086,28 +1084,28 @@ namespace ZenraVik
     private void RegenerarPrefijoFormula()
     {
       // An enumeration must be selected; the cast result is used without a null check.
-      string CodEnum = (this.ddlEnumerados.SelectedItem as DataRowView).Row["CodEnum"] as string;
+      string prefijo = (this.ddlEnumerados.SelectedItem as DataRowView).Row["CodEnum"] as string;
       if (!this.cbxDependienteVariable.Checked)
       {
         if (this.dgwEnumItems.SelectedRows.Count > 0)
         {
 
-          DataRowView itemsRecuperar = this.dgwEnumItems.SelectedRows[0].DataBoundItem as DataRowView;
-          string item = itemsRecuperar.Row["ItemVal"] as string;
-          CodEnum += item;
+          DataRowView filaSeleccionada = this.dgwEnumItems.SelectedRows[0].DataBoundItem as DataRowView;
+          string ItemVal = filaSeleccionada.Row["ItemVal"] as string;
+          prefijo += ItemVal;
         }
       }
       else
       {
         // In dependent mode the prefix is named after the variable rather than an item. Example:
         // CodEnum "EST" with variable "vEstado" gives "ESTvEstado" before filtering.
-        CodEnum += (this.ddlDependienteVariable.SelectedItem as ComboBoxItem<MngVariable>).Valor.Nombre;
+        prefijo += (this.ddlDependienteVariable.SelectedItem as ComboBoxItem<MngVariable>).Valor.Nombre;
       }
-      CodEnum = Global.FiltrarCaracteresNoValidosFormula(CodEnum);
+      prefijo = Global.FiltrarCaracteresNoValidosFormula(prefijo);
       // The prefix is made unique against existing formulas. Formulas derived from it are made
       // unique again when they are created, since AñadirFormula appends the language and field to
       // it.
-      this.txtPrefijoFormula.Text = Global.ColeccionFormulasP.GenerarNombreUnicoFormula(CodEnum, "_");
+      this.txtPrefijoFormula.Text = Global.ColeccionFormulasP.GenerarNombreUnicoFormula(prefijo, "_");
     }
 
     private void FormAgregarEnumerado_Load(object sender, EventArgs e)
@@ -1176,13 +1174,13 @@ namespace ZenraVik
     private void txtPrefijoFormula_Validating(object sender, CancelEventArgs e)
     {
       if (this.DialogResult != DialogResult.None) return;
-      string CodEnum = Global.FiltrarCaracteresNoValidosFormula(this.txtPrefijoFormula.Text);
+      string prefijoFiltrado = Global.FiltrarCaracteresNoValidosFormula(this.txtPrefijoFormula.Text);
       string mensajeValidacion = null;
       if (this.txtPrefijoFormula.Text.Trim().Length == 0)
       {
         mensajeValidacion = FormAgregarEnumerado_Resources.El_prefijo_no_puede_estar_vacío;
       }
-      else if (this.txtPrefijoFormula.Text != CodEnum)
+      else if (this.txtPrefijoFormula.Text != prefijoFiltrado)
       {
         mensajeValidacion = FormAgregarEnumerado_Resources.El_prefijo_de_la_fórmula_contiene_caracteres_no_válidosnSolo_están_permitidosn1_AZn2_azn3_09n4__;
       }

@@ -55,7 +55,7 @@ namespace ZenraVik
     {
       this.InitializeComponent();
       // The Entorno value is used as the index into StrEntorno.
-      this.txEntorno.Text = Global.StrEntorno[(int)Global.PlantillaActiva.Entorno];
+      this.txEntorno.Text = Global.StrEntorno[Global.PlantillaActiva.Entorno];
       FormulaNueva = true;
       this.FormulaActiva = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null); /*Formula nueva*/
       UpdateInformacionFormulaActiva();
@@ -68,7 +68,7 @@ namespace ZenraVik
     public FormAgregarFormulas(RegionID regionPerteneciente)
     {
       this.InitializeComponent();
-      this.txEntorno.Text = Global.StrEntorno[(int)Global.PlantillaActiva.Entorno];
+      this.txEntorno.Text = Global.StrEntorno[Global.PlantillaActiva.Entorno];
       FormulaNueva = true;
       this.FormulaActiva = new MngFormulaPlantilla(Global.PlantillaActiva.ID, regionPerteneciente); /*Formula nueva*/
       UpdateInformacionFormulaActiva();
@@ -80,7 +80,7 @@ namespace ZenraVik
     public FormAgregarFormulas(MngFormulaPlantilla formula)
     {
       this.InitializeComponent();
-      this.txEntorno.Text = Global.StrEntorno[(int)Global.PlantillaActiva.Entorno];
+      this.txEntorno.Text = Global.StrEntorno[Global.PlantillaActiva.Entorno];
       // Only a formula without a stored ID (below 1) counts as new, so only that case is deleted
       // on cancel.
       FormulaNueva = (formula.IDFormula < 1);
@@ -95,7 +95,7 @@ namespace ZenraVik
     {
       this.InitializeComponent();
       this.Text = FormAgregarFormulas_Resources.Añadir_Fórmula_desde_biblioteca;
-      this.txEntorno.Text = Global.StrEntorno[(int)Global.PlantillaActiva.Entorno];
+      this.txEntorno.Text = Global.StrEntorno[Global.PlantillaActiva.Entorno];
       this.FormulaNueva = true; //Siempre es nueva
       this.FormulaActiva = mngFormulaB.GenerarFormulaPlantilla(Global.PlantillaActiva.ID, -1); /*Formula nueva*/
       /*Actualizamos el nombre de esta formula con la información de las colecciones por si ya existe el mismo nombre*/

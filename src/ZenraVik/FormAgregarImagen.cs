@@ -298,7 +298,7 @@ namespace ZenraVik
             }
             else if (radGenerarComoFormula.Checked)
             {
-                MngFormulaPlantilla mff = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null)
+                MngFormulaPlantilla nueva = new MngFormulaPlantilla(Global.PlantillaActiva.ID, null)
                 {
                     Nombre = txtFormula.Text,
                     Formula = formula,
@@ -307,8 +307,8 @@ namespace ZenraVik
 
                 // The formula is stored on the active template before the merge field that refers
                 // to it is added.
-                Global.SyncFormula(mff, false);
-                Global.DocAñadirMergeField(mff);
+                Global.SyncFormula(nueva, false);
+                Global.DocAñadirMergeField(nueva);
             }
 
             
