@@ -702,7 +702,7 @@ namespace ZenraVik
             object DefaultTable = WdDefaultTableBehavior.wdWord9TableBehavior;
             object AutoFit = WdAutoFitBehavior.wdAutoFitWindow;
 
-            object oColapsoInicio = WdCollapseDirection.wdCollapseStart; // Start instead 
+            object oColapsoInicio = WdCollapseDirection.wdCollapseStart;
 
 
             wdRng.Select();
@@ -711,7 +711,7 @@ namespace ZenraVik
             // The selection is deleted before insertion, so any selected text is lost.
             WordApp.Selection.Delete(ref missing1, ref missing2);//esto es equivalente a Ctrl+Supr en versiones anteriores de Word
 
-            wdRng.Collapse(ref oColapsoInicio); // Start instead                            /*vuelvo a establecer el rango al rango inicial*/
+            wdRng.Collapse(ref oColapsoInicio); /*vuelvo a establecer el rango al rango inicial*/
 
             if (wdRng.Tables.Count > 0)
             {
