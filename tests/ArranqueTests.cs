@@ -157,7 +157,7 @@ namespace ZenraVik.Tests
             string texto = null;
             AlAbrirse<FormAcercaDe>(f => { texto = string.Join(" ", Controles(f).Select(c => c.Text)); f.Close(); });
             var creditos = typeof(AddinModule).GetField("btCreditos", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(host.Module);
-            creditos.GetType().GetMethod("Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(creditos, null);
+            Invocar(creditos, "Click");
             Assert.Contains("ZenraVik", texto);
             Assert.Contains(typeof(AddinModule).Assembly.GetName().Version.ToString(), texto);
         }

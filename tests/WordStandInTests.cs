@@ -21,11 +21,7 @@ namespace ZenraVik.Tests
             Global.SaltoLinea = false;
         }
 
-        public void Dispose()
-        {
-            anfitrion.Ventana.Close();
-            doc.Close();
-        }
+        public void Dispose() => anfitrion.Cerrar();
 
         static string[] Nombres() => Global.DocObtenColeccionMergeFieldRegion().ListaTodos.Select(c => c.NombreCompleto).ToArray();
 
